@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or callbacks.
+/// </summary>
+public class ScreenShot : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TrailPoints : ScriptableObject {
+
+    public Vector3[] points;
+}
