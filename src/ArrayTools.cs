@@ -28,7 +28,7 @@ public static class ArrayTools{
 		return _array;
 	}
 
-	public static List<T> shuffle<T>(List<T> _array,int _tempRandomSeed){
+	public static List<T> shuffle<T>(this List<T> _array,int _tempRandomSeed){
 		int originaRandomSeed=Random.seed;
 		Random.seed=_tempRandomSeed;
 		List<T> output= shuffle<T>(_array);

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GeneratorPrime;
+using static GeneratorPrime;
 using System.Collections.Generic;
 
 /// <summary>

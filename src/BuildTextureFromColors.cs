@@ -40,7 +40,7 @@ public class BuildTextureFromColors : MonoBehaviour {
 		finalTex.SetPixels(finalColors);
 		finalTex.Apply();
 		
-		if(RunnerQuality.currentLevel == RunnerQuality.QualityLevel.Low)
+		if(RunnerQuality.currentLevel == RunnerQuality.QualityLevel.low)
 		{
 			TextureScale.Bilinear(finalTex, 128, 128);
 			finalTex.anisoLevel = 0;

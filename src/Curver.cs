@@ -55,7 +55,7 @@ public class Curver : MonoBehaviour
 	
 	public static Curver Create()
 	{
-		GameObject g = GoExtensions.LoadAndInstantiate("CurverObject",Vector3.zero,Quaternion.identity);
+		GameObject g = ResourcesHelper.LoadAndInstantiate("CurverObject",Vector3.zero,Quaternion.identity);
 		return g.GetComponent<Curver>();
 	}
 }

@@ -42,7 +42,7 @@ public class Level : MonoBehaviour
 			if (loadStateChangedHandler != null) {
 				loadStateChangedHandler(loadState,loadMax);
 			}
-			GameObject pieceContainer = GoExtensions.LoadAndInstantiate (pieces [i], position, Quaternion.identity);
+			GameObject pieceContainer = ResourcesHelper.LoadAndInstantiate (pieces [i], position, Quaternion.identity);
 
 			pieceContainer.transform.parent = transform;
 			pieceContainer.transform.localPosition = position;
@@ -64,7 +64,7 @@ public class Level : MonoBehaviour
 			yield return null;
 		}
 
-		GameObject floorCollider = GoExtensions.LoadAndInstantiate ("FloorCollider",transform.position, transform.rotation);
+		GameObject floorCollider = ResourcesHelper.LoadAndInstantiate ("FloorCollider",transform.position, transform.rotation);
 
 		Vector3 floorColliderScale = floorCollider.transform.localScale;
 		// The collider is 3 wide and spans the whole level, centred at half the length, with its Y

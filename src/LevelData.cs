@@ -201,9 +201,9 @@ public class LevelData : MonoBehaviour
 		leveldef.maxCoins = generatedLevel.maxCoins;
 		leveldef.minCoins = generatedLevel.minCoins;
 
-		GeneratorPrime.GeneratorPrime[] generators = _level.gameObject.GetComponentsInChildren<GeneratorPrime.GeneratorPrime> (true);
+		GeneratorPrime[] generators = _level.gameObject.GetComponentsInChildren<GeneratorPrime> (true);
 		if (generators != null && generators.Length > 0) {
-			GeneratorPrime.GeneratorPrime generator = generators [0];
+			GeneratorPrime generator = generators [0];
 			BinaryLevelGen gen = generator.createBinaryLevelGenerator ();
 			gen.instantiateObjects = false;
 			leveldef.binaryGenerator = gen;

@@ -39,7 +39,7 @@ public class LevelListItem3 : MonoBehaviour {
 
     void pingCardIfLastPlayed(Leveldefinition _lastEntered) {
         if (definition == _lastEntered) {
-            flasher.FlashMe();
+            flasher.flash();
         } 
     }
 

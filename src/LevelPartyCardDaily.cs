@@ -87,7 +87,7 @@ public class LevelPartyCardDaily : LevelPartyCard
         base.Awake();
         // The middle medal shows the first-attempt icon, matching the first-attempt check in
         // refreshProgress below.
-        medalTime.setMedalSprite(StarChallengeInfo.icons[(int)StarChallenges.FIRST]);
+        medalTime.setMedalSprite(StarChallengeInfo.icons[(int)ChallengeType.FirstAttempt]);
 
         levelsViewedData = new NewLevelsReminder();
         // The reminder is created before subscribing, so the load in its constructor never raises

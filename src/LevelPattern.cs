@@ -22,7 +22,7 @@ public class LevelPattern : LevelPiece
         for (int i = loadableNames.Length - 1; i > -1; i--)
         {
             subPiece = loadableNames[i];
-            GameObject go = GoExtensions.LoadAndInstantiate(subPiece, Vector3.zero, Quaternion.identity);
+            GameObject go = ResourcesHelper.LoadAndInstantiate(subPiece, Vector3.zero, Quaternion.identity);
             LevelPiece levelpiece = go.GetComponent<LevelPiece>();
             length += levelpiece.loadAndGetLength();
         }

@@ -58,6 +58,7 @@ public class MainMenu : MonoBehaviour
         ChallengeView.initialize(challengeView);
         TransitionPanel.initialize(transitionPanel);
         StoreView.initialize(storeView);
+        OptionsView.initialize(optionsView);
 
         // Selecting a level only arms the fade listener; the level starts when the transition fade
         // completes.

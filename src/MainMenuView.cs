@@ -157,7 +157,7 @@ public class MainMenuView : MonoBehaviour {
 
         // LevelData is instantiated here and held for this view's lifetime. Challenges are
         // refreshed after any optional full reload so they see the reloaded levels.
-        data = GoExtensions.LoadAndInstantiate("LevelData", Vector3.zero, Quaternion.identity).GetComponent<LevelData>();
+        data = ResourcesHelper.LoadAndInstantiate("LevelData", Vector3.zero, Quaternion.identity).GetComponent<LevelData>();
         if (data.loadAllLevelsOnStartup) {
             data.reloadLevelData();
         }

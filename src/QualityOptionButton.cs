@@ -10,8 +10,8 @@ public class QualityOptionButton : OptionButtonCard {
 	}
 
 	private void OnQualityChange(RunnerQuality.QualityLevel _current) {
-		// Fine shows the disabled look; every other level shows the enabled look.
-		if (_current == RunnerQuality.QualityLevel.Fine) {
+		// High shows the disabled look; every other level shows the enabled look.
+		if (_current == RunnerQuality.QualityLevel.high) {
 			setVisualState (false);
 		} else {
 			setVisualState (true);

@@ -27,7 +27,7 @@ public class SwitchHeaderUI : MonoBehaviour {
     }
 
     private void matchUIToVersion() {
-        if (GameVersion.type == GameVersion.Type.free) {
+        if (GameVersion.type == GameVersion.Type.Free) {
             NGUITools.SetActive(freeHeaderRoot, true);
             NGUITools.SetActive(paidHeaderRoot, false);
             // The height changes by 60 relative to its current value on every call, so each

@@ -364,11 +364,7 @@ public class ValvorioEveryPlay : MonoBehaviour
 			finish();
 		}
 		
-		/// <summary>
-		/// The float parameter lets this subscribe to levelWillExitEvent. The default lets disable
-		/// call it with no argument.
-		/// </summary>
-		private void finish(float _notUsed = 0)
+		private void finish()
 		{
 			// Only a recording or paused clip is closed, so repeated calls are harmless.
 			if(status == RecordingStatus.Recording || status == RecordingStatus.Paused)
