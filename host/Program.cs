@@ -79,7 +79,8 @@ public static class Program {
 		return _t.parent == null ? _t.name : path(_t.parent) + "/" + _t.name;
 	}
 
-	/// Taps the active object whose path ends with the argument, preferring one that takes clicks.
+	/// Taps the active object whose path ends with the argument, preferring one that takes clicks,
+	/// else the clickable object holding a label with that text.
 	private static void tap(string _target) {
 		GameObject best = null;
 		foreach (GameObject g in activeObjects()) {
@@ -92,11 +93,29 @@ public static class Program {
 			}
 		}
 		if (best == null) {
+			best = clickableWithLabel(_target);
+		}
+		if (best == null) {
 			output.WriteLine("nothing active named " + _target);
 			return;
 		}
 		UICamera.Click(best);
 		PlayerLoop.Step(FRAME);
+	}
+
+	/// The nearest clickable object holding an active label whose text (line breaks as spaces) is _text.
+	private static GameObject clickableWithLabel(string _text) {
+		foreach (GameObject g in activeObjects()) {
+			UILabel label = g.GetComponent<UILabel>();
+			if (label != null && string.Equals(label.text.Replace("\n", " ").Trim(), _text, StringComparison.OrdinalIgnoreCase)) {
+				for (Transform t = g.transform; t != null; t = t.parent) {
+					if (t.GetComponent<Collider>() != null || t.GetComponent<UIButton>() != null) {
+						return t.gameObject;
+					}
+				}
+			}
+		}
+		return null;
 	}
 
 	/// A finger drawn a fifth of the screen in one direction over six frames.

@@ -8,7 +8,10 @@ using UnityEngine;
 /// </summary>
 public static class LevelSkip
 {
-	private const int SKIP_COST = 5;
+	/// <summary>
+	/// The same skip price as LevelListItem3's SKIP_COST.
+	/// </summary>
+	private const int SKIP_COST = 1;
 	private const string COIN_ICON = "UI-Icon-Coin";
 
 	public static event Action skipConfirmedEvent;

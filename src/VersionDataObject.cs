@@ -20,8 +20,11 @@ public static class VersionDataObject
 		return new Version(version.Major, version.Minor);
 	}
 
-	public static int getBuildNumber()
+	/// <summary>
+	/// Text, because the save appends it to a separator char, where a number would be added to it.
+	/// </summary>
+	public static string getBuildNumber()
 	{
-		return version.Build;
+		return version.Build.ToString();
 	}
 }

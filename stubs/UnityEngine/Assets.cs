@@ -166,8 +166,8 @@ namespace UnityEngine {
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		public bool orthographic { get; set; }
-		public float orthographicSize { get; set; } = 5f;
+		[field: SerializeField] public bool orthographic { get; set; }
+		[field: SerializeField] public float orthographicSize { get; set; } = 5f;
 		public Color backgroundColor { get; set; }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
