@@ -164,6 +164,10 @@ public static class Program {
 				if (label != null && !string.IsNullOrEmpty(label.text)) {
 					text.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
 				}
+				TextGradientFlash flash = g.GetComponent<TextGradientFlash>();
+				if (flash != null && flash.enabled) {
+					text.Append(" [flashing]");
+				}
 				text.Append('\n');
 			}
 		}

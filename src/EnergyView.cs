@@ -1,26 +1,49 @@
 using System;
+using UnityEngine;
 
 /// <summary>
-/// Out-of-energy note with the time to the next energy point. In the menu it only informs; in a
-/// level its button leads back to the menu.
+/// The menu's energy display: the points left and the time to the next one, brought up to the
+/// clock once a second. When a play is refused for want of energy it shows a note with that time;
+/// in a level the note's button leads back to the menu.
 /// </summary>
-public static class EnergyView
+public class EnergyView : MonoBehaviour
 {
 	private const string TITLE = "OUT OF ENERGY";
 	private const string BUTTON_OK = "UI-Icon-Check";
 	private const string BUTTON_MENU = "UI-Icon-Menu";
+	private const float UPDATE_INTERVAL = 1f;
 
 	public static event Action menuChosenEvent;
 
-	private static bool isShown;
+	[SerializeField] private UILabel countLabel;
+	[SerializeField] private UILabel timeLabel;
 
-	/// <summary>
-	/// Called once by Game. Removing before adding keeps one subscription.
-	/// </summary>
-	public static void initialize()
+	private static bool isShown;
+	private float nextUpdateTime;
+
+	private void Awake()
 	{
+		// Removing before adding keeps one subscription.
 		Energy.outOfEnergy -= show;
 		Energy.outOfEnergy += show;
+	}
+
+	private void OnDestroy()
+	{
+		Energy.outOfEnergy -= show;
+	}
+
+	private void Update()
+	{
+		if (Time.unscaledTime < nextUpdateTime)
+		{
+			return;
+		}
+		nextUpdateTime = Time.unscaledTime + UPDATE_INTERVAL;
+
+		Energy.updateEnergyStatus();
+		countLabel.text = Energy.energyLeft.ToString();
+		timeLabel.text = Energy.getCurrentTimeLeft();
 	}
 
 	/// <summary>

@@ -94,7 +94,6 @@ public class Game : MonoBehaviour
 		// before Game's own skip handler, which changes the selected level.
 		LevelPlayData.init();
 		GameState.initialize();
-		EnergyView.initialize();
 
 		PauseView.preRestartEvent -= GamePause.resetToPlaying;
 		PauseView.preRestartEvent += GamePause.resetToPlaying;
@@ -264,12 +263,20 @@ public class Game : MonoBehaviour
 			{
 				action();
 			}
-			returnToMenu();
+			// A frame later, so the view that asked (the pause view pops its back-key callback
+			// after raising quit) has closed before the menu pushes its own.
+			StartCoroutine(returnToMenuNextFrame());
 		}
 		else
 		{
 			action();
 		}
+	}
+
+	private IEnumerator returnToMenuNextFrame()
+	{
+		yield return null;
+		returnToMenu();
 	}
 
 	private void startLevel(Leveldefinition _level)

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Paying to skip the current level from the pause screen. A skip unlocks the next level and
 /// moves on to it. It is free when the next level is already open (or there is none); otherwise
-/// it costs SKIP_COST coins, plus SKIP_COST for each level skipped earlier and still unfinished.
+/// it costs SKIP_COST coins.
 /// </summary>
 public static class LevelSkip
 {
@@ -47,7 +47,7 @@ public static class LevelSkip
 		{
 			return 0;
 		}
-		return SKIP_COST * (LevelData.countSkippedLevels() + 1);
+		return SKIP_COST;
 	}
 
 	/// <summary>

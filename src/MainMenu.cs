@@ -42,6 +42,7 @@ public class MainMenu : MonoBehaviour
         // Views are set up in continueInit only after gear inventory reports it has finished
         // initializing.
         ValvorioAdSystem.initialize();
+        ValvorioEveryPlay.initialize();
         GearInventory.initialize();
 
         GearInventory.initializationCompleteEvent -= continueInit;

@@ -301,6 +301,13 @@ public class UIPopupList : MonoBehaviour {
 
 	public void Clear() { items.Clear(); }
 	public void AddItem(string _text) { items.Add(_text); }
+
+	// The host cannot pick from an open list: a tap selects the item after the current one.
+	private void OnClick() {
+		if (items.Count > 0) {
+			value = items[(items.IndexOf(mSelectedItem) + 1) % items.Count];
+		}
+	}
 }
 
 public class UIInput : MonoBehaviour {

@@ -105,8 +105,12 @@ public static class Localization {
 		}
 	}
 
+	// The choice is kept in PlayerPrefs "Language", so it lasts to the next launch.
 	public static string language {
-		get { return mLanguage ?? knownLanguages[0]; }
-		set { mLanguage = value; }
+		get { return mLanguage ?? PlayerPrefs.GetString("Language", knownLanguages[0]); }
+		set {
+			mLanguage = value;
+			PlayerPrefs.SetString("Language", value);
+		}
 	}
 }

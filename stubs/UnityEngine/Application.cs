@@ -21,7 +21,7 @@ namespace UnityEngine {
 
 		/// Set by Quit; the host ends when it sees it.
 		public static bool quitRequested { get; set; }
-		/// The URLs OpenURL was asked to open, newest last.
+		/// The URLs OpenURL was asked to open, newest last; each is also logged, so the host prints it.
 		public static readonly List<string> openedURLs = new List<string>();
 
 		public static void Quit() {
@@ -30,7 +30,10 @@ namespace UnityEngine {
 			PlayerPrefs.Save();
 		}
 
-		public static void OpenURL(string _url) { openedURLs.Add(_url); }
+		public static void OpenURL(string _url) {
+			openedURLs.Add(_url);
+			log(LogType.Log, "OpenURL: " + _url);
+		}
 
 		public static void LoadLevelAdditive(string _name) {
 			GameObject scene = (GameObject)Resources.Load(_name, typeof(GameObject));

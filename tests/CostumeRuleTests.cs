@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// The gear rules the costume jobs rest on: the gear save, the selection order, the hourly pick and
+/// the slot machine's draw, the version lock of gear sets, and saving around the first frames.
+[Collection("in-process")]
+public class CostumeRuleTests {
+	private const string ALL_BUT_GOLD = "1^4^3^2^1;5^7^6^5;8^9^10^8;20";
+
+	public CostumeRuleTests() {
+		Application.persistentDataPath = Session.newDataPath();
+		PlayerPrefs.DeleteAll();
+		PlayerLoop.Reset();
+		// Fresh gear assets: their unlock state lives on the loaded prefabs.
+		Resources.root = Resources.root;
+	}
+
+	/// Starts the inventory as MainMenu does and runs the frames its loading takes.
+	private static GearInventory loadInventory(string _savedGear) {
+		if (_savedGear != null) {
+			PlayerPrefs.SetString("GearInventory", _savedGear);
+		}
+		GearInventory.initialize();
+		for (int i = 0; i < 6; i++) {
+			PlayerLoop.Step(1f / 60f);
+		}
+		return GearInventory.Instance;
+	}
+
+	private static GearAsset find(GearCategory _category, string _name) {
+		return _category.gear.Find(_item => _item.displayName == _name);
+	}
+
+	[Theory]
+	// Current format: head;face;ball, each "selected^unlocked…", then the build number.
+	[InlineData("3^3^1;6^6^5;11^11^8;20")]
+	// B13: per category a 3-digit selected id, then 4-digit blocks (id + unlock digit); 0020 is locked.
+	[InlineData("003003100200011;00600610051;01101110081")]
+	public void aSavedGearReadsBackAndIsSavedAgainInTheCurrentFormat(string _saved) {
+		GearInventory inventory = loadInventory(_saved);
+
+		Assert.Equal("Top Hat", inventory.head.currentSelected.displayName);
+		Assert.Equal(new[] { "No Hat", "Top Hat" }, inventory.head.unlocked.ConvertAll(_g => _g.displayName));
+		Assert.Equal("Gold Ball", inventory.ball.currentSelected.displayName);
+		inventory.save();
+		Assert.Equal("3^3^1;6^6^5;11^11^8;20", PlayerPrefs.GetString("GearInventory"));
+	}
+
+	[Theory]
+	[InlineData("No Hat", true, "Top Hat")]
+	[InlineData("Top Hat", true, "No Hat")]
+	[InlineData("No Hat", false, "Top Hat")]
+	// A selection that is not unlocked: next starts at the first, previous at the last.
+	[InlineData("Crown", true, "No Hat")]
+	[InlineData("Crown", false, "Top Hat")]
+	public void theArrowsStepThroughUnlockedGearAndWrapAround(string _selected, bool _next, string _expected) {
+		GearCategory head = loadInventory("1^3^1;5^5;8^8;20").head;
+		head.setAsSelected(find(head, _selected));
+
+		if (_next) {
+			head.selectNext();
+		} else {
+			head.selectPrevious();
+		}
+		Assert.Equal(_expected, head.currentSelected.displayName);
+	}
+
+	[Fact]
+	public void theHourlyPickIsTheSameAtEveryLaunch() {
+		loadInventory(null);
+		GetRandomGear.Initialize();
+		List<GearAsset>[] first = { GetRandomGear.randomHeadList, GetRandomGear.randomFaceList, GetRandomGear.randomBallList };
+		GearAsset head = GetRandomGear.getRandomHeadWear();
+
+		UnityEngine.Random.seed = 12345;
+		UnityEngine.Random.Range(0, 100);
+		GetRandomGear.Initialize();
+
+		Assert.Equal(first[0], GetRandomGear.randomHeadList);
+		Assert.Equal(first[1], GetRandomGear.randomFaceList);
+		Assert.Equal(first[2], GetRandomGear.randomBallList);
+		Assert.Same(head, GetRandomGear.getRandomHeadWear());
+	}
+
+	[Fact]
+	public void theSlotMachineDrawsOnlyLockedGearAndNothingOnceAllIsWon() {
+		GearInventory inventory = loadInventory(ALL_BUT_GOLD);
+		GetRandomGear.Initialize();
+
+		for (int i = 0; i < 30; i++) {
+			Assert.Equal("Gold Ball", GetRandomGear.getRandom().displayName);
+		}
+		Assert.Null(GetRandomGear.getRandomLockedHeadWear());
+		inventory.Unlock(find(inventory.ball, "Gold Ball"));
+		Assert.Null(GetRandomGear.getRandom());
+		Assert.Equal(0, inventory.getItemsLeft());
+	}
+
+	[Theory]
+	// Party Set has no lock, Winter Set is locked after 1.1, Volcano Set after 1.2 (this build is 1.2.20).
+	[InlineData("", "Party Set|Volcano Set")]
+	// A set bought before its lock stays listed.
+	[InlineData("2", "Party Set|Winter Set|Volcano Set")]
+	public void onlyBoughtSetsAndSetsNotLockedForThisVersionAreListed(string _savedSets, string _listed) {
+		PlayerPrefs.SetString("GearSets", _savedSets);
+		GearSetGroup sets = loadInventory(null).sets;
+
+		Assert.Equal(_listed, string.Join("|", sets.availableSets.ConvertAll(_s => _s.displayName)));
+		Assert.Equal("Party Set", sets.currentViewed.displayName);
+	}
+
+	[Fact]
+	public void winningTheLastLockedItemPutsTheSlotMachineOutOfOrder() {
+		string save = CostumeJobTests.saveWith("s\tGearInventory\t" + ALL_BUT_GOLD, "i\tStars\t5");
+		string output = Session.play("wait 2\ntap CostumeTab\nwait 1\ntap MoreButton\nwait 1\ntap Box3\nwait 4\nshow\n"
+			+ "tap Box3\nwait 2\nshow\nquit\n", save);
+
+		string[] parts = output.Split("> tap Box3");
+		Assert.Contains("SlotMachine/PriceLabel \"Gold Ball\"", parts[1]);
+		Assert.Contains("SlotMachine/OutOfOrder \"OUT OF ORDER\\nEvery item is won!\"", parts[2]);
+		Assert.DoesNotContain("SlotMachine/Items/Box", parts[2]);
+		Assert.Contains("Costumes/Count \"8/8\"", parts[2]);
+		Assert.DoesNotContain("exception:", output);
+	}
+}

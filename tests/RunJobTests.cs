@@ -1,0 +1,164 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// The playing jobs J10-J18 through the host, as a player does them.
+public class RunJobTests {
+	/// First launch: the intro's play button goes straight into Tutorial1, which rolls to its goal.
+	public const string ROLL_TUTORIAL1 = "wait 2\ntap IntroPlayButton\nwait 3\nswipe up\nwait 8\n";
+	/// On from Tutorial1's victory to Tutorial2 (a spike in the centre lane at z 42), its run started.
+	public const string START_TUTORIAL2 = ROLL_TUTORIAL1 + "tap NextButton\nwait 3\nswipe up\n";
+	/// Tutorial2 skipped for a coin, Tutorial3 jumped over its hurdle and spike and steered onto its
+	/// coins to the goal; the menu, behind the first party's reward box, comes back.
+	public const string FINISH_FIRST_PARTY = START_TUTORIAL2 + "tap PauseButton\ntap SkipButton\nwait 0.5\ntap PositiveButton\nwait 3\n"
+		+ "swipe up\nwait 4.25\nswipe up\nwait 0.5\nswipe right\nwait 6\n"
+		+ "tap MenuButton\nwait 1\ntap RewardBox\nwait 4\ntap RewardBox\nwait 2\n";
+
+	[Fact]
+	public void J10_aLevelChosenInTheMenuIsBuiltAndPlayedToItsGoal() {
+		string save = Session.newDataPath();
+		Session.play(ROLL_TUTORIAL1 + "quit\n", save);
+		string output = Session.play("wait 2\ntap 1. INTRO\nwait 1\ntap 1-2   Side Step\nwait 1\ntap PlayButton\nwait 3\n"
+			+ "swipe up\nwait 1.5\nshow\nwait 1\nswipe left\nwait 6\nshow\nquit\n", save);
+
+		Assert.Contains("IngameUi/Attempt \"Side Step\"", output);
+		Assert.Contains("IngameUi/Coins \"0/8\"", output);
+		Assert.Contains("VictoryView/LevelTitle \"1-2   Side Step\"", output);
+		Assert.DoesNotContain("CRASHED", output);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
+	public void J11_aDailyLevelBuildsItsSeededTrackTheSameOnEachLoad() {
+		string output = Session.play(FINISH_FIRST_PARTY + "tap DailyPartyCard\nwait 3\ntap #-1   Daily Groove\nwait 3\ntap PlayButton\nwait 4\n"
+			+ "swipe up\nwait 1\nshow\nwait 55\nshow\nprefs\ntap RetryButton\nwait 4\nquit\n");
+
+		string[] loads = output.Split("> tap PlayButton")[1].Split("> tap RetryButton");
+		Assert.Contains("log: LastZ", loads[0]);
+		Assert.Equal(generatorLog(loads[0]), generatorLog(loads[1]));
+		string total = Regex.Match(loads[0], "IngameUi/Coins \"0/(\\d+)\"").Groups[1].Value;
+		Assert.NotEqual("", total);
+		Assert.Contains("VictoryView/LevelTitle \"#-1   Daily Groove\"", output);
+		Assert.Contains("CoinsMedal/Info \"COLLECT\\n" + total + "/" + total + "\"", output);
+		Assert.Contains("TimeMedal/Info \"FIRST\\nATTEMPT\"", output);
+		Assert.Matches("Daily1 = Daily1\\*1\\*1\\*1\\*[0-9.]+\\*3\\*1\\*0\\|2", output);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Theory]
+	[InlineData("wait 2.5\nswipe left\n", "LEVEL COMPLETE")]
+	[InlineData("wait 3\nswipe up\n", "LEVEL COMPLETE")]
+	[InlineData("wait 3\nswipe up\nswipe down\n", "CRASHED")]
+	[InlineData("wait 2.5\ntap PauseButton\nswipe left\ntap ResumeButton\n", "CRASHED")]
+	public void J12_swipesChangeLaneJumpAndSlamButNotWhilePaused(string _moves, string _result) {
+		string output = Session.play(START_TUTORIAL2 + _moves + "wait 6\nshow\nquit\n");
+
+		Assert.Contains("UIRoot/" + (_result == "CRASHED" ? "FailView" : "VictoryView") + "/Title \"" + _result + "\"", output);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
+	public void J13_coinsAreTakenAsTheBallPassesAndTheCounterAndTimerFollow() {
+		string output = Session.play("wait 2\ntap IntroPlayButton\nwait 3\nshow\nswipe up\nwait 2\nshow\nwait 3.5\nshow\nquit\n");
+
+		string[] shows = output.Split("> show");
+		Assert.DoesNotContain("IngameUi", shows[1]);
+		Assert.Matches("IngameUi/Coins \"[12]/8\"", shows[2]);
+		Assert.Contains("IngameUi/Coins \"8/8\"", shows[3]);
+		Assert.Contains("IngameUi/Attempt \"Roll On\"", shows[2]);
+		Assert.Matches("IngameUi/Time \"0[12]:\\d\\d\"", shows[2]);
+		Assert.Matches("IngameUi/Time \"05:\\d\\d\"", shows[3]);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
+	public void J14_theSpikeKillsSpendsEnergyAndTheFailViewRetries() {
+		string output = Session.play(START_TUTORIAL2 + "wait 5\nshow\nprefs\ntap RetryButton\nwait 3\nswipe up\nwait 1\nshow\nquit\n");
+
+		Assert.Contains("FailView/Title \"CRASHED\"", output);
+		Assert.Contains("FailView/LevelTitle \"1-2   Side Step\"", output);
+		Assert.Contains("FailView/MenuButton [button]", output);
+		Assert.Contains("E = 4", output);
+		Assert.Matches("Time = \\d+", output);
+		Assert.Contains("Tutorial2 = Tutorial2*1*0*0*0|1", output);
+		Assert.Contains("IngameUi/Attempt \"Attempt 2\"", output);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
+	public void J15_pauseStopsTheRunResumeWaitsTwoSecondsRestartAndQuitWork() {
+		string output = Session.play("wait 2\ntap IntroPlayButton\nwait 3\nswipe up\nwait 1\ntap PauseButton\nshow\nwait 1\nshow\n"
+			+ "tap ResumeButton\nwait 1\nshow\nwait 1.5\nshow\ntap PauseButton\ntap RestartButton\nwait 2\nswipe up\nwait 1\nshow\n"
+			+ "tap PauseButton\ntap QuitButton\nwait 3\nshow\nprefs\nquit\n");
+
+		string[] shows = output.Split("> show");
+		Assert.Contains("PauseView/Title \"PAUSED\"", shows[1]);
+		Assert.Contains("PauseView/LevelTitle \"1-1   Roll On\"", shows[1]);
+		string paused = timeLabel(shows[1]);
+		Assert.Equal(paused, timeLabel(shows[2]));
+		Assert.Equal(paused, timeLabel(shows[3]));
+		Assert.DoesNotContain("PAUSED", shows[3]);
+		Assert.NotEqual(paused, timeLabel(shows[4]));
+		Assert.Contains("IngameUi/Attempt \"Attempt 2\"", shows[5]);
+		Assert.DoesNotContain("IngameUi", shows[6]);
+		Assert.Contains("LevelCard/Title \"1-1   Roll On\"", shows[6]);
+		Assert.Contains("Tutorial1 = Tutorial1*1*0*0*0|1", shows[6]);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
+	public void J16_aSkipFromThePauseViewCostsACoinAndMovesOn() {
+		string output = Session.play(START_TUTORIAL2 + "tap PauseButton\nshow\ntap SkipButton\nwait 0.5\nshow\ntap PositiveButton\nwait 3\n"
+			+ "swipe up\nwait 1\nshow\nprefs\nquit\n");
+
+		Assert.Contains("SkipButton/CoinCost/Label \"-1\"", output);
+		Assert.Contains("ValvorioCostDialogUI/TweenRoot/Title \"SKIP LEVEL\"", output);
+		Assert.Contains("IngameUi/Attempt \"Jump and Slam\"", output);
+		Assert.Contains("Stars = 2", output);
+		Assert.Contains("Tutorial2 = Tutorial2*1*0*0*0|1", output);
+		Assert.Contains("Tutorial3 = Tutorial3*1*", output);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
+	public void J17_theGoalCompletesTheLevelWithMedalsCoinsAndTheNextLevelOpen() {
+		string output = Session.play("wait 2\ntap IntroPlayButton\nwait 3\nswipe up\nwait 12\nshow\nprefs\n"
+			+ "tap MenuButton\nwait 1\nshow\ntap RewardBox\nwait 4\ntap RewardBox\nwait 2\nshow\nquit\n");
+
+		string[] shows = output.Split("> show");
+		Assert.Contains("VictoryView/Title \"LEVEL COMPLETE\"", shows[1]);
+		Assert.Contains("VictoryView/NextButton [button]", shows[1]);
+		Assert.Contains("VictoryView/RetryButton [button]", shows[1]);
+		Assert.Equal(3, Regex.Matches(shows[1], "Medal/Icon/Earned \"EARNED\"").Count);
+		Assert.Contains("ChallengeView/CoinsEarned \"+3 Coins\"", shows[1]);
+		Assert.Contains("Stars = 3", shows[1]);
+		Assert.Matches("Tutorial1 = Tutorial1\\*1\\*1\\*1\\*[0-9.]+\\*2\\*1\\*0", shows[1]);
+		Assert.Contains("Tutorial2 = Tutorial2*1*", shows[1]);
+		Assert.Contains("FirstTimeReward/BoxRoot/RewardBox [button]", shows[2]);
+		Assert.Contains("LevelCard/Title \"1-2   Side Step\"", shows[3]);
+		Assert.DoesNotContain("FirstTimeReward", shows[3]);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
+	public void J18_aNewlyOpenedPartyFlashesOnceBackInTheMenu() {
+		string output = Session.play(FINISH_FIRST_PARTY + "show\ntap 2. MOVES\nwait 1\ntap 2-1   Speed Pads\nwait 1\ntap PlayButton\nwait 3\n"
+			+ "swipe up\ntap PauseButton\ntap QuitButton\nwait 2\nshow\nquit\n");
+
+		string[] shows = output.Split("> show");
+		Assert.Contains("PartyCard/Title \"2. MOVES\" [flashing]", shows[1]);
+		Assert.DoesNotContain("\"1. INTRO\" [flashing]", shows[1]);
+		Assert.Contains("LevelCard/Title \"2-1   Speed Pads\"", shows[2]);
+		Assert.DoesNotContain("[flashing]", shows[2]);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	/// What the track generator logged while laying out the level, which follows the seeded layout.
+	private static string generatorLog(string _output) {
+		return string.Join("\n", Regex.Matches(_output, "log: .*").Select((Match _m) => _m.Value));
+	}
+
+	private static string timeLabel(string _show) {
+		return Regex.Match(_show, "IngameUi/Time \"([^\"]*)\"").Groups[1].Value;
+	}
+}
