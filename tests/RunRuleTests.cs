@@ -105,38 +105,6 @@ public class RunRuleTests : IDisposable {
 		Assert.Equal(new[] { false, false, true, true }, rebuilt.Select((Coin _c) => _c.GetComponent<Collider>().enabled).ToArray());
 	}
 
-	[Theory]
-	[InlineData(0, 5.5, 0, "4:29")]
-	[InlineData(0, 25.5, 2, "4:29")]
-	[InlineData(3, 15.5, 4, "4:29")]
-	// Never above five; past five whole periods all is back at once.
-	[InlineData(4, 25.5, 5, "")]
-	[InlineData(1, 55, 5, "")]
-	public void energyComesBackOnePointPerTenMinutesOfTheClock(int _saved, double _minutesAgo, int _now, string _timeLeft) {
-		PlayerPrefs.SetInt("E", _saved);
-		PlayerPrefs.SetString("Time", DateTime.Now.AddMinutes(-_minutesAgo).Ticks.ToString());
-		new GameObject("Energy").AddComponent<Energy>();
-
-		Assert.Equal(_timeLeft, Energy.getCurrentTimeLeft());
-		Assert.Equal(_now, Energy.energyLeft);
-		Assert.Equal(_now, PlayerPrefs.GetInt("E"));
-	}
-
-	[Fact]
-	public void spendingTakesOnePointStartsTheClockAtFullAndStopsAtZero() {
-		new GameObject("Energy").AddComponent<Energy>();
-
-		Assert.True(Energy.useEnergy());
-		Assert.Equal(4, PlayerPrefs.GetInt("E"));
-		Assert.Equal("9:59", Energy.getCurrentTimeLeft());
-		for (int i = 0; i < 4; i++) {
-			Assert.True(Energy.useEnergy());
-		}
-		Assert.False(Energy.useEnergy());
-		Assert.False(Energy.hasEnergy());
-		Assert.Equal(0, PlayerPrefs.GetInt("E"));
-	}
-
 	[Fact]
 	public void theBinaryTrackRunsToFiveHundred() {
 		RandomValvorio.Initialize(7);

@@ -154,7 +154,7 @@ namespace UnityEngine {
 			fields = new List<FieldInfo>();
 			for (Type t = _type; t != null && t != typeof(object); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType)) {
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) {
 						continue;
 					}
 					if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) {
