@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
-using System.Runtime.Loader;
 using UnityEngine;
 using Xunit;
 
@@ -14,50 +12,9 @@ public class StoreJobTests {
 	private const string STORE = "wait 2\ntap StoreTab\nwait 1\n";
 	private const string DIALOG = "MainMenu/UIRoot/DialogRoot/";
 
-	private class GameContext : AssemblyLoadContext {
-		public GameContext() : base(true) { }
-
-		protected override Assembly Load(AssemblyName _name) {
-			string file = Path.Combine(AppContext.BaseDirectory, _name.Name + ".dll");
-			return _name.Name == "Scripts" || _name.Name == "Host" || _name.Name == "Tests" ? LoadFromAssemblyPath(file) : null;
-		}
-	}
-
-	private class HookReader : StringReader {
-		private readonly Func<string, string> hook;
-		private readonly TextWriter output;
-
-		public HookReader(string _commands, Func<string, string> _hook, TextWriter _output) : base(_commands) {
-			hook = _hook;
-			output = _output;
-		}
-
-		public override string ReadLine() {
-			string line = base.ReadLine();
-			if (line != null && line.StartsWith("#call ")) {
-				output.WriteLine(hook(line.Substring(6)));
-			}
-			return line;
-		}
-	}
-
-	/// Session.play with the "#call" hooks run in the session's copy of the game.
+	/// Session.play with the "#call" hooks of this class.
 	public static string play(string _commands, string _dataPath = null) {
-		GameContext context = new GameContext();
-		try {
-			Type hooks = context.LoadFromAssemblyName(new AssemblyName("Tests")).GetType("StoreJobTests");
-			Assembly host = context.LoadFromAssemblyName(new AssemblyName("Host"));
-			StringWriter output = new StringWriter();
-			Func<string, string> hook = (string _call) => {
-				string[] words = _call.Split(' ', 2);
-				MethodInfo method = hooks.GetMethod(words[0], BindingFlags.NonPublic | BindingFlags.Static);
-				return (string)method.Invoke(null, new object[] { words.Length > 1 ? words[1] : "" });
-			};
-			host.GetType("Program").GetMethod("run").Invoke(null, new object[] { new HookReader(_commands, hook, output), output, _dataPath ?? Session.newDataPath() });
-			return output.ToString();
-		} finally {
-			context.Unload();
-		}
+		return Session.play(_commands, _dataPath, "StoreJobTests");
 	}
 
 	/// A save folder whose energy was last counted _minutesAgo minutes ago with _energy points left.
