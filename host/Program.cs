@@ -11,6 +11,7 @@ using Object = UnityEngine.Object;
 
 public static class Program {
 	private const float FRAME = 1f / 60f;
+	private const float STARTUP_SECONDS = 2f;
 
 	private static TextWriter output;
 
@@ -27,7 +28,9 @@ public static class Program {
 			output.WriteLine((_type == LogType.Log ? "log: " : _type.ToString().ToLowerInvariant() + ": ") + _text);
 		};
 		Object.Instantiate(Resources.Load<GameObject>("MainMenu")).name = "MainMenu";
-		PlayerLoop.Step(FRAME);
+		// The first scene runs its opening (gear loading, the party cards' intro colours) before
+		// the player's first command, as on a device.
+		PlayerLoop.Run(STARTUP_SECONDS);
 
 		string line;
 		while (!Application.quitRequested && (line = _input.ReadLine()) != null) {

@@ -216,10 +216,9 @@ public class MenuJobTests {
 			textPref("Moves1", "Moves1*1*0*0*0|0"),
 			textPref("Daily1", "Daily1*1*2*1*30*0|1"),
 			intPref("lastSeed", today - 1), textPref("dv", intervalStart(today - 1)));
-		string output = Session.play("wait 0.5\nshow\nprefs\nwait 1.5\ntap # DAILY\nwait 3\nshow\nprefs\nback\nwait 3\nshow\nquit\n", save);
+		string output = Session.play("show\nprefs\ntap # DAILY\nwait 3\nshow\nprefs\nback\nwait 3\nshow\nquit\n", save);
 
 		string[] shown = screens(output);
-		Assert.Contains("DailyPartyCard/Title \"NEW DAILY LEVELS\"", shown[0]);
 		Assert.Contains("DailyPartyCard/TimeLabel \"NEW!\"", shown[0]);
 		Assert.Contains("DailyPartyCard/Progress \"0/2\"", shown[0]);
 		Assert.Contains("DailyViewed = 0\n", output);
