@@ -33,12 +33,17 @@ public class LoopAudio : MonoBehaviour
 	public void loadFolder(string _resourcesFolder)
 	{
 		stop();
-		clips = Resources.LoadAll<AudioClip>(_resourcesFolder);
+		clips = loadClips(_resourcesFolder);
 		if (clips.Length == 0)
 		{
 			Debug.LogWarning("No music in Resources folder " + _resourcesFolder);
 		}
 		play();
+	}
+
+	protected virtual AudioClip[] loadClips(string _resourcesFolder)
+	{
+		return Resources.LoadAll<AudioClip>(_resourcesFolder);
 	}
 
 	public void fadeIn(float _seconds)

@@ -91,7 +91,8 @@ public class OptionRuleTests : System.IDisposable {
 	}
 
 	private static T field<T>(object _owner, string _name) {
-		return (T)_owner.GetType().GetField(_name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_owner);
+		System.Type type = _owner is LoopAudio ? typeof(LoopAudio) : _owner.GetType();
+		return (T)type.GetField(_name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_owner);
 	}
 
 	[Fact]
