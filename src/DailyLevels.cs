@@ -131,7 +131,7 @@ public class DailyLevels : MonoBehaviour {
 			DateTime d;
 			// A missing or unparsable value falls back to origin, which makes shouldUpdate true
 			// and forces a refresh.
-			bool parseComplete = DateTime.TryParseExact(value, "u", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out d);
+			bool parseComplete = DateTime.TryParseExact(value, "u", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out d);
 			if(parseComplete) {
 				lastChanged = d;
 			}

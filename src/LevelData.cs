@@ -466,9 +466,10 @@ public class LevelData : MonoBehaviour
 		parties[1].levels[0].levelSerializeable.isUnlocked = true;
 		parties[1].levels[0].levelSerializeable.saveData();
 
-		// Generated levels are unlocked and regenerated before daily initialisation.
-		refreshGeneratedLevels ();
+		// Daily initialisation reads the saved seed first, so the generated levels are regenerated
+		// from it and unlocked.
 		DailyLevels.Initialize ();
+		refreshGeneratedLevels ();
 	}
 
 	/// <summary>

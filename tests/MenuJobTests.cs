@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Linq;
 using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -207,6 +209,51 @@ public class MenuJobTests {
 		Assert.DoesNotContain("LevelCard", shown[1]);
 		Assert.DoesNotContain("QUIT GAME", output);
 		Assert.DoesNotContain("exception:", output);
+	}
+
+	/// The daily party opened and each daily level's info page shown.
+	private const string DAILY_GOALS = "tap # DAILY\nwait 3\ntap #-1   Daily Groove\nwait 1\nshow\nback\nwait 1\ntap #-2   Daily Rush\nwait 1\nshow\nquit\n";
+
+	private static readonly string dailyPartyOpen = textPref("Moves1", "Moves1*1*0*0*0|0");
+
+	[Fact]
+	public void aRelaunchTheSameDayShowsTheSameDailyGoals() {
+		string save = saveWith(introSeen, dailyPartyOpen);
+		string first = Session.play(DAILY_GOALS, save);
+		string second = Session.play(DAILY_GOALS, save);
+
+		string[] goals = Regex.Matches(first, "CoinsMedal/Info .*").Select((Match _m) => _m.Value).ToArray();
+		Assert.Equal(2, goals.Length);
+		Assert.Equal(goals, Regex.Matches(second, "CoinsMedal/Info .*").Select((Match _m) => _m.Value).ToArray());
+	}
+
+	/// The start command run in its own process in the time zone _zone.
+	private static string playInZone(string _zone, string _commands, string _save) {
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" \"" + _save + "\"") {
+			RedirectStandardInput = true, RedirectStandardOutput = true
+		};
+		start.Environment["TZ"] = _zone;
+		using (Process host = Process.Start(start)) {
+			host.StandardInput.Write(_commands);
+			host.StandardInput.Close();
+			string output = host.StandardOutput.ReadToEnd();
+			host.WaitForExit();
+			return output;
+		}
+	}
+
+	[Fact]
+	public void theDailyCountdownRunsToLocalMidnightInAZoneEastOfUtc() {
+		string save = saveWith(introSeen, dailyPartyOpen);
+		playInZone("Asia/Tokyo", "tap # DAILY\nwait 3\nquit\n", save);
+		string output = playInZone("Asia/Tokyo", "show\nquit\n", save);
+
+		DateTime now = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, TimeZoneInfo.FindSystemTimeZoneById("Asia/Tokyo"));
+		Match shown = Regex.Match(output, "DailyPartyCard/TimeLabel \"(\\d\\d):(\\d\\d) TO GO\"");
+		Assert.True(shown.Success, output);
+		TimeSpan left = now.Date.AddDays(1) - now;
+		TimeSpan label = new TimeSpan(int.Parse(shown.Groups[1].Value), int.Parse(shown.Groups[2].Value), 0);
+		Assert.InRange((label - left).TotalMinutes, -1, 2);
 	}
 
 	[Fact]

@@ -1,4 +1,6 @@
-using System.Linq;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -28,20 +30,34 @@ public class RunJobTests {
 		Assert.DoesNotContain("exception:", output);
 	}
 
-	[Fact]
-	public void J11_aDailyLevelBuildsItsSeededTrackTheSameOnEachLoad() {
-		string output = Session.play(FINISH_FIRST_PARTY + "tap DailyPartyCard\nwait 3\ntap #-1   Daily Groove\nwait 3\ntap PlayButton\nwait 4\n"
-			+ "swipe up\nwait 1\nshow\nwait 55\nshow\nprefs\ntap RetryButton\nwait 4\nquit\n");
+	/// Hook: the coins on the generated track, asleep ones too, by position.
+	private static string trackCoins(string _) {
+		List<string> coins = new List<string>();
+		foreach (Coin coin in GameObject.Find("generatedObjects").GetComponentsInChildren<Coin>(true)) {
+			coins.Add(coin.transform.position.ToString());
+		}
+		coins.Sort();
+		return "track coins " + coins.Count + ": " + string.Join(" ", coins);
+	}
 
-		string[] loads = output.Split("> tap PlayButton")[1].Split("> tap RetryButton");
-		Assert.Contains("log: LastZ", loads[0]);
-		Assert.Equal(generatorLog(loads[0]), generatorLog(loads[1]));
-		string total = Regex.Match(loads[0], "IngameUi/Coins \"0/(\\d+)\"").Groups[1].Value;
-		Assert.NotEqual("", total);
-		Assert.Contains("VictoryView/LevelTitle \"#-1   Daily Groove\"", output);
-		Assert.Contains("CoinsMedal/Info \"COLLECT\\n" + total + "/" + total + "\"", output);
-		Assert.Contains("TimeMedal/Info \"FIRST\\nATTEMPT\"", output);
-		Assert.Matches("Daily1 = Daily1\\*1\\*1\\*1\\*[0-9.]+\\*3\\*1\\*0\\|2", output);
+	[Theory]
+	// Its goal measured from the level's GeneratorPrime.
+	[InlineData("#-1   Daily Groove")]
+	// Its goal drawn from the level's coin range.
+	[InlineData("#-2   Daily Rush")]
+	public void J11_aDailyLevelBuildsItsSeededTrackWithTheGoalItsInfoPageShows(string _level) {
+		string save = Session.newDataPath();
+		Directory.CreateDirectory(save);
+		File.WriteAllText(Path.Combine(save, "PlayerPrefs.txt"), "i\tIntroShown\t1\ns\tMoves1\tMoves1*1*0*0*0|0\n");
+		string output = Session.play("tap # DAILY\nwait 3\ntap " + _level + "\nwait 1\nshow\ntap PlayButton\nwait 4\n#call trackCoins\n"
+			+ "swipe up\nwait 1\nshow\ntap PauseButton\ntap RestartButton\nwait 4\n#call trackCoins\nquit\n", save, "RunJobTests");
+
+		string goal = Regex.Match(output, "CoinsMedal/Info \"COLLECT\\\\n(\\d+)\"").Groups[1].Value;
+		MatchCollection loads = Regex.Matches(output, "track coins (\\d+): .*");
+		Assert.Equal(2, loads.Count);
+		Assert.Equal(goal, loads[0].Groups[1].Value);
+		Assert.Contains("IngameUi/Coins \"0/" + goal + "\"", output);
+		Assert.Equal(loads[0].Value, loads[1].Value);
 		Assert.DoesNotContain("exception:", output);
 	}
 
@@ -151,11 +167,6 @@ public class RunJobTests {
 		Assert.Contains("LevelCard/Title \"2-1   Speed Pads\"", shows[2]);
 		Assert.DoesNotContain("[flashing]", shows[2]);
 		Assert.DoesNotContain("exception:", output);
-	}
-
-	/// What the track generator logged while laying out the level, which follows the seeded layout.
-	private static string generatorLog(string _output) {
-		return string.Join("\n", Regex.Matches(_output, "log: .*").Select((Match _m) => _m.Value));
 	}
 
 	private static string timeLabel(string _show) {
