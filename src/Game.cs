@@ -61,6 +61,10 @@ public class Game : MonoBehaviour
 	/// restarts the track.
 	/// </summary>
 	[SerializeField] private PressAndHoldButton restartButton;
+	/// <summary>
+	/// The run's HUD: coins, time, title, pause and hold-to-restart buttons.
+	/// </summary>
+	[SerializeField] private GameObject ingameUi;
 
 	private Leveldefinition currentDefinition;
 	private Level currentLevel;
@@ -109,8 +113,8 @@ public class Game : MonoBehaviour
 		VictoryView.menuChosenEvent += leaveToMenu;
 		VictoryView.nextChosenEvent -= onNextChosen;
 		VictoryView.nextChosenEvent += onNextChosen;
-		VictoryView.retryChosenEvent -= restartTrack;
-		VictoryView.retryChosenEvent += restartTrack;
+		VictoryView.retryChosenEvent -= restartLevel;
+		VictoryView.retryChosenEvent += restartLevel;
 		FailView.menuChosenEvent -= leaveToMenu;
 		FailView.menuChosenEvent += leaveToMenu;
 		FailView.retryChosenEvent -= restartTrack;
@@ -159,7 +163,7 @@ public class Game : MonoBehaviour
 		DeathCondition.deathConditionTriggered -= onDeath;
 		VictoryView.menuChosenEvent -= leaveToMenu;
 		VictoryView.nextChosenEvent -= onNextChosen;
-		VictoryView.retryChosenEvent -= restartTrack;
+		VictoryView.retryChosenEvent -= restartLevel;
 		FailView.menuChosenEvent -= leaveToMenu;
 		FailView.retryChosenEvent -= restartTrack;
 		EnergyView.menuChosenEvent -= leaveToMenu;
@@ -269,6 +273,9 @@ public class Game : MonoBehaviour
 		}
 		else
 		{
+			// The menu comes when the reward view closes; the run's HUD goes now, as it does on
+			// the way to the menu, so nothing of the run can be pressed under the view.
+			NGUITools.SetActive(ingameUi, false);
 			action();
 		}
 	}
@@ -296,7 +303,7 @@ public class Game : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A new try of the same level (the fail and victory views check the energy for it first).
+	/// A new try of the same level after a death (the fail view checks the energy for it first).
 	/// The spawn marker is placed while the old runner still exists:
 	/// at the last checkpoint with the checkpoint boost, else at the level's spawn.
 	/// </summary>
@@ -324,6 +331,14 @@ public class Game : MonoBehaviour
 		}
 
 		beginLoad(false);
+	}
+
+	/// <summary>
+	/// A retry after a finish is a clean try, as a level start.
+	/// </summary>
+	private void restartLevel()
+	{
+		startLevel(currentDefinition);
 	}
 
 	/// <summary>

@@ -123,6 +123,20 @@ public class RunJobTests {
 	}
 
 	[Fact]
+	public void J15_aQuitBehindAWaitingRewardLeavesNothingOfTheRunUnderTheBox() {
+		string output = Session.play(START_TUTORIAL2 + "wait 0.5\ntap PauseButton\ntap QuitButton\nwait 1\ntap PauseButton\nshow\n"
+			+ "tap RewardBox\nwait 4\ntap RewardBox\nwait 2\nshow\nquit\n");
+
+		string[] shows = output.Split("> show");
+		Assert.Contains("FirstTimeReward/BoxRoot/RewardBox [button]", shows[1]);
+		Assert.DoesNotContain("IngameUi", shows[1]);
+		Assert.DoesNotContain("PauseView", shows[1]);
+		Assert.DoesNotContain("FirstTimeReward", shows[2]);
+		Assert.Contains("LevelCard/Title \"1-2   Side Step\"", shows[2]);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
 	public void J16_aSkipFromThePauseViewCostsACoinAndMovesOn() {
 		string output = Session.play(START_TUTORIAL2 + "tap PauseButton\nshow\ntap SkipButton\nwait 0.5\nshow\ntap PositiveButton\nwait 3\n"
 			+ "swipe up\nwait 1\nshow\nprefs\nquit\n");
@@ -154,6 +168,14 @@ public class RunJobTests {
 		Assert.Contains("LevelCard/Title \"1-2   Side Step\"", shows[3]);
 		Assert.DoesNotContain("FirstTimeReward", shows[3]);
 		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
+	public void J17_aRetryAfterAFinishIsACleanTry() {
+		string output = Session.play(ROLL_TUTORIAL1 + "tap RetryButton\nwait 3\nswipe up\nwait 12\nshow\nprefs\nquit\n");
+
+		Assert.Contains("VictoryView/Title \"LEVEL COMPLETE\"", output.Split("> tap RetryButton")[1]);
+		Assert.Contains("Tutorial1 = Tutorial1*1*2*2*", output);
 	}
 
 	[Fact]
