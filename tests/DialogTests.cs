@@ -27,10 +27,11 @@ public class DialogTests : IDisposable {
 		}
 	}
 
-	/// Puts the menu scene in play on a fresh save, as the host does.
-	internal static void bootMenu() {
+	/// Puts the menu scene in play on a fresh save (_save writes to it first), as the host does.
+	internal static void bootMenu(Action _save = null) {
 		Application.persistentDataPath = Session.newDataPath();
 		PlayerLoop.Reset();
+		_save?.Invoke();
 		Object.Instantiate(Resources.Load<GameObject>("MainMenu")).name = "MainMenu";
 		PlayerLoop.Run(2f);
 	}

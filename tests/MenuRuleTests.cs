@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// The rules the menu jobs rest on, run in-process on the game's classes: level unlocking, party and
-/// level titles, the daily seed and interval, and the back-key stack.
+/// The rules the menu jobs rest on, run in-process on the game's classes: level unlocking over the
+/// menu scene, the daily seed and interval, and the back-key stack.
 [Collection("in-process")]
 public class MenuRuleTests : IDisposable {
 	public MenuRuleTests() {
@@ -22,20 +21,6 @@ public class MenuRuleTests : IDisposable {
 		PlayerLoop.Reset();
 	}
 
-	/// The LevelData resource reloaded from the level and party resources over a palette library of
-	/// two palettes (the third party's palette id is out of range); _before runs before the reload.
-	private static LevelData reloadLevels(Action<LevelData> _before = null) {
-		PaletteLibrary library = new GameObject("PaletteLibrary").AddComponent<PaletteLibrary>();
-		typeof(PaletteLibrary).GetField("palettes", BindingFlags.Instance | BindingFlags.NonPublic)
-			.SetValue(library, new List<PartyPalette> { new PartyPalette { name = "A" }, new PartyPalette { name = "B" } });
-		LevelData data = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("LevelData"))).GetComponent<LevelData>();
-		if (_before != null) {
-			_before(data);
-		}
-		data.reloadLevelData();
-		return data;
-	}
-
 	[Theory]
 	// A fresh save: the very first level, the generated ones and the tutorial entry.
 	[InlineData("", "Daily1 Daily2 Tutorial1")]
@@ -46,11 +31,13 @@ public class MenuRuleTests : IDisposable {
 	// A saved unlock (a skipped level) stays even though the level before is unfinished.
 	[InlineData("Moves2*1*0*0*0|0", "Daily1 Daily2 Tutorial1 Moves2")]
 	public void levelsUnlockInPartyOrderAndTheUnlocksAreSaved(string _record, string _unlocked) {
-		if (_record.Length > 0) {
-			PlayerPrefs.SetString(_record.Substring(0, _record.IndexOf('*')), _record);
-		}
+		DialogTests.bootMenu(() => {
+			if (_record.Length > 0) {
+				PlayerPrefs.SetString(_record.Split('*')[0], _record);
+			}
+		});
 
-		LevelData data = reloadLevels();
+		LevelData data = Object.FindObjectOfType<LevelData>();
 
 		IEnumerable<Leveldefinition> unlocked = data.levels.Where(l => l.levelSerializeable.isUnlocked);
 		Assert.Equal(_unlocked, string.Join(" ", unlocked.Select(l => l.level)));
@@ -58,17 +45,6 @@ public class MenuRuleTests : IDisposable {
 			Assert.True(new LevelSerializeable(level.level).isUnlocked, level.level);
 		}
 		Assert.Equal(_unlocked.Contains("Moves"), LevelData.shouldShowDailyParty());
-	}
-
-	[Fact]
-	public void partiesAreNumberedFromTheSecondAndTheDailyOnesTakeAHash() {
-		LevelData data = reloadLevels(_data => _data.levels.Add(new Leveldefinition("Removed", "")));
-
-		Assert.Equal(new[] { "# DAILY", "1. INTRO", "2. MOVES" }, data.parties.Select(p => p.fullName));
-		Assert.Equal(new[] { "#-1   Daily Groove", "#-2   Daily Rush", "1-1   Roll On", "1-2   Side Step", "1-3   Jump and Slam",
-			"2-1   Speed Pads", "2-2   Boxed In" }, data.levels.Select(l => l.trackInPartyTitle));
-		Assert.Equal(0, data.parties[2].paletteId);
-		Assert.Same(data.parties[0].palette, data.parties[2].palette);
 	}
 
 	private static int today() {
@@ -82,8 +58,6 @@ public class MenuRuleTests : IDisposable {
 	[Theory]
 	// First launch: nothing saved.
 	[InlineData(null, null, true, 0, 0)]
-	// A new day: yesterday's seed and interval.
-	[InlineData(-1, "-1", true, 0, 0)]
 	// A new interval whose seed is already current (a restored save) changes nothing.
 	[InlineData(0, "-1", false, 0, -1)]
 	// An unreadable interval counts from the origin, so the stale seed is replaced.

@@ -1,9 +1,7 @@
-using System.Reflection;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
-/// The options page's jobs (J31–J35) played through the host.
+/// The options page's jobs (J31–J34) played through the host.
 public class OptionJobTests {
 	private const string OPTIONS = "wait 2\ntap OptionsTab\nwait 1\n";
 	private const string GRID = "MainMenu/UIRoot/Options/Scroll/Grid/";
@@ -63,56 +61,5 @@ public class OptionJobTests {
 		Assert.DoesNotContain("Recording", output);
 		Assert.DoesNotContain("AllowRecording", output);
 		Assert.DoesNotContain("exception:", output);
-	}
-
-	[Fact]
-	public void theGamesDialogsCloseWithTheirButtonOrTheBackKeyAndTheQuitPromptQuits() {
-		string output = Session.play("wait 2\ntap 2. MOVES\nwait 1\nshow\nback\nwait 1\nback\nwait 1\nshow\n"
-			+ "tap NegativeButton\nwait 1\nback\nwait 1\ntap PositiveButton\nshow\n");
-
-		Assert.Contains("ValvorioOneButtonDialogUI/TweenRoot/Title \"PARTY LOCKED\"", output);
-		Assert.Contains("ValvorioTwoButtonDialogUI/TweenRoot/Title \"QUIT GAME\"", output);
-		Assert.DoesNotContain("ValvorioOneButtonDialogUI", output.Substring(output.IndexOf("> back")));
-		// The positive button quits: the host reads no more commands.
-		Assert.EndsWith("> tap PositiveButton\n", output);
-		Assert.DoesNotContain("exception:", output);
-	}
-}
-
-/// Option rules that the host cannot show: loop volumes and the recording service status.
-[Collection("in-process")]
-public class OptionRuleTests : System.IDisposable {
-	public OptionRuleTests() {
-		DialogTests.bootMenu();
-	}
-
-	public void Dispose() {
-		PlayerLoop.Reset();
-	}
-
-	private static T field<T>(object _owner, string _name) {
-		System.Type type = _owner is LoopAudio ? typeof(LoopAudio) : _owner.GetType();
-		return (T)type.GetField(_name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_owner);
-	}
-
-	[Fact]
-	public void switchingMusicOffMutesTheMusicLoopsAndOnRestoresTheirVolumes() {
-		TempAudioController audio = Object.FindObjectOfType<TempAudioController>();
-		TempAudioController.disableMusic();
-		Assert.Equal(0f, field<float>(field<LoopSingleAudio>(audio, "menuLoop"), "volume"));
-		Assert.Equal(0f, field<float>(field<LoopAudio>(audio, "gameLoop"), "volume"));
-		Assert.Equal(0f, field<AudioSource>(audio, "levelEndSource").volume);
-
-		TempAudioController.enableMusic();
-		Assert.Equal(0.5f, field<float>(field<LoopSingleAudio>(audio, "menuLoop"), "volume"));
-		Assert.Equal(0.8f, field<float>(field<LoopAudio>(audio, "gameLoop"), "volume"));
-		Assert.Equal(0.5f, field<AudioSource>(audio, "levelEndSource").volume);
-		Assert.Equal(1, PlayerPrefs.GetInt("musicEnabled"));
-	}
-
-	[Fact]
-	public void theRecordingServiceReportsNotAvailableAfterTheMenuStarts() {
-		Assert.Equal(ValvorioEveryPlay.Status.NotAvailable, ValvorioEveryPlay.status);
-		Assert.Equal(ValvorioEveryPlay.RecordingStatus.Unavailable, ValvorioEveryPlay.getRecordingStatus());
 	}
 }

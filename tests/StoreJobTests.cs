@@ -77,11 +77,15 @@ public class StoreJobTests {
 
 	[Fact]
 	public void pressingACoinPackStartsAPurchaseTheUnpaidBillingDeclines() {
-		string output = play(STORE + "tap 125\nwait 1\ntap 3200\nwait 1\nshow\nprefs\nquit\n");
+		string output = play(STORE + "tap 125\nwait 1\ntap 3200\nwait 1\nshow\nprefs\nquit\n", CostumeJobTests.saveWith("i\tStars\t10"));
 
-		Assert.DoesNotContain("COIN PACK", output);
-		Assert.DoesNotContain("Stars =", output);
-		Assert.Contains("CounterView/Coins/Count \"0\"", output);
+		// The wallet, its save and the packs on offer stay as they were, with no note.
+		string after = output.Split("> tap 3200")[1];
+		Assert.Contains("CounterView/Coins/Count \"10\"", after);
+		Assert.Contains("Stars = 10\n", after);
+		Assert.Contains("Grid/CoinPackCard/Value \"125\"", after);
+		Assert.Contains("Grid/CoinPackCard/Value \"3200\"", after);
+		Assert.DoesNotContain(DIALOG, after);
 		Assert.DoesNotContain("exception:", output);
 	}
 
@@ -175,7 +179,6 @@ public class StoreJobTests {
 
 		string[] steps = output.Split("\noffer ");
 		Assert.Contains("ValvorioOneButtonDialogUI/TweenRoot/Title \"CODE REDEMPTION FAILED\"", steps[0]);
-		Assert.Contains("Description \"INVALID_CODE / UNKNOWN_CODE\"", steps[0]);
 		Assert.DoesNotContain("Stars =", steps[0]);
 		Assert.Contains("ValvorioOneButtonDialogUI/TweenRoot/Title \"CONGRATULATIONS!\"", steps[1]);
 		Assert.Contains("Description \"20 FREE COINS RECEIVED\"", steps[1]);

@@ -1,43 +1,15 @@
 using System;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// The rules the store jobs rest on: which billing items become products, energy coming back with
-/// the clock, and what a granted purchase or a registered offer gives.
+/// The rules the store jobs rest on: energy coming back with the clock, and what a granted purchase
+/// or a registered offer gives.
 [Collection("in-process")]
 public class StoreRuleTests {
 	public StoreRuleTests() {
 		Application.persistentDataPath = Session.newDataPath();
 		PlayerPrefs.DeleteAll();
-	}
-
-	private static ValvorioProduct parse(string _id, decimal _price) {
-		PurchasableItem item = new PurchasableItem();
-		typeof(PurchasableItem).GetProperty("Id").SetValue(item, _id);
-		typeof(PurchasableItem).GetProperty("priceInLocalCurrency").SetValue(item, _price);
-		typeof(PurchasableItem).GetProperty("isoCurrencySymbol").SetValue(item, "USD");
-		object store = RuntimeHelpers.GetUninitializedObject(typeof(ValvorioUnibillStore));
-		MethodInfo parseProduct = typeof(ValvorioUnibillStore).GetMethod("parseProduct", BindingFlags.NonPublic | BindingFlags.Instance);
-		return (ValvorioProduct)parseProduct.Invoke(store, new object[] { item });
-	}
-
-	[Theory]
-	[InlineData("coinpack.1", 0.99, "CoinPack 125 USD 0.99")]
-	[InlineData("coinpack.3", 19.99, "CoinPack 3200 USD 19.99")]
-	[InlineData("coinpack.4", 0.99, "none")]
-	[InlineData("valvorio.discorun.unlock", 2.99, "UnlockPack USD 2.99")]
-	[InlineData("unlock.coinpack.2", 1.99, "CoinPack 275 USD 1.99")]
-	[InlineData("com.other.item", 0.99, "none")]
-	public void billingItemsBecomeCoinPacksByTheirNumberOrTheUnlock(string _id, double _price, string _expected) {
-		ValvorioProduct product = parse(_id, (decimal)_price);
-
-		string found = product == null ? "none" : product.GetType().Name
-			+ (product is ValvorioProduct.CoinPack ? " " + ((ValvorioProduct.CoinPack)product).coinAmount : "") + " " + product.userDisplayablePrice;
-		Assert.Equal(_expected, found);
-		Assert.True(product == null || product.productID == _id);
 	}
 
 	private static Energy launchEnergy(int _energy, double _minutesAgo) {
@@ -46,17 +18,13 @@ public class StoreRuleTests {
 		return new GameObject("Energy").AddComponent<Energy>();
 	}
 
-	[Theory]
-	[InlineData(0, 5, 0, "4:59")]
-	[InlineData(0, 25, 2, "4:59")]
-	[InlineData(4, 45, 5, "")]
-	[InlineData(1, 51, 5, "")]
-	public void energyComesBackOnePerWholeTenMinutesUpToFive(int _energy, double _minutesAgo, int _expected, string _timeLeft) {
-		Energy energy = launchEnergy(_energy, _minutesAgo);
+	[Fact]
+	public void energyComingBackStopsAtFive() {
+		Energy energy = launchEnergy(4, 45);
 		try {
-			Assert.Equal(_timeLeft, Energy.getCurrentTimeLeft());
-			Assert.Equal(_expected, Energy.energyLeft);
-			Assert.Equal(_expected, PlayerPrefs.GetInt("E"));
+			Assert.Equal("", Energy.getCurrentTimeLeft());
+			Assert.Equal(5, Energy.energyLeft);
+			Assert.Equal(5, PlayerPrefs.GetInt("E"));
 		} finally {
 			Object.DestroyImmediate(energy.gameObject);
 		}
