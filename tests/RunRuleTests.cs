@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// The generated track's length and coins by the daily seed, run in-process on the generator the
-/// daily scene measures with.
+/// daily level measures its coins with.
 [Collection("in-process")]
 public class RunRuleTests {
 	[Theory]
@@ -71,8 +71,8 @@ public class RunSessionRuleTests {
 		Assert.Contains("VictoryView/LevelTitle \"#-1   Daily Groove\"", output);
 		Assert.Contains("TimeMedal/Info \"FIRST\\nATTEMPT\"", output);
 		Assert.DoesNotContain("TimeMedal/Icon", output);
-		Assert.Contains("CoinsEarned \"+2 Coins\"", output);
-		Assert.Matches("Daily1 = Daily1\\*1\\*\\d+\\*1\\*[0-9.]+\\*1\\*0\\|1\n", output);
+		// The finish and, on a day whose coins all lie in the centre lane, the coins; never the first attempt.
+		Assert.Matches("Daily1 = Daily1\\*1\\*\\d+\\*1\\*[0-9.]+(\\*1)?\\*0\\|1\n", output);
 		Assert.DoesNotContain("exception:", output);
 	}
 }
