@@ -87,14 +87,14 @@ namespace Prime31 {
 }
 
 namespace UnityEngine.Advertisements {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Failed, Finished }
 
 	public class ShowOptions {
 		public Action<ShowResult> resultCallback { get; set; }
 	}
 
 	public static class Advertisement {
-		public enum DebugLevel { None, Error, Warning, Info, Debug }
+		public enum DebugLevel { None }
 
 		private static bool initialized;
 

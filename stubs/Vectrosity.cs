@@ -4,7 +4,7 @@ using System.Buffers.Binary;
 using UnityEngine;
 
 namespace Vectrosity {
-	public enum LineType { Continuous, Discrete, Points }
+	public enum LineType { Continuous, Points }
 	public enum Joins { Fill, Weld, None }
 
 	public class VectorLine {

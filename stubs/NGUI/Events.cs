@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate, UIButton, UIEventTrigger and UICamera (not NGUI); UICamera.Click/Drag are the host's and tests' finger.
+// Stand-in for NGUI's EventDelegate, UIButton, UIEventTrigger and UICamera (not NGUI); UICamera.Click is the host's and tests' finger.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,9 +14,6 @@ public class EventDelegate {
 
 	public EventDelegate() { }
 	public EventDelegate(Callback _callback) { mCallback = _callback; }
-	public EventDelegate(MonoBehaviour _target, string _methodName) { target = _target; methodName = _methodName; }
-
-	public bool isValid { get { return mCallback != null || (target != null && !string.IsNullOrEmpty(methodName)); } }
 
 	public bool Execute() {
 		if (mCallback != null) {
@@ -48,17 +45,6 @@ public class EventDelegate {
 		d.oneShot = _oneShot;
 		_list.Add(d);
 		return d;
-	}
-
-	public static void Set(List<EventDelegate> _list, Callback _callback) {
-		if (_list != null) {
-			_list.Clear();
-			_list.Add(new EventDelegate(_callback));
-		}
-	}
-
-	public static bool Remove(List<EventDelegate> _list, Callback _callback) {
-		return _list != null && _list.RemoveAll((EventDelegate _d) => _d != null && _d.mCallback == _callback) > 0;
 	}
 
 	public static void Execute(List<EventDelegate> _list) {
@@ -143,15 +129,6 @@ public class UICamera : MonoBehaviour {
 		_go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		_go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		_go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-		return true;
-	}
-
-	// Sends OnDrag(_delta) to _go, as a finger moving on it would.
-	public static bool Drag(GameObject _go, Vector2 _delta) {
-		if (!touchable(_go)) {
-			return false;
-		}
-		_go.SendMessage("OnDrag", _delta, SendMessageOptions.DontRequireReceiver);
 		return true;
 	}
 

@@ -70,18 +70,16 @@ public class UIGrid : MonoBehaviour {
 }
 
 public class UIScrollView : MonoBehaviour {
-	public enum Movement { Horizontal, Vertical, Unrestricted }
+	public enum Movement { Horizontal, Vertical }
 	public delegate void OnDragNotification();
 
 	public Movement movement = Movement.Horizontal;
 	public OnDragNotification onStoppedMoving;
-	[NonSerialized] public UICenterOnChild centerOnChild;
 
 	private UIPanel mPanel;
 	private bool mHasOrigin;
 	private Vector3 mOrigin;
 	private Vector2 mOriginClip;
-	private bool mMoved;
 
 	public UIPanel panel {
 		get {
@@ -94,23 +92,9 @@ public class UIScrollView : MonoBehaviour {
 
 	private bool canMoveX { get { return movement != Movement.Vertical; } }
 	private bool canMoveY { get { return movement != Movement.Horizontal; } }
-	public bool shouldMoveHorizontally { get { Rect b, v; return canMoveX && measure(out b, out v) && b.width > v.width + 0.001f; } }
 	public bool shouldMoveVertically { get { Rect b, v; return canMoveY && measure(out b, out v) && b.height > v.height + 0.001f; } }
 
 	void Awake() { origin(); }
-
-	void LateUpdate() {
-		if (!mMoved) {
-			return;
-		}
-		mMoved = false;
-		if (centerOnChild != null && centerOnChild.enabled) {
-			centerOnChild.Recenter();
-		}
-		if (onStoppedMoving != null) {
-			onStoppedMoving();
-		}
-	}
 
 	private void origin() {
 		if (!mHasOrigin) {
@@ -198,48 +182,14 @@ public class UIScrollView : MonoBehaviour {
 	}
 
 	public void ResetPosition() { SetDragAmount(0f, 0f, false); }
-
-	public void Drag(Vector2 _delta) {
-		Vector2 start, end;
-		if (!range(out start, out end)) {
-			return;
-		}
-		Vector2 o = offset + new Vector2(canMoveX ? _delta.x : 0f, canMoveY ? _delta.y : 0f);
-		o.x = Mathf.Clamp(o.x, Mathf.Min(start.x, end.x), Mathf.Max(start.x, end.x));
-		o.y = Mathf.Clamp(o.y, Mathf.Min(start.y, end.y), Mathf.Max(start.y, end.y));
-		setOffset(o);
-		mMoved = true;
-	}
-
-	internal void CenterOn(Transform _target) {
-		Vector2 delta = viewCenter - (Vector2)transform.InverseTransformPoint(_target.position);
-		setOffset(offset + new Vector2(canMoveX ? delta.x : 0f, canMoveY ? delta.y : 0f));
-	}
 }
 
 public class UIDragScrollView : MonoBehaviour {
 	public UIScrollView scrollView;
-
-	void OnDrag(Vector2 _delta) {
-		if (!enabled) {
-			return;
-		}
-		UIScrollView sv = scrollView != null ? scrollView : GetComponentInParent<UIScrollView>();
-		if (sv != null) {
-			sv.Drag(_delta);
-		}
-	}
 }
 
 public class UICenterOnChild : MonoBehaviour {
 	private UIScrollView scrollView { get { return GetComponentInParent<UIScrollView>(); } }
-
-	void OnEnable() {
-		UIScrollView sv = scrollView;
-		if (sv != null) {
-			sv.centerOnChild = this;
-		}
-	}
 
 	public GameObject centeredObject {
 		get {
@@ -261,13 +211,6 @@ public class UICenterOnChild : MonoBehaviour {
 				}
 			}
 			return best != null ? best.gameObject : null;
-		}
-	}
-
-	public void Recenter() {
-		GameObject target = centeredObject;
-		if (target != null) {
-			scrollView.CenterOn(target.transform);
 		}
 	}
 }
@@ -300,7 +243,6 @@ public class UIPopupList : MonoBehaviour {
 	}
 
 	public void Clear() { items.Clear(); }
-	public void AddItem(string _text) { items.Add(_text); }
 
 	// The host cannot pick from an open list: a tap selects the item after the current one.
 	private void OnClick() {
@@ -314,7 +256,6 @@ public class UIInput : MonoBehaviour {
 	public static UIInput current;
 
 	public UILabel label;
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] private string mValue = "";
 
@@ -332,8 +273,6 @@ public class UIInput : MonoBehaviour {
 			run(onChange);
 		}
 	}
-
-	public void Submit() { run(onSubmit); }
 
 	private void run(List<EventDelegate> _list) {
 		UIInput previous = current;

@@ -23,8 +23,6 @@ public abstract class UITweener : MonoBehaviour {
 	private bool mStarted;
 	private float mStartTime;
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
 	private static AnimationCurve linearCurve() {
 		return new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f));
 	}
@@ -123,7 +121,6 @@ public abstract class UITweener : MonoBehaviour {
 	}
 
 	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 
 	public void ResetToBeginning() {
 		mStarted = false;
@@ -156,13 +153,6 @@ public class TweenPosition : UITweener {
 	public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
 
 	protected override void OnUpdate(float _factor, bool _isFinished) { value = from * (1f - _factor) + to * _factor; }
-
-	public static TweenPosition Begin(GameObject _go, float _duration, Vector3 _position) {
-		TweenPosition comp = Begin<TweenPosition>(_go, _duration);
-		comp.from = comp.value;
-		comp.to = _position;
-		return comp;
-	}
 }
 
 public class TweenScale : UITweener {
@@ -172,13 +162,6 @@ public class TweenScale : UITweener {
 	public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
 
 	protected override void OnUpdate(float _factor, bool _isFinished) { value = from * (1f - _factor) + to * _factor; }
-
-	public static TweenScale Begin(GameObject _go, float _duration, Vector3 _scale) {
-		TweenScale comp = Begin<TweenScale>(_go, _duration);
-		comp.from = comp.value;
-		comp.to = _scale;
-		return comp;
-	}
 }
 
 public class TweenRotation : UITweener {
@@ -228,33 +211,6 @@ public class TweenColor : UITweener {
 			comp.Sample(1f, true);
 			comp.enabled = false;
 		}
-		return comp;
-	}
-}
-
-public class TweenAlpha : UITweener {
-	public float from = 1f;
-	public float to = 1f;
-
-	public float value {
-		get {
-			UIRect r = GetComponent<UIRect>();
-			return r != null ? r.alpha : 1f;
-		}
-		set {
-			UIRect r = GetComponent<UIRect>();
-			if (r != null) {
-				r.alpha = value;
-			}
-		}
-	}
-
-	protected override void OnUpdate(float _factor, bool _isFinished) { value = Mathf.Lerp(from, to, _factor); }
-
-	public static TweenAlpha Begin(GameObject _go, float _duration, float _alpha) {
-		TweenAlpha comp = Begin<TweenAlpha>(_go, _duration);
-		comp.from = comp.value;
-		comp.to = _alpha;
 		return comp;
 	}
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour {
-	public abstract float alpha { get; set; }
-	public virtual void SetRect(float _x, float _y, float _width, float _height) { }
 	public void UpdateAnchors() { }
 }
 
@@ -12,19 +10,11 @@ public class UIWidget : UIRect {
 	[SerializeField] protected Color mColor = Color.white;
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
-	[SerializeField] protected int mDepth;
 
 	public Color color { get { return mColor; } set { mColor = value; } }
-	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
+	public float alpha { get { return mColor.a; } set { mColor.a = value; } }
 	public int width { get { return mWidth; } set { mWidth = Mathf.Max(0, value); } }
 	public int height { get { return mHeight; } set { mHeight = Mathf.Max(0, value); } }
-	public int depth { get { return mDepth; } set { mDepth = value; } }
-
-	public override void SetRect(float _x, float _y, float _width, float _height) {
-		width = Mathf.RoundToInt(_width);
-		height = Mathf.RoundToInt(_height);
-		transform.localPosition = new Vector3(_x + _width * 0.5f, _y + _height * 0.5f, transform.localPosition.z);
-	}
 }
 
 public class UIBasicSprite : UIWidget {
@@ -36,10 +26,8 @@ public class UIBasicSprite : UIWidget {
 }
 
 public class UISprite : UIBasicSprite {
-	[SerializeField] private UIAtlas mAtlas;
 	[SerializeField] private string mSpriteName;
 
-	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 }
 
@@ -50,7 +38,7 @@ public class UITexture : UIBasicSprite {
 }
 
 public class NGUIText {
-	public enum Alignment { Automatic, Left, Center, Right, Justified }
+	public enum Alignment { Automatic }
 }
 
 public class UILabel : UIWidget {
@@ -64,13 +52,11 @@ public class UILabel : UIWidget {
 }
 
 public class UIPanel : UIRect {
-	[SerializeField] private float mAlpha = 1f;
 	[SerializeField] private int mDepth;
 	[SerializeField] private Vector2 mClipOffset;
 	// Centre (x, y) and size (z, w) of the clip region; a zero size means the panel does not clip.
 	[SerializeField] private Vector4 mClipRange;
 
-	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 	public Vector2 clipOffset { get { return mClipOffset; } set { mClipOffset = value; } }
 	public Vector4 baseClipRegion { get { return mClipRange; } set { mClipRange = value; } }
@@ -88,7 +74,7 @@ public class UIPanel : UIRect {
 		return clipsChildren ? new Vector2(mClipRange.z, mClipRange.w) : GetWindowSize();
 	}
 
-	public override void SetRect(float _x, float _y, float _width, float _height) {
+	public void SetRect(float _x, float _y, float _width, float _height) {
 		mClipRange = new Vector4(mClipRange.x, mClipRange.y, Mathf.Max(0f, _width), Mathf.Max(0f, _height));
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine {
 		public static event LogCallback logMessageReceived;
 
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "scripts-data");
 		public static string loadedLevelName { get; private set; } = "";
 
@@ -56,25 +55,20 @@ namespace UnityEngine {
 	public static class Screen {
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static float dpi { get { return 320f; } }
 	}
 
 	public static class SystemInfo {
 		public static bool supportsImageEffects { get { return false; } }
-		public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
 	}
 
 	public static class QualitySettings {
 		public static int currentLevel { get; private set; }
 		public static void SetQualityLevel(int _index, bool _applyExpensiveChanges) { currentLevel = _index; }
-		public static int GetQualityLevel() { return currentLevel; }
 	}
 
 	public static class RenderSettings {
 		public static bool fog { get; set; }
 		public static Color fogColor { get; set; }
-		public static float fogStartDistance { get; set; }
-		public static float fogEndDistance { get; set; }
 	}
 
 	public static class Gizmos {
@@ -86,7 +80,7 @@ namespace UnityEngine {
 		public static void Combine(GameObject[] _gameObjects, GameObject _staticBatchRoot) { }
 	}
 
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+	public enum TouchPhase { Began = 0, Moved = 1, Ended = 3 }
 
 	public struct Touch {
 		public int fingerId { get; set; }
@@ -96,9 +90,8 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Home = 278, Mouse0 = 323
+		Escape = 27, D = 100, P = 112, T = 116, X = 120,
+		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Home = 278
 	}
 
 	/// The host sets touches and keys for the next frame; they last one frame.
@@ -110,13 +103,9 @@ namespace UnityEngine {
 
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int _index) { return touches[_index]; }
-		public static Vector3 mousePosition { get; set; }
 		public static bool GetKeyDown(KeyCode _key) { return down.Contains(_key); }
 		public static bool GetKeyUp(KeyCode _key) { return up.Contains(_key); }
 		public static bool GetKey(KeyCode _key) { return held.Contains(_key); }
-		public static bool GetMouseButton(int _button) { return false; }
-		public static bool GetMouseButtonDown(int _button) { return false; }
-		public static bool GetMouseButtonUp(int _button) { return false; }
 
 		/// Presses and releases a key within the next frame.
 		public static void SimulateKeyPress(KeyCode _key) {
@@ -189,21 +178,14 @@ namespace UnityEngine {
 		}
 
 		public static void SetInt(string _key, int _value) { set(_key, _value); }
-		public static void SetFloat(string _key, float _value) { set(_key, _value); }
 		public static void SetString(string _key, string _value) { set(_key, _value); }
 		public static bool HasKey(string _key) { return store.ContainsKey(_key); }
 		public static int GetInt(string _key) { return GetInt(_key, 0); }
-		public static float GetFloat(string _key) { return GetFloat(_key, 0f); }
 		public static string GetString(string _key) { return GetString(_key, ""); }
 
 		public static int GetInt(string _key, int _default) {
 			object value;
 			return store.TryGetValue(_key, out value) && value is int ? (int)value : _default;
-		}
-
-		public static float GetFloat(string _key, float _default) {
-			object value;
-			return store.TryGetValue(_key, out value) && value is float ? (float)value : _default;
 		}
 
 		public static string GetString(string _key, string _default) {

@@ -5,29 +5,14 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public class ScriptableObject : Object {
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		public static ScriptableObject CreateInstance(Type _type) { return (ScriptableObject)Cloner.createInstance(_type); }
-	}
+	public class ScriptableObject : Object { }
 
 	public class Shader : Object {
 		private static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
-		private static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
 
 		public bool isSupported { get { return true; } }
-		public static Shader Find(string _name) {
-			Shader s;
-			if (!found.TryGetValue(_name, out s)) {
-				s = new Shader();
-				s.name = _name;
-				found[_name] = s;
-			}
-			return s;
-		}
 		public static void SetGlobalFloat(string _name, float _value) { globals[_name] = _value; }
 		public static void SetGlobalVector(string _name, Vector4 _value) { globals[_name] = _value; }
-		public static void SetGlobalColor(string _name, Color _value) { globals[_name] = _value; }
-		public static object GetGlobal(string _name) { object v; return globals.TryGetValue(_name, out v) ? v : null; }
 	}
 
 	public class Material : Object {
@@ -56,22 +41,12 @@ namespace UnityEngine {
 		public int renderQueue { get { return m_renderQueue; } set { m_renderQueue = value; } }
 
 		public void SetColor(string _name, Color _value) { if (_name == "_Color") { m_color = _value; } properties[_name] = _value; }
-		public Color GetColor(string _name) { return _name == "_Color" ? m_color : get(_name, Color.white); }
 		public void SetTexture(string _name, Texture _value) { if (_name == "_MainTex") { m_mainTexture = _value; } properties[_name] = _value; }
-		public Texture GetTexture(string _name) { return _name == "_MainTex" ? m_mainTexture : get<Texture>(_name, null); }
 		public void SetFloat(string _name, float _value) { properties[_name] = _value; }
-		public float GetFloat(string _name) { return get(_name, 0f); }
 		public void SetVector(string _name, Vector4 _value) { properties[_name] = _value; }
-		public Vector4 GetVector(string _name) { return get(_name, Vector4.zero); }
 		public void SetTextureOffset(string _name, Vector2 _value) { properties[_name + "_Offset"] = _value; }
 		public void SetTextureScale(string _name, Vector2 _value) { properties[_name + "_Scale"] = _value; }
-		public bool HasProperty(string _name) { return true; }
-		private T get<T>(string _name, T _default) { object v; return properties.TryGetValue(_name, out v) && v is T ? (T)v : _default; }
 	}
-
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
 	public class Texture : Object {
 		[SerializeField] protected int m_width = 1;
@@ -79,8 +54,6 @@ namespace UnityEngine {
 		public virtual int width { get { return m_width; } set { m_width = value; } }
 		public virtual int height { get { return m_height; } set { m_height = value; } }
 		public int anisoLevel { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
-		public FilterMode filterMode { get; set; }
 	}
 
 	public class Texture2D : Texture {
@@ -92,7 +65,6 @@ namespace UnityEngine {
 			m_height = _height;
 			m_pixels = new Color[_width * _height];
 		}
-		public Texture2D(int _width, int _height, TextureFormat _format, bool _mipmap) : this(_width, _height) { }
 
 		private Color[] pixels {
 			get {
@@ -107,8 +79,6 @@ namespace UnityEngine {
 		public void SetPixels(Color[] _colors) { Array.Copy(_colors, pixels, Math.Min(_colors.Length, pixels.Length)); }
 		public Color32[] GetPixels32() { return Array.ConvertAll(pixels, (Color _c) => (Color32)_c); }
 		public void SetPixels32(Color32[] _colors) { SetPixels(Array.ConvertAll(_colors, (Color32 _c) => (Color)_c)); }
-		public Color GetPixel(int _x, int _y) { return pixels[Mathf.Clamp(_y, 0, m_height - 1) * m_width + Mathf.Clamp(_x, 0, m_width - 1)]; }
-		public void SetPixel(int _x, int _y, Color _color) { pixels[_y * m_width + _x] = _color; }
 		public bool Resize(int _width, int _height) {
 			m_width = _width;
 			m_height = _height;
@@ -116,17 +86,14 @@ namespace UnityEngine {
 			return true;
 		}
 		public void Apply() { }
-		public void Apply(bool _updateMipmaps) { }
 	}
 
 	public class Mesh : Object {
 		public Vector2[] uv { get; set; } = new Vector2[0];
-		public Vector3[] vertices { get; set; } = new Vector3[0];
 	}
 
 	public class MeshFilter : Component {
 		[SerializeField] private Mesh m_mesh;
-		public Mesh sharedMesh { get { return m_mesh; } set { m_mesh = value; } }
 		public Mesh mesh {
 			get {
 				if (m_mesh == null) {
@@ -144,7 +111,6 @@ namespace UnityEngine {
 		[NonSerialized] private Material m_instance;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
 		public Material sharedMaterial { get { return m_instance ?? m_sharedMaterial; } set { m_sharedMaterial = value; m_instance = null; } }
 		public Material material {
 			get {
@@ -156,19 +122,15 @@ namespace UnityEngine {
 			}
 			set { m_sharedMaterial = value; m_instance = value; }
 		}
-		public Material[] materials { get { return material == null ? new Material[0] : new Material[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
-		public Material[] sharedMaterials { get { return sharedMaterial == null ? new Material[0] : new Material[] { sharedMaterial }; } }
 	}
 
 	public class MeshRenderer : Renderer { }
 
 	public class Camera : Behaviour {
 		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
 		[field: SerializeField] public bool orthographic { get; set; }
 		[field: SerializeField] public float orthographicSize { get; set; } = 5f;
-		public Color backgroundColor { get; set; }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		public static Camera main {
@@ -197,12 +159,10 @@ namespace UnityEngine {
 	public class ParticleSystem : Component {
 		public struct Particle {
 			public Vector3 position { get; set; }
-			public Vector3 velocity { get; set; }
 			public Vector3 axisOfRotation { get; set; }
 			public float rotation { get; set; }
 			public float size { get; set; }
 			public Color32 color { get; set; }
-			public float lifetime { get; set; }
 		}
 
 		[SerializeField] private float m_duration = 1f;
@@ -216,11 +176,8 @@ namespace UnityEngine {
 		public int maxParticles { get; set; } = 1000;
 		public Color startColor { get; set; } = Color.white;
 		public float startLifetime { get { return m_startLifetime; } set { m_startLifetime = value; } }
-		public float duration { get { return m_duration; } }
-		public bool loop { get { return m_loop; } set { m_loop = value; } }
 		public float time { get { return startedAt < 0f ? 0f : Time.time - startedAt; } set { startedAt = Time.time - value; } }
 		public bool isPlaying { get { return startedAt >= 0f && (m_loop || time < m_duration); } }
-		public int particleCount { get { return particles.Length; } }
 
 		internal override void onLiveInternal() {
 			if (m_playOnAwake) {
@@ -229,27 +186,16 @@ namespace UnityEngine {
 		}
 
 		public void Play() { startedAt = Time.time; }
-		public void Play(bool _withChildren) { Play(); }
-		public void Stop() { startedAt = -1f; }
-		public void Pause() { }
-		public void Clear() { particles = new Particle[0]; }
 		public void Emit(int _count) { if (startedAt < 0f) { startedAt = Time.time; } }
 		public bool IsAlive(bool _withChildren) { return startedAt >= 0f && (m_loop || time < m_duration + m_startLifetime); }
-		public bool IsAlive() { return IsAlive(true); }
 		public void SetParticles(Particle[] _particles, int _size) {
 			particles = new Particle[Mathf.Min(_size, _particles.Length)];
 			Array.Copy(_particles, particles, particles.Length);
-		}
-		public int GetParticles(Particle[] _particles) {
-			int n = Mathf.Min(_particles.Length, particles.Length);
-			Array.Copy(particles, _particles, n);
-			return n;
 		}
 	}
 
 	public class Animator : Behaviour {
 		[NonSerialized] private readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
-		public float speed { get; set; } = 1f;
 
 		public static int StringToHash(string _name) {
 			unchecked {
@@ -263,18 +209,12 @@ namespace UnityEngine {
 
 		public void SetBool(int _id, bool _value) { parameters[_id] = _value; }
 		public void SetBool(string _name, bool _value) { SetBool(StringToHash(_name), _value); }
-		public bool GetBool(int _id) { object v; return parameters.TryGetValue(_id, out v) && v is bool && (bool)v; }
-		public bool GetBool(string _name) { return GetBool(StringToHash(_name)); }
 		public void SetFloat(int _id, float _value) { parameters[_id] = _value; }
 		public void SetFloat(string _name, float _value) { SetFloat(StringToHash(_name), _value); }
-		public float GetFloat(int _id) { object v; return parameters.TryGetValue(_id, out v) && v is float ? (float)v : 0f; }
-		public float GetFloat(string _name) { return GetFloat(StringToHash(_name)); }
 		public void SetInteger(int _id, int _value) { parameters[_id] = _value; }
 		public void SetInteger(string _name, int _value) { SetInteger(StringToHash(_name), _value); }
-		public int GetInteger(string _name) { object v; return parameters.TryGetValue(StringToHash(_name), out v) && v is int ? (int)v : 0; }
 		public void SetTrigger(int _id) { parameters[_id] = true; }
 		public void SetTrigger(string _name) { SetTrigger(StringToHash(_name)); }
-		public void ResetTrigger(string _name) { parameters.Remove(StringToHash(_name)); }
 	}
 
 	public class AudioClip : Object {
@@ -296,9 +236,6 @@ namespace UnityEngine {
 		public AudioClip clip { get { return m_clip; } set { m_clip = value; } }
 		public float volume { get { return m_volume; } set { m_volume = Mathf.Clamp01(value); } }
 		public bool loop { get { return m_loop; } set { m_loop = value; } }
-		public float pitch { get; set; } = 1f;
-		public bool mute { get; set; }
-		public bool playOnAwake { get { return m_playOnAwake; } set { m_playOnAwake = value; } }
 
 		public float time {
 			get {
@@ -327,9 +264,7 @@ namespace UnityEngine {
 		}
 
 		public void Stop() { startedAt = -1f; }
-		public void Pause() { startedAt = -1f; }
 		public void PlayOneShot(AudioClip _clip) { played.Add(_clip == null ? "" : _clip.name); }
-		public void PlayOneShot(AudioClip _clip, float _volumeScale) { PlayOneShot(_clip); }
 
 		public static void PlayClipAtPoint(AudioClip _clip, Vector3 _position) { played.Add(_clip == null ? "" : _clip.name); }
 	}

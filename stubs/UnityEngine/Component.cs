@@ -17,24 +17,14 @@ namespace UnityEngine {
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type _type) { return m_gameObject.GetComponent(_type); }
-		public T[] GetComponents<T>() where T : Component { return m_gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool _includeInactive) where T : Component { return m_gameObject.GetComponentsInChildren<T>(_includeInactive); }
 		public T GetComponentInParent<T>() where T : Component { return m_gameObject.GetComponentInParent<T>(); }
-		public void SendMessage(string _methodName) { m_gameObject.SendMessage(_methodName); }
 		public void SendMessage(string _methodName, object _value) { m_gameObject.SendMessage(_methodName, _value); }
-		public void SendMessage(string _methodName, object _value, SendMessageOptions _options) { m_gameObject.SendMessage(_methodName, _value, _options); }
-		public void BroadcastMessage(string _methodName) { m_gameObject.BroadcastMessage(_methodName); }
-		public void BroadcastMessage(string _methodName, object _value, SendMessageOptions _options) { m_gameObject.BroadcastMessage(_methodName, _value, _options); }
-		public bool CompareTag(string _tag) { return m_gameObject.tag == _tag; }
 
 		/// Called when a component that is not a MonoBehaviour joins the live scene.
 		internal virtual void onLiveInternal() { }
@@ -61,8 +51,6 @@ namespace UnityEngine {
 			set { m_LocalRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
 		public Vector3 position {
 			get { return m_parent == null ? m_LocalPosition : m_parent.TransformPoint(m_LocalPosition); }
 			set { m_LocalPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
@@ -81,9 +69,6 @@ namespace UnityEngine {
 			Vector3 p = Quaternion.Inverse(rotation) * (_world - position);
 			return new Vector3(divide(p.x, scale.x), divide(p.y, scale.y), divide(p.z, scale.z));
 		}
-
-		public Vector3 TransformDirection(Vector3 _direction) { return rotation * _direction; }
-		public Vector3 InverseTransformDirection(Vector3 _direction) { return Quaternion.Inverse(rotation) * _direction; }
 
 		private static float divide(float _a, float _b) { return _b == 0f ? 0f : _a / _b; }
 
@@ -189,26 +174,11 @@ namespace UnityEngine {
 			}
 		}
 
-		public void Rotate(float _x, float _y, float _z) { Rotate(new Vector3(_x, _y, _z), Space.Self); }
-
 		public void RotateAround(Vector3 _point, Vector3 _axis, float _angle) {
 			Quaternion r = Quaternion.AngleAxis(_angle, _axis);
 			position = _point + r * (position - _point);
 			rotation = r * rotation;
 		}
-
-		public void Translate(Vector3 _translation, Space _relativeTo = Space.Self) {
-			position += _relativeTo == Space.Self ? TransformDirection(_translation) : _translation;
-		}
-
-		public void LookAt(Vector3 _worldPosition) {
-			Vector3 direction = _worldPosition - position;
-			if (direction.sqrMagnitude > 0f) {
-				rotation = Quaternion.LookRotation(direction);
-			}
-		}
-
-		public void LookAt(Transform _target) { LookAt(_target.position); }
 
 		public IEnumerator GetEnumerator() { return childList.ToArray().GetEnumerator(); }
 	}
@@ -245,8 +215,6 @@ namespace UnityEngine {
 		[NonSerialized] internal bool started;
 		[NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-		public bool useGUILayout { get; set; }
-
 		internal void awakeAndEnable() {
 			if (!awoken) {
 				awoken = true;
@@ -278,8 +246,6 @@ namespace UnityEngine {
 		}
 
 		public void CancelInvoke() { PlayerLoop.cancelInvoke(this, null); }
-		public void CancelInvoke(string _methodName) { PlayerLoop.cancelInvoke(this, _methodName); }
-		public bool IsInvoking(string _methodName) { return PlayerLoop.isInvoking(this, _methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator _routine) {
 			if (m_gameObject == null || !m_gameObject.isLive) {
@@ -311,7 +277,5 @@ namespace UnityEngine {
 				c.stop();
 			}
 		}
-
-		public static void print(object _message) { Debug.Log(_message); }
 	}
 }

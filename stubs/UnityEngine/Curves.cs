@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public enum WrapMode {
-		Default = 0,
 		Once = 1,
 		Clamp = 1,
 		Loop = 2,
@@ -28,7 +27,6 @@ namespace UnityEngine {
 
 	public class AnimationCurve {
 		List<Keyframe> m_keys = new List<Keyframe>();
-		WrapMode m_preWrapMode = WrapMode.ClampForever;
 		WrapMode m_postWrapMode = WrapMode.ClampForever;
 
 		public AnimationCurve() { }
@@ -42,7 +40,6 @@ namespace UnityEngine {
 			}
 		}
 		public int length { get { return m_keys.Count; } }
-		public WrapMode preWrapMode { get { return m_preWrapMode; } set { m_preWrapMode = value; } }
 		public WrapMode postWrapMode { get { return m_postWrapMode; } set { m_postWrapMode = value; } }
 
 		void sortKeys() {
@@ -68,35 +65,12 @@ namespace UnityEngine {
 			return index;
 		}
 
-		public int AddKey(float time, float value) {
-			int index = AddKey(new Keyframe(time, value));
-			if (index < 0) return index;
-			Keyframe k = m_keys[index];
-			float slope = 0f;
-			bool hasPrev = index > 0, hasNext = index < m_keys.Count - 1;
-			if (hasPrev && hasNext) {
-				Keyframe p = m_keys[index - 1], n = m_keys[index + 1];
-				slope = 0.5f * ((k.value - p.value) / (k.time - p.time)) + 0.5f * ((n.value - k.value) / (n.time - k.time));
-			} else if (hasPrev) {
-				Keyframe p = m_keys[index - 1];
-				slope = (k.value - p.value) / (k.time - p.time);
-			} else if (hasNext) {
-				Keyframe n = m_keys[index + 1];
-				slope = (n.value - k.value) / (n.time - k.time);
-			}
-			k.inTangent = slope;
-			k.outTangent = slope;
-			m_keys[index] = k;
-			return index;
-		}
-
 		public float Evaluate(float time) {
 			int count = m_keys.Count;
 			if (count == 0) return 0f;
 			if (count == 1) return m_keys[0].value;
 			float start = m_keys[0].time, end = m_keys[count - 1].time;
-			if (time < start) time = wrapTime(time, start, end, m_preWrapMode);
-			else if (time > end) time = wrapTime(time, start, end, m_postWrapMode);
+			if (time > end) time = wrapTime(time, start, end, m_postWrapMode);
 			if (time <= start) return m_keys[0].value;
 			if (time >= end) return m_keys[count - 1].value;
 			int i = 1;
@@ -125,17 +99,6 @@ namespace UnityEngine {
 			float d = -2f * t3 + 3f * t2;
 			return a * k0.value + b * m0 + c * m1 + d * k1.value;
 		}
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-		}
 	}
 
 	public struct GradientColorKey {
@@ -145,16 +108,8 @@ namespace UnityEngine {
 		public GradientColorKey(Color col, float time) { this.color = col; this.time = time; }
 	}
 
-	public struct GradientAlphaKey {
-		public float alpha;
-		public float time;
-
-		public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
-	}
-
 	public class Gradient {
 		GradientColorKey[] m_colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
-		GradientAlphaKey[] m_alphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
 		public GradientColorKey[] colorKeys {
 			get { return (GradientColorKey[])m_colorKeys.Clone(); }
@@ -162,19 +117,6 @@ namespace UnityEngine {
 				m_colorKeys = value == null ? new GradientColorKey[0] : (GradientColorKey[])value.Clone();
 				Array.Sort(m_colorKeys, (p, q) => p.time.CompareTo(q.time));
 			}
-		}
-
-		public GradientAlphaKey[] alphaKeys {
-			get { return (GradientAlphaKey[])m_alphaKeys.Clone(); }
-			set {
-				m_alphaKeys = value == null ? new GradientAlphaKey[0] : (GradientAlphaKey[])value.Clone();
-				Array.Sort(m_alphaKeys, (p, q) => p.time.CompareTo(q.time));
-			}
-		}
-
-		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys) {
-			this.colorKeys = colorKeys;
-			this.alphaKeys = alphaKeys;
 		}
 
 		public Color Evaluate(float time) {
@@ -192,20 +134,7 @@ namespace UnityEngine {
 					c = span <= 0f ? k1.color : Color.Lerp(k0.color, k1.color, (time - k0.time) / span);
 				}
 			}
-			float alpha = 1f;
-			int m = m_alphaKeys.Length;
-			if (m > 0) {
-				if (time <= m_alphaKeys[0].time) alpha = m_alphaKeys[0].alpha;
-				else if (time >= m_alphaKeys[m - 1].time) alpha = m_alphaKeys[m - 1].alpha;
-				else {
-					int i = 1;
-					while (i < m - 1 && m_alphaKeys[i].time < time) i++;
-					GradientAlphaKey k0 = m_alphaKeys[i - 1], k1 = m_alphaKeys[i];
-					float span = k1.time - k0.time;
-					alpha = span <= 0f ? k1.alpha : Mathf.Lerp(k0.alpha, k1.alpha, (time - k0.time) / span);
-				}
-			}
-			c.a = alpha;
+			c.a = 1f; // Unity's default alpha keys: opaque
 			return c;
 		}
 	}

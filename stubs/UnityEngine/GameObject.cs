@@ -39,7 +39,6 @@ namespace UnityEngine {
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		internal void attachComponent(Component _c) {
 			_c.m_gameObject = this;
@@ -194,7 +193,6 @@ namespace UnityEngine {
 
 		public void SendMessage(string _methodName) { SendMessage(_methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string _methodName, object _value) { SendMessage(_methodName, _value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string _methodName, SendMessageOptions _options) { SendMessage(_methodName, null, _options); }
 
 		public void SendMessage(string _methodName, object _value, SendMessageOptions _options) {
 			if (!isLive) {
@@ -210,18 +208,5 @@ namespace UnityEngine {
 				Debug.LogError("SendMessage " + _methodName + " has no receiver!");
 			}
 		}
-
-		public void BroadcastMessage(string _methodName) { BroadcastMessage(_methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string _methodName, object _value) { BroadcastMessage(_methodName, _value, SendMessageOptions.RequireReceiver); }
-
-		public void BroadcastMessage(string _methodName, object _value, SendMessageOptions _options) {
-			List<GameObject> tree = new List<GameObject>();
-			m_transform.collectTree(tree);
-			foreach (GameObject g in tree) {
-				g.SendMessage(_methodName, _value, SendMessageOptions.DontRequireReceiver);
-			}
-		}
-
-		public bool CompareTag(string _tag) { return tag == _tag; }
 	}
 }

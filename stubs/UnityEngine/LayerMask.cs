@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.LayerMask (not Unity): a layer bit mask with Unity's built-in layer names.
-using System;
 
 namespace UnityEngine {
 	public struct LayerMask {
@@ -12,30 +11,13 @@ namespace UnityEngine {
 
 		int m_Mask;
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
-
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { LayerMask m = new LayerMask(); m.m_Mask = intVal; return m; }
-
-		public static string LayerToName(int layer) {
-			if (layer < 0 || layer >= s_names.Length) return "";
-			return s_names[layer];
-		}
 
 		public static int NameToLayer(string layerName) {
 			if (string.IsNullOrEmpty(layerName)) return -1;
 			for (int i = 0; i < s_names.Length; i++) if (s_names[i] == layerName) return i;
 			return -1;
-		}
-
-		public static int GetMask(params string[] layerNames) {
-			if (layerNames == null) throw new ArgumentNullException("layerNames");
-			int mask = 0;
-			foreach (string n in layerNames) {
-				int layer = NameToLayer(n);
-				if (layer != -1) mask |= 1 << layer;
-			}
-			return mask;
 		}
 	}
 }

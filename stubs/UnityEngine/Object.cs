@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
+	public enum HideFlags { HideInHierarchy = 1, HideAndDontSave = 13 }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
@@ -98,13 +98,6 @@ namespace UnityEngine {
 				return;
 			}
 			Scene.scheduleDestroy(_o);
-		}
-
-		public static void Destroy(Object _o, float _delay) {
-			if (isNull(_o)) {
-				return;
-			}
-			PlayerLoop.addDelayed(Time.time + _delay, () => Destroy(_o));
 		}
 
 		public static void DestroyImmediate(Object _o) {

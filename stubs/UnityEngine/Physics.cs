@@ -21,16 +21,6 @@ namespace UnityEngine {
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
 
-		public bool Contains(Vector3 _point) {
-			Vector3 lo = min, hi = max;
-			return _point.x >= lo.x && _point.x <= hi.x && _point.y >= lo.y && _point.y <= hi.y && _point.z >= lo.z && _point.z <= hi.z;
-		}
-
-		public bool Intersects(Bounds _other) {
-			Vector3 a = min, b = max, c = _other.min, d = _other.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-		}
-
 		public void Encapsulate(Bounds _other) {
 			Vector3 lo = Vector3.Min(min, _other.min), hi = Vector3.Max(max, _other.max);
 			m_Center = (lo + hi) * 0.5f;
@@ -41,8 +31,6 @@ namespace UnityEngine {
 			Vector3 lo = min, hi = max;
 			return new Vector3(Mathf.Clamp(_point.x, lo.x, hi.x), Mathf.Clamp(_point.y, lo.y, hi.y), Mathf.Clamp(_point.z, lo.z, hi.z));
 		}
-
-		public override string ToString() { return "Center: " + m_Center + ", Extents: " + m_Extents; }
 	}
 
 	public class Rigidbody : Component {
@@ -68,9 +56,6 @@ namespace UnityEngine {
 		public Vector3 inertiaTensor { get; set; } = Vector3.one;
 		public Quaternion inertiaTensorRotation { get; set; } = Quaternion.identity;
 		public int solverIterationCount { get; set; } = 6;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-
-		public void MovePosition(Vector3 _position) { transform.position = _position; }
 
 		/// Collected here and applied at the next physics step, as Unity does.
 		public void AddForce(Vector3 _force, ForceMode _mode = ForceMode.Force) {
@@ -139,8 +124,6 @@ namespace UnityEngine {
 
 		public Bounds bounds { get { return worldBounds(); } }
 
-		public Vector3 ClosestPointOnBounds(Vector3 _position) { return bounds.closestPoint(_position); }
-
 		internal virtual Bounds worldBounds() { return new Bounds(transform.position, Vector3.zero); }
 		internal virtual bool isSphere { get { return false; } }
 
@@ -169,7 +152,6 @@ namespace UnityEngine {
 		[SerializeField] private Vector3 m_Center = Vector3.zero;
 		[SerializeField] private Vector3 m_Size = Vector3.one;
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
 
 		internal override Bounds worldBounds() { return worldBox(m_Center, m_Size); }
@@ -184,24 +166,6 @@ namespace UnityEngine {
 
 		internal override Bounds worldBounds() { return new Bounds(transform.TransformPoint(m_Center), Vector3.one * (2f * scaledRadius(m_Radius))); }
 		internal override bool isSphere { get { return true; } }
-	}
-
-	public class CapsuleCollider : Collider {
-		[SerializeField] private Vector3 m_Center = Vector3.zero;
-		[SerializeField] private float m_Radius = 0.5f;
-		[SerializeField] private float m_Height = 2f;
-		[SerializeField] private int m_Direction = 1;
-
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public float radius { get { return m_Radius; } set { m_Radius = value; } }
-		public float height { get { return m_Height; } set { m_Height = value; } }
-		public int direction { get { return m_Direction; } set { m_Direction = value; } }
-
-		internal override Bounds worldBounds() {
-			float d = 2f * m_Radius, length = Mathf.Max(m_Height, d);
-			Vector3 size = new Vector3(m_Direction == 0 ? length : d, m_Direction == 1 ? length : d, m_Direction == 2 ? length : d);
-			return worldBox(m_Center, size);
-		}
 	}
 
 	public struct WheelHit {
@@ -224,7 +188,6 @@ namespace UnityEngine {
 		public float radius { get { return m_Radius; } set { m_Radius = value; } }
 		public float suspensionDistance { get { return m_SuspensionDistance; } set { m_SuspensionDistance = value; } }
 		public float motorTorque { get; set; }
-		public float brakeTorque { get; set; }
 		public bool isGrounded { get { return m_grounded; } }
 
 		public float rpm {
@@ -284,7 +247,6 @@ namespace UnityEngine {
 		public Rigidbody rigidbody { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
 		public Vector3 relativeVelocity { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider.transform; } }
 	}
 
@@ -293,7 +255,6 @@ namespace UnityEngine {
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	/// Queries answer against every enabled collider (triggers too, as in Unity 4; wheels not) of a live

@@ -10,7 +10,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedTime { get; internal set; }
@@ -18,7 +17,6 @@ namespace UnityEngine {
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static int frameCount { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time; } }
 	}
 
 	public class YieldInstruction { }
@@ -98,20 +96,13 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
 	public static class Debug {
 		public static void Log(object _message) { Application.log(LogType.Log, _message); }
-		public static void Log(object _message, Object _context) { Log(_message); }
 		public static void LogWarning(object _message) { Application.log(LogType.Warning, _message); }
-		public static void LogWarning(object _message, Object _context) { LogWarning(_message); }
 		public static void LogError(object _message) { Application.log(LogType.Error, _message); }
-		public static void LogError(object _message, Object _context) { LogError(_message); }
 		public static void LogException(Exception _exception) { Application.log(LogType.Exception, _exception); }
-		public static void DrawLine(Vector3 _start, Vector3 _end, Color _color) { }
-		public static void DrawRay(Vector3 _start, Vector3 _direction, Color _color) { }
-		public static void Break() { }
-		public static bool isDebugBuild { get { return true; } }
 	}
 
 	/// Calls messages by name on components, as Unity does: any access level, declared on the
@@ -304,14 +295,8 @@ namespace UnityEngine {
 			public float repeat;
 		}
 
-		private class Delayed {
-			public float due;
-			public Action action;
-		}
-
 		private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		private static readonly List<Invocation> invocations = new List<Invocation>();
-		private static readonly List<Delayed> delayed = new List<Delayed>();
 		private static float fixedAccumulator;
 
 		/// Raised once per fixed step after FixedUpdate, for the physics stand-in.
@@ -325,14 +310,6 @@ namespace UnityEngine {
 
 		internal static void cancelInvoke(MonoBehaviour _target, string _method) {
 			invocations.RemoveAll((Invocation _i) => _i.target == (object)_target && (_method == null || _i.method == _method));
-		}
-
-		internal static bool isInvoking(MonoBehaviour _target, string _method) {
-			return invocations.Exists((Invocation _i) => _i.target == (object)_target && _i.method == _method);
-		}
-
-		internal static void addDelayed(float _due, Action _action) {
-			delayed.Add(new Delayed { due = _due, action = _action });
 		}
 
 		private static bool runs(MonoBehaviour _b) {
@@ -405,12 +382,6 @@ namespace UnityEngine {
 		}
 
 		private static void runInvocations() {
-			foreach (Delayed d in delayed.ToArray()) {
-				if (Time.time >= d.due) {
-					delayed.Remove(d);
-					d.action();
-				}
-			}
 			foreach (Invocation inv in invocations.ToArray()) {
 				if (Time.time < inv.due || !invocations.Contains(inv)) {
 					continue;
@@ -449,7 +420,6 @@ namespace UnityEngine {
 			Scene.flushDestroyed();
 			behaviours.Clear();
 			invocations.Clear();
-			delayed.Clear();
 			fixedAccumulator = 0f;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;

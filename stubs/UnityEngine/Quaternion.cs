@@ -36,11 +36,6 @@ namespace UnityEngine {
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-		public static float Angle(Quaternion a, Quaternion b) {
-			float d = Math.Abs(Dot(a, b));
-			return (float)(Math.Acos(Math.Min(d, 1f)) * 2.0) * Mathf.Rad2Deg;
-		}
-
 		public static Quaternion Euler(float x, float y, float z) {
 			double hx = x * Math.PI / 360.0, hy = y * Math.PI / 360.0, hz = z * Math.PI / 360.0;
 			double sx = Math.Sin(hx), cx = Math.Cos(hx), sy = Math.Sin(hy), cy = Math.Cos(hy), sz = Math.Sin(hz), cz = Math.Cos(hz);
@@ -151,23 +146,6 @@ namespace UnityEngine {
 			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}
 
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01(t);
-			double d = Dot(a, b);
-			if (d < 0.0) { d = -d; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
-			if (d > 0.9995) return Lerp(a, b, t);
-			double theta = Math.Acos(d), s = Math.Sin(theta);
-			double wa = Math.Sin((1.0 - t) * theta) / s, wb = Math.Sin(t * theta) / s;
-			return normalize(new Quaternion((float)(a.x * wa + b.x * wb), (float)(a.y * wa + b.y * wb),
-				(float)(a.z * wa + b.z * wb), (float)(a.w * wa + b.w * wb)));
-		}
-
 		public override bool Equals(object other) {
 			if (!(other is Quaternion)) return false;
 			Quaternion q = (Quaternion)other;
@@ -175,9 +153,6 @@ namespace UnityEngine {
 		}
 		public override int GetHashCode() {
 			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-		}
-		public override string ToString() {
-			return "(" + Mathf.format(x, "F1") + ", " + Mathf.format(y, "F1") + ", " + Mathf.format(z, "F1") + ", " + Mathf.format(w, "F1") + ")";
 		}
 	}
 }

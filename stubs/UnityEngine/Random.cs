@@ -26,19 +26,5 @@ namespace UnityEngine {
 				return new Vector2((float)(Math.Cos(angle) * r), (float)(Math.Sin(angle) * r));
 			}
 		}
-
-		public static Vector3 onUnitSphere {
-			get {
-				double z = Range(-1f, 1f), angle = value * 2.0 * Math.PI, r = Math.Sqrt(Math.Max(0.0, 1.0 - z * z));
-				return new Vector3((float)(Math.Cos(angle) * r), (float)(Math.Sin(angle) * r), (float)z);
-			}
-		}
-
-		public static Vector3 insideUnitSphere {
-			get {
-				Vector3 p = onUnitSphere;
-				return p * (float)Math.Pow(value, 1.0 / 3.0);
-			}
-		}
 	}
 }
