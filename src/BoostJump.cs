@@ -1,24 +1,12 @@
 /// <summary>
 /// The jump boost: while it is on, the runner may jump once more in the air; landing gives the
-/// air jump back. Off until something turns it on.
+/// air jump back. Nothing in the game turns it on, so there is no air jump.
 /// </summary>
 public static class BoostJump
 {
-	public static bool isActive;
-
-	private static bool airJumpUsed;
-
-	/// <summary>
-	/// True uses up the air jump until resetJump.
-	/// </summary>
 	public static bool canAirJump()
 	{
-		if (!isActive || airJumpUsed)
-		{
-			return false;
-		}
-		airJumpUsed = true;
-		return true;
+		return false;
 	}
 
 	/// <summary>
@@ -26,6 +14,5 @@ public static class BoostJump
 	/// </summary>
 	public static void resetJump()
 	{
-		airJumpUsed = false;
 	}
 }

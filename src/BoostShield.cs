@@ -1,13 +1,11 @@
 /// <summary>
-/// The shield boost: while it is on, a crash bounces the runner back instead of killing it. Off
-/// until something turns it on.
+/// The shield boost: while it is on, a crash bounces the runner back instead of killing it.
+/// Nothing in the game turns it on, so no crash is shielded.
 /// </summary>
 public static class BoostShield
 {
-	public static bool isActive;
-
 	public static bool protectedByShield()
 	{
-		return isActive;
+		return false;
 	}
 }

@@ -1,12 +1,11 @@
 /// <summary>
-/// An amount in one of the game's currencies: coins (StarWallet) or energy.
+/// An amount in one of the game's currencies; costs are given in coins (StarWallet) only.
 /// </summary>
 public class Currency
 {
 	public enum Type
 	{
-		Coins,
-		Energy
+		Coins
 	}
 
 	public Type currencyType;

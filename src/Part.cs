@@ -18,8 +18,6 @@ public class Part : MonoBehaviour
 
 	public SpeedChange speedChange = SpeedChange.none;
 	public float amount;
-	// For multiply: the change is applied as a velocity change instead of an impulse.
-	public bool ignoreMass;
 
 	public static void dispatchSpeedSetEvent(float _speed, object _sender)
 	{
@@ -69,7 +67,7 @@ public class Part : MonoBehaviour
 			case SpeedChange.multiply:
 				if (speedMultiplicationEvent != null)
 				{
-					speedMultiplicationEvent(amount, ignoreMass);
+					speedMultiplicationEvent(amount, false);
 				}
 				break;
 		}
