@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -46,9 +45,7 @@ public class RunJobTests {
 	// Its goal drawn from the level's coin range.
 	[InlineData("#-2   Daily Rush")]
 	public void J11_aDailyLevelBuildsItsSeededTrackWithTheGoalItsInfoPageShows(string _level) {
-		string save = Session.newDataPath();
-		Directory.CreateDirectory(save);
-		File.WriteAllText(Path.Combine(save, "PlayerPrefs.txt"), "i\tIntroShown\t1\ns\tMoves1\tMoves1*1*0*0*0|0\n");
+		string save = CostumeJobTests.saveWith("i\tIntroShown\t1", "s\tMoves1\tMoves1*1*0*0*0|0");
 		string output = Session.play("tap # DAILY\nwait 3\ntap " + _level + "\nwait 1\nshow\ntap PlayButton\nwait 4\n#call trackCoins\n"
 			+ "swipe up\nwait 1\nshow\ntap PauseButton\ntap RestartButton\nwait 4\n#call trackCoins\nquit\n", save, "RunJobTests");
 
