@@ -53,6 +53,8 @@ public class CoinsForAdsCard : MonoBehaviour
 
     private static void rewardAdWatching()
     {
+        // One reward per press: ads closed later without a press give nothing.
+        AdProvider.adClosedEvent -= rewardAdWatching;
         // Adds 3 coins, e.g. 10 becomes 13.
         StarWallet.currentAvailable += REWARD_AMOUNT;
         TempAudioController.playEffect(TempAudioController.effectAudio.coin);

@@ -26,6 +26,12 @@ public class EnergyCountUpdate : MonoBehaviour {
 		}
 	}
 	
+	private void OnDestroy() {
+		Energy.energyUsed -= OnEnergyCountChanged;
+		Energy.energysReset -= onEnergyGained;
+		Game.levelWillExitEvent -= hide;
+	}
+	
 	void hide() {
 		// Cancels any pending punch or hide so they cannot fire after hiding.
 		CancelInvoke();

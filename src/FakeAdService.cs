@@ -35,9 +35,9 @@ public class FakeAdService : AdProvider
 		waitDialog.finishedEvent += hide;
 		waitDialog.cancelledEvent += hide;
 		waitDialog.show("THIS IS AN ADVERT", "Pretend you're watching a video for a few seconds...");
-		// The coroutine handle is not stored in ongoingAd here, so the StopCoroutine calls in show
-		// and hide only act if ongoingAd is set elsewhere.
-		StartCoroutine(adAnimation());
+		// Kept in ongoingAd, so a cancel through hide stops the countdown before it touches the
+		// dropped dialog.
+		ongoingAd = StartCoroutine(adAnimation());
 	}
 	
 	/// <summary>

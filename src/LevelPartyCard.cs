@@ -262,9 +262,10 @@ public class LevelPartyCard : MonoBehaviour
         }
     }
 
-    private void OnDestroy()
+    protected virtual void OnDestroy()
     {
         unlockEffectRequestEvent -= displayUnlockEffects;
+        UIColors.themeChangedEvent -= updateTheme;
         stopColorShuffle();
     }
 

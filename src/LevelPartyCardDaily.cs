@@ -51,13 +51,12 @@ public class LevelPartyCardDaily : LevelPartyCard
         public NewLevelsReminder()
         {
             load();
-            // This object is never unsubscribed, so a handler added on each card Awake stays
-            // attached for the rest of the session.
+            // The card removes this handler again in its OnDestroy.
             LevelData.generatedLevelsChanged -= onNewLevels;
             LevelData.generatedLevelsChanged += onNewLevels;
         }
 
-        private void onNewLevels()
+        public void onNewLevels()
         {
             hasViewedDailyLevels = false;
         }
@@ -79,8 +78,8 @@ public class LevelPartyCardDaily : LevelPartyCard
 
     protected override void Awake()
     {
-        // Both handlers are removed in OnDestroy, which hides the base OnDestroy, so the base
-        // cleanup of the unlock event and the shuffle does not run here.
+        // Both handlers are removed in OnDestroy, which then runs the base cleanup of the unlock
+        // and theme events and the shuffle.
         LevelData.generatedLevelsChanged += onDailyLevelsUpdated;
         MainMenuView.forceReturnFromLevelInfo += reFlash;
 
@@ -205,15 +204,17 @@ public class LevelPartyCardDaily : LevelPartyCard
         return partyCard;
     }
 
-    private void OnDestroy()
+    protected override void OnDestroy()
     {
         if (levelsViewedData != null)
         {
             levelsViewedData.showReminderEvent -= showLevelReminder;
+            LevelData.generatedLevelsChanged -= levelsViewedData.onNewLevels;
         }
 
         LevelData.generatedLevelsChanged -= onDailyLevelsUpdated;
         MainMenuView.forceReturnFromLevelInfo -= reFlash;
+        base.OnDestroy();
     }
 
     private static void cachePrefab()

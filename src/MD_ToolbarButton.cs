@@ -18,8 +18,8 @@ public class MD_ToolbarButton : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		// Removing first keeps a repeated Start from subscribing twice. The event is static, so it
-		// is never cleared here.
+		// Removing first keeps a repeated Start from subscribing twice. The event is static, so
+		// OnDestroy removes the handler again.
 		UIColors.themeChangedEvent -= updateTheme;
 		UIColors.themeChangedEvent += updateTheme;
 		
@@ -32,6 +32,11 @@ public class MD_ToolbarButton : MonoBehaviour {
 		{
 			visualOff();
 		}
+	}
+	
+	void OnDestroy()
+	{
+		UIColors.themeChangedEvent -= updateTheme;
 	}
 	
 	void updateTheme()

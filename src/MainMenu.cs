@@ -124,6 +124,7 @@ public class MainMenu : MonoBehaviour
     {
         // Reset because the flag is static and outlives this object.
         isInitialized = false;
+        GearInventory.initializationCompleteEvent -= continueInit;
         MainMenuView.goToLevelEvent -= waitForFadeToFinish;
         Game.levelWillExitEvent -= returnToMain;
         TransitionPanel.fadeCompleteEvent -= goToGamePhase;

@@ -186,6 +186,7 @@ public class MainMenuView : MonoBehaviour {
         partyMenuShownEvent                         -= hideBackButton;
         LevelParty.partySelectedEvent               -= onPartySelected;
         LevelListItem3.levelSelected                -= onLevelSelected;
+        UIColors.themeChangedEvent                  -= updateTheme;
         goToLevelEvent                              -= hideInfo;
         BackStack.outOfCallbacksEvent               -= quitGame;
         DailyLevels.dailySeedChanged                -= onDailyLevelsChanged;
@@ -401,7 +402,7 @@ public class MainMenuView : MonoBehaviour {
         int levelCount                  = _levels.Count;
         for (int i = 0; i < levelCount; i++) {
             level                       = _levels[i];
-            LevelListItem3 newLevelCard = LevelListItem3.create(level, this.levelGrid.transform, partyScroll);
+            LevelListItem3 newLevelCard = LevelListItem3.create(level, this.levelGrid.transform, levelScroll);
             if (level.generated) {
                 LevelListItem3UpdateDaily updateScript 
                                         = newLevelCard.gameObject.AddComponent<LevelListItem3UpdateDaily>();

@@ -45,6 +45,7 @@ public class MenuSwitcher : MonoBehaviour {
     }
     void OnDestroy() {
         MenuViewButton.pressedEvent -= onButtonPressed;
+        MenuViewSetImmediate.setImmediate -= setImmediate;
     }
     /// <summary>
     /// Switches views at once, without tweens. Selecting the current button does nothing.
@@ -74,7 +75,7 @@ public class MenuSwitcher : MonoBehaviour {
                 iTween.Stop(newButton.menuViewRoot);
 
                 currentButton.menuViewRoot.transform.localPosition = v3rightOut;
-                newButton.menuViewRoot.transform.localPosition = v3middle;
+                newButton.menuViewRoot.transform.localPosition = v3;
         }
         } // end null check
         currentButton = newButton;

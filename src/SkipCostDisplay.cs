@@ -29,6 +29,7 @@ public class SkipCostDisplay : MonoBehaviour {
 				NGUITools.SetActive(coinCostRoot, true);
 				NGUITools.SetActive(energyCostRoot, false);
 			} else {
+				energyCostLabel.text = "-" + _cost.amount.ToString();
 				NGUITools.SetActive(coinCostRoot, false);
 				NGUITools.SetActive(energyCostRoot, true);
 			}

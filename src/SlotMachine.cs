@@ -35,6 +35,11 @@ public class SlotMachine : MonoBehaviour	{
 		onRewarded();
     }
 
+	void OnDestroy(){
+		SlotMachineBox.boxClosed-=onReset;
+		SlotMachineBox.gotNewItem-=onRewarded;
+	}
+
 	void onReset(){
 		textFlash.hide();
 		topLabel.text="Pick a Box";

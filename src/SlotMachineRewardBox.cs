@@ -130,10 +130,12 @@ public class SlotMachineRewardBox : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Snaps back to closed and idle without animation.
+	/// Snaps back to closed and idle without animation; timed steps of an opening still pending
+	/// are cancelled.
 	/// </summary>
 	public void resetAll()
 	{
+		CancelInvoke();
 		resetItems();
 		reset();
 		lid.reset();

@@ -15,6 +15,11 @@ public class StarDisplayUI : MonoBehaviour {
 		StarWallet.amountChangedEvent += updateLabel;
 	}
 	
+	void OnDestroy()
+	{
+		StarWallet.amountChangedEvent -= updateLabel;
+	}
+	
 	void updateLabel()
 	{
 		if(countLabel==null)

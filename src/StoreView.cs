@@ -195,6 +195,7 @@ public class StoreView : MonoBehaviour {
 		
 		Instance.initializeStaticCards();
 		
+		StarWallet.requestShop -= Instance.showFloating;
 		StarWallet.requestShop += Instance.showFloating;
 	}
 	
@@ -236,7 +237,7 @@ public class StoreView : MonoBehaviour {
 	
 	void OnDestroy()
 	{
-		StarWallet.requestShop -= Instance.showFloating;
+		StarWallet.requestShop -= showFloating;
 		MenuViewButton.pressedEvent -= checkMenuButtonPress;
 		ValvorioUnibillStore.productsReadyEvent -= loadProducts;
 		MainMenu.enterMenu -= show;

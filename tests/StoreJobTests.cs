@@ -50,6 +50,12 @@ public class StoreJobTests {
 		return "offer " + _codeAndOffer;
 	}
 
+	/// An ad the ad card did not ask for (the menu's own ad call).
+	private static string otherAd(string _unused) {
+		UnityEngine.Object.FindObjectOfType<MainMenu>().testAd();
+		return "other ad";
+	}
+
 	/// The store cards from top to bottom as the grid laid them out (coin packs by their amount).
 	private static string grid(string _unused) {
 		List<Transform> cards = new List<Transform>();
@@ -137,10 +143,10 @@ public class StoreJobTests {
 	[Fact]
 	public void anAdFromTheAdCardMutesTheAudioThenGivesThreeCoinsAndFullEnergy() {
 		string save = saveWithEnergy(1, 1);
-		string output = play(STORE + "tap CoinsForAdsCard\nprefs\nwait 4\nshow\nprefs\nquit\n", save);
+		string output = play(STORE + "tap CoinsForAdsCard\nprefs\nwait 4\nshow\nprefs\ntap OkButton\n#call otherAd\nwait 4\nshow\nprefs\nquit\n", save);
 		string next = play("wait 2\nshow\nquit\n", save);
 
-		string[] steps = output.Split("> wait 4");
+		string[] steps = output.Split(new[] { "> wait 4", "\nother ad" }, StringSplitOptions.None);
 		Assert.Contains("E = 1", steps[0]);
 		Assert.Contains("musicEnabled = 0\nsfxEnabled = 0", steps[0]);
 		Assert.Contains("ValvorioOneButtonDialogUI/TweenRoot/Title \"AD REWARD\"", steps[1]);
@@ -149,6 +155,9 @@ public class StoreJobTests {
 		Assert.Contains("E = 5", steps[1]);
 		Assert.Contains("Stars = 3", steps[1]);
 		Assert.Contains("musicEnabled = 1\nsfxEnabled = 1", steps[1]);
+		// A later ad that the card did not ask for gives no coins.
+		Assert.Contains("Stars = 3\n", steps[3]);
+		Assert.DoesNotContain("AD REWARD", steps[3]);
 		Assert.Contains("CounterView/Coins/Count \"3\"", next);
 		Assert.DoesNotContain("exception:", output + next);
 	}
