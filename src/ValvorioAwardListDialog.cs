@@ -39,14 +39,13 @@ public class ValvorioAwardListDialog {
             this.dialogUI = ValvorioAwardListDialogUI.create();
             this.dialogUI.setItems(_itemsToList);
             this.dialogUI.setButtonLabel(_buttonText);
+            // Pushed once per opened UI, as a dismissal cancels one.
+            BackStack.addCallback(this.inputHandler);
         }
 
         this.dialogUI.positiveEvent -= inputHandler;
         // Removed before being added, so repeated shows keep a single handler.
         this.dialogUI.positiveEvent += inputHandler;
-
-        // Every show pushes a back callback, while a dismissal cancels only one.
-        BackStack.addCallback(this.inputHandler);
     }
 
     private void optionSelectedHandler(string _button) {

@@ -55,6 +55,8 @@ public class ValvorioCostDialog {
             this.dialogUI.setCostLabel(_costIcon, _costText, _costIconColor, _costTextColor);
             this.dialogUI.setPositiveLabel(_positive);
             this.dialogUI.setNegativeLabel(_negative);
+            // Back behaves like the negative button; pushed once per opened UI.
+            BackStack.addCallback(negativeInputHandler);
         }
 
         this.dialogUI.positiveEvent -= positiveInputHandler;
@@ -65,9 +67,6 @@ public class ValvorioCostDialog {
 
 		// The tween is replayed even when reusing an open dialog.
 		this.dialogUI.tweenIn();
-
-        // Back behaves like the negative button.
-        BackStack.addCallback(negativeInputHandler);
     }
 
     private void optionSelectedHandler(string _button) {

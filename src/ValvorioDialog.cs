@@ -54,6 +54,8 @@ public class ValvorioDialog {
 			this.dialogUI.setDescription(_message);
 			this.dialogUI.setPositiveLabel(_positive);
 			this.dialogUI.setNegativeLabel(_negative);
+			// The back key acts as the negative choice; pushed once per opened UI.
+			BackStack.addCallback(negativeInputHandler);
 		}
 
         this.dialogUI.positiveEvent -= positiveInputHandler;
@@ -64,9 +66,6 @@ public class ValvorioDialog {
 
 		// Replayed on each show, including when the existing UI is reused.
 		this.dialogUI.tweenIn();
-
-        // The back key acts as the negative choice.
-        BackStack.addCallback(negativeInputHandler);
     }
 
     private void optionSelectedHandler(string _button) {

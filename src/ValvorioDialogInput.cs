@@ -46,6 +46,8 @@ public class ValvorioDialogInput {
             this.dialogUI.setDescription(_message);
             this.dialogUI.setPositiveLabel(_positive);
             this.dialogUI.setNegativeLabel(_negative);
+            // Back acts as the negative button; pushed once per opened UI.
+            BackStack.addCallback(negativeInputHandler);
         }
 
         this.dialogUI.positiveEvent -= positiveInputHandler;
@@ -53,9 +55,6 @@ public class ValvorioDialogInput {
 
         this.dialogUI.negativeEvent -= negativeInputHandler;
         this.dialogUI.negativeEvent += negativeInputHandler;
-
-        // Back acts as the negative button.
-        BackStack.addCallback(negativeInputHandler);
     }
 
     private void optionSelectedHandler(string _button) {

@@ -42,6 +42,10 @@ public class ValvorioDialogNote
             this.dialogUI.setTitle( _title );
             this.dialogUI.setDescription( _message );
             this.dialogUI.setButtonLabel( _buttonText );
+
+            // The device back button acts like pressing the button, so back and tap both dismiss
+            // the note. Pushed once per opened UI, as a dismissal pops one.
+            BackStack.addCallback( inputHandler );
         }
 
         // Removing before adding keeps exactly one subscription when show() is called more than
@@ -50,10 +54,6 @@ public class ValvorioDialogNote
         this.dialogUI.positiveEvent += this.inputHandler;
         
         this.dialogUI.tweenIn();
-        
-        // The device back button acts like pressing the button, so back and tap both dismiss the
-        // note.
-        BackStack.addCallback( inputHandler );
     }
 
     private void optionSelectedHandler (string _button)
@@ -63,8 +63,7 @@ public class ValvorioDialogNote
             this.dialogUI.positiveEvent -= this.inputHandler;
         }
         
-        // Pops the back-button callback pushed in showDialog; each show pushes one, so repeated
-        // shows leave extra entries.
+        // Pops the back-button callback pushed in showDialog when the UI was opened.
         BackStack.cancelCurrentCallback();
         confirmationOK();
     }

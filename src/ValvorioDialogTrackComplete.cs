@@ -43,12 +43,12 @@ public class ValvorioDialogTrackComplete
             this.dialogUI.setTitle( _title );
             this.dialogUI.setDescription( _message );
             this.dialogUI.setButtonLabel( _buttonText );
+            // Back button dismisses, just like the OK button; pushed once per opened UI.
+            BackStack.addCallback( inputHandler );
         }
 
         this.dialogUI.positiveEvent -= this.inputHandler;
         this.dialogUI.positiveEvent += this.inputHandler;
-        // Back button dismisses, just like the OK button.
-        BackStack.addCallback( inputHandler );
     }
 
     private void optionSelectedHandler (string _button)

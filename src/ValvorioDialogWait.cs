@@ -44,11 +44,15 @@ public class ValvorioDialogWait
     }
 
     /// <summary>
-    /// Does not pop the back-button callback, so for a cancellable dialog that entry stays on
-    /// BackStack.
+    /// Pops the back-button callback that an open cancellable dialog pushed.
     /// </summary>
     public void finish()
     {
+        if( this.isCancellable && this.dialogUI != null )
+        {
+            BackStack.cancelCurrentCallback();
+        }
+
         closeUIAndEventListeners();
 
         if (this.finishedEvent != null)
@@ -73,6 +77,12 @@ public class ValvorioDialogWait
             this.dialogUI.setTitle( _title );
             this.dialogUI.setDescription( _message );
             this.dialogUI.setButtonLabel( _buttonLabel );
+
+            // Pushed once per opened UI, as a cancel or finish pops one.
+            if( this.isCancellable )
+            {
+                BackStack.addCallback(cancelInputHandler);
+            }
         }
 
         // Only a cancellable wait answers the cancel button and the back button; otherwise the
@@ -81,8 +91,6 @@ public class ValvorioDialogWait
         {
             this.dialogUI.canceledEvent -= cancelInputHandler;
             this.dialogUI.canceledEvent += cancelInputHandler;
-
-            BackStack.addCallback(cancelInputHandler);
         }
         else
         {

@@ -44,8 +44,8 @@ public class ValvorioInputDialogUI : MonoBehaviour
 
     public string getCurrentInput()
     {
-        // Reads the label shown by the input, not a separate value store.
-        return this.inputField.label.text;
+        // The typed value, not the label, which may show placeholder or masked text.
+        return this.inputField.value;
     }
     
     public void setTitle(string _text)

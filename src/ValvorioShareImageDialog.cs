@@ -52,10 +52,10 @@ public class ValvorioShareImageDialog
         if( this.dialogUI == null )
         {
             this.dialogUI = ValvorioShareImageDialogUI.create();
-            // The texture is set only when the UI is first created; a later show() with another
-            // texture keeps the old one.
-            this.dialogUI.setTexture( _texture );
+            // The back button is treated as the negative choice; pushed once per opened UI.
+            BackStack.addCallback(negativeInputHandler);
         }
+        this.dialogUI.setTexture( _texture );
 
         this.dialogUI.positiveEvent -= this.positiveInputHandler;
         this.dialogUI.positiveEvent += this.positiveInputHandler;
@@ -63,9 +63,6 @@ public class ValvorioShareImageDialog
         this.dialogUI.negativeEvent += this.negativeInputHandler;
         
         this.dialogUI.tweenIn();
-
-        // The back button is treated as the negative choice.
-        BackStack.addCallback(negativeInputHandler);
     }
 
     private void optionSelectedHandler (string _button)

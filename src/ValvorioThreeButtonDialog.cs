@@ -86,6 +86,8 @@ public class ValvorioThreeButtonDialog
 			this.dialogUI.setPositiveLabel( _positive );
             this.dialogUI.setNegativeLabel( _negative );
 			this.dialogUI.setCancelLabel( _cancel );
+            // The device back button picks the cancel choice; pushed once per opened UI.
+            BackStack.addCallback(cancelInputHandler);
         }
 
         this.dialogUI.positiveEvent -= this.positiveInputHandler;
@@ -96,9 +98,6 @@ public class ValvorioThreeButtonDialog
         this.dialogUI.cancelEvent += this.cancelInputHandler;
         
         this.dialogUI.tweenIn();
-
-        // The device back button picks the cancel choice.
-        BackStack.addCallback(cancelInputHandler);
     }
 
     private void optionSelectedHandler (string _button)

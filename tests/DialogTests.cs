@@ -36,40 +36,42 @@ public class DialogTests : IDisposable {
 		PlayerLoop.Run(2f);
 	}
 
-	/// Opens one dialog kind with the title "Some title", recording the events it raises.
-	private void open(string _kind) {
+	/// Opens one dialog kind with the title "Some title", recording the events it raises; returns its
+	/// show call, to show the open dialog again.
+	private Action open(string _kind) {
+		Action show = null;
 		switch (_kind) {
 			case "two": {
 				ValvorioDialog d = new ValvorioDialog();
 				d.positiveEvent += () => events.Add("positive");
 				d.negativeEvent += () => events.Add("negative");
-				d.show("Some title", "Message");
+				show = () => d.show("Some title", "Message");
 				break;
 			}
 			case "note": {
 				ValvorioDialogNote d = new ValvorioDialogNote();
 				d.dismissedEvent += () => events.Add("dismissed");
-				d.show("Some title", "Message");
+				show = () => d.show("Some title", "Message");
 				break;
 			}
 			case "input": {
 				ValvorioDialogInput d = new ValvorioDialogInput();
 				d.positiveEvent += (string _text) => events.Add("positive " + _text);
 				d.negativeEvent += () => events.Add("negative");
-				d.show("Some title", "Message");
+				show = () => d.show("Some title", "Message");
 				break;
 			}
 			case "wait": {
 				ValvorioDialogWait d = new ValvorioDialogWait();
 				d.cancelledEvent += () => events.Add("cancelled");
-				d.show("Some title", "Message");
+				show = () => d.show("Some title", "Message");
 				break;
 			}
 			case "cost": {
 				ValvorioCostDialog d = new ValvorioCostDialog();
 				d.positiveEvent += () => events.Add("positive");
 				d.negativeEvent += () => events.Add("negative");
-				d.show("Some title", "Message", "UI-Icon-Coin", "25", Color.white, Color.white);
+				show = () => d.show("Some title", "Message", "UI-Icon-Coin", "25", Color.white, Color.white);
 				break;
 			}
 			case "three": {
@@ -77,30 +79,32 @@ public class DialogTests : IDisposable {
 				d.positiveEvent += () => events.Add("positive");
 				d.negativeEvent += () => events.Add("negative");
 				d.cancelEvent += () => events.Add("cancel");
-				d.show("Some title", "Message");
+				show = () => d.show("Some title", "Message");
 				break;
 			}
 			case "share": {
 				ValvorioShareImageDialog d = new ValvorioShareImageDialog();
 				d.positiveEvent += () => events.Add("positive");
 				d.negativeEvent += () => events.Add("negative");
-				d.show(new Texture2D(4, 4));
+				show = () => d.show(new Texture2D(4, 4));
 				break;
 			}
 			case "award": {
 				ValvorioAwardListDialog d = new ValvorioAwardListDialog();
 				d.dismissedEvent += () => events.Add("dismissed");
-				d.show(new[] { new ValvorioAwardListDialogUI.ItemDefinition("Coins", "+25"), new ValvorioAwardListDialogUI.ItemDefinition("Hat", "NEW") });
+				show = () => d.show(new[] { new ValvorioAwardListDialogUI.ItemDefinition("Coins", "+25"), new ValvorioAwardListDialogUI.ItemDefinition("Hat", "NEW") });
 				break;
 			}
 			case "complete": {
 				ValvorioDialogTrackComplete d = new ValvorioDialogTrackComplete();
 				d.dismissedEvent += () => events.Add("dismissed");
-				d.show("Some title", "Message");
+				show = () => d.show("Some title", "Message");
 				break;
 			}
 		}
+		show();
 		PlayerLoop.Run(0.5f);
+		return show;
 	}
 
 	private static Transform dialog() {
@@ -155,8 +159,18 @@ public class DialogTests : IDisposable {
 	[InlineData("award", "back", "dismissed")]
 	[InlineData("complete", "TweenRoot/OkButton", "dismissed")]
 	[InlineData("complete", "back", "dismissed")]
-	public void aButtonOrTheBackKeyRaisesOneEventAndClosesTheDialog(string _kind, string _press, string _event) {
-		open(_kind);
+	// Shown again while open: still one close, and the back key then reaches the menu.
+	[InlineData("note", "TweenRoot/OkButton", "dismissed", 2)]
+	[InlineData("two", "TweenRoot/PositiveButton", "positive", 2)]
+	[InlineData("input", "back", "negative", 2)]
+	[InlineData("cost", "TweenRoot/NegativeButton", "negative", 2)]
+	[InlineData("complete", "TweenRoot/OkButton", "dismissed", 2)]
+	public void aButtonOrTheBackKeyRaisesOneEventAndClosesTheDialog(string _kind, string _press, string _event, int _shows = 1) {
+		Action show = open(_kind);
+		for (int i = 1; i < _shows; i++) {
+			show();
+			PlayerLoop.Run(0.5f);
+		}
 
 		if (_press == "back") {
 			back();
@@ -173,15 +187,19 @@ public class DialogTests : IDisposable {
 		Assert.Empty(problems);
 	}
 
-	[Fact]
-	public void theInputDialogPassesOnTheTypedText() {
+	[Theory]
+	[InlineData("FREE25", "FREE25")]
+	// An empty field whose label shows the input's placeholder text.
+	[InlineData("", "Enter code")]
+	public void theInputDialogPassesOnTheTypedText(string _typed, string _shown) {
 		open("input");
 
-		dialog().Find("TweenRoot/InputField").GetComponent<UIInput>().value = "FREE25";
+		dialog().Find("TweenRoot/InputField").GetComponent<UIInput>().value = _typed;
+		dialog().Find("TweenRoot/InputField/Label").GetComponent<UILabel>().text = _shown;
 		UICamera.Click(dialog().Find("TweenRoot/PositiveButton").gameObject);
 		PlayerLoop.Run(0.5f);
 
-		Assert.Equal(new List<string> { "positive FREE25" }, events);
+		Assert.Equal(new List<string> { "positive " + _typed }, events);
 		Assert.Equal(0, ValvorioDialogUIRoot.getDialogRoot().childCount);
 	}
 
@@ -254,6 +272,21 @@ public class DialogTests : IDisposable {
 
 		wait.finish();
 		PlayerLoop.Run(0.5f);
+		Assert.Equal(new List<string> { "finished" }, events);
+		Assert.Equal("QUIT GAME", text("TweenRoot/Title"));
+	}
+
+	[Fact]
+	public void aCancellableWaitThatFinishesLeavesTheBackKeyToTheMenu() {
+		ValvorioDialogWait wait = new ValvorioDialogWait();
+		wait.cancelledEvent += () => events.Add("cancelled");
+		wait.finishedEvent += () => events.Add("finished");
+		wait.show("Checking code", "Please wait");
+		PlayerLoop.Run(0.5f);
+		wait.finish();
+		PlayerLoop.Run(0.5f);
+		back();
+
 		Assert.Equal(new List<string> { "finished" }, events);
 		Assert.Equal("QUIT GAME", text("TweenRoot/Title"));
 	}
