@@ -24,7 +24,8 @@ public class ButtonBounce : MonoBehaviour {
 		TweenScale scaleTween = gameObject.GetComponent<TweenScale>();
 		if(scaleTween!=null)
 		{
-			Destroy(scaleTween);
+			// At once, so Begin below adds a fresh tween instead of returning this one.
+			DestroyImmediate(scaleTween);
 		}
 		
 		scaleTween = UITweener.Begin<TweenScale>(gameObject, 0.6f);

@@ -67,7 +67,9 @@ public class MessagePopUp : MonoBehaviour {
 		// The flag is flipped inside each branch, so calls alternate between show and close.
 		if(IsMessageActive)
 		{
-				// Brings the root back from its parked spot before the scale-up.
+				// Brings the root back from its parked spot before the scale-up; a parking still
+				// scheduled by an earlier close is dropped.
+				CancelInvoke();
 				MessageRoot.transform.localPosition = Vector3.zero;
 				IsMessageActive = false;
 			

@@ -11,14 +11,17 @@ public class ModalDimmer : MonoBehaviour {
 
 	public static Action buttonCallBack;
 	public static ModalDimmer Instance;
+	private bool shown;
 
 	void Awake() {
 		Instance = this;
 	}
 
 	void Start() {
-		// Starts hidden; only Show makes it visible.
-		NGUITools.SetActive(this.gameObject, false);
+		// Starts hidden; only Show makes it visible, also when Show ran before this first frame.
+		if (!shown){
+			NGUITools.SetActive(this.gameObject, false);
+		}
 	}
 	public static void Initialize(){
 		// Loads and parents the prefab only when no instance exists; its Awake then sets Instance.
@@ -39,6 +42,7 @@ public class ModalDimmer : MonoBehaviour {
 	/// depth sets the panel draw order. The close button appears only when showButton is true.
 	/// </summary>
 	public static void Show(int depth = 500, bool showButton = false){
+		Instance.shown = true;
 		NGUITools.SetActive(ModalDimmer.Instance.gameObject, true);
 		NGUITools.SetActive(ModalDimmer.Instance.button, showButton);
 		Instance.m_panel.depth = depth;

@@ -35,6 +35,12 @@ public class RecordingShareButton : MonoBehaviour {
 		ValvorioEveryPlay.recordingEnabledChangedEvent += checkRecordingEnabled;
 	}
 
+	void OnDestroy() {
+		ValvorioEveryPlay.statusChangedEvent	-= checkServiceAvailability;
+		ValvorioEveryPlay.recordingStatusChanged-= checkRecordingStatus;
+		ValvorioEveryPlay.recordingEnabledChangedEvent -= checkRecordingEnabled;
+	}
+
 	private void checkServiceAvailability(ValvorioEveryPlay.Status _status) {
 		// Decides from ValvorioEveryPlay.status rather than the argument.
 		if (ValvorioEveryPlay.status == ValvorioEveryPlay.Status.Ready) {

@@ -27,6 +27,10 @@ public class RecordingToggle : MonoBehaviour {
 		ValvorioEveryPlay.statusChangedEvent	+= checkServiceAvailability;
 	}
 
+	void OnDestroy() {
+		ValvorioEveryPlay.statusChangedEvent	-= checkServiceAvailability;
+	}
+
 	private void checkServiceAvailability(ValvorioEveryPlay.Status _status) {
 		// Hidden unless the service is Ready.
 		if (ValvorioEveryPlay.status == ValvorioEveryPlay.Status.Ready) {

@@ -7,6 +7,7 @@ public class TextGradientFlash : MonoBehaviour
 	public float speed = 1f;
 	public Gradient flash;
 	private Color orifginal;
+	private bool flashing = false;
 	private bool alpha = false;
 	private float duration = -1f;
 	private float realTimeElapsed = 0;
@@ -33,13 +34,18 @@ public class TextGradientFlash : MonoBehaviour
 		if(label == null){
 			label = gameObject.GetComponent<UILabel>();
 		}
-		// The colour is captured here so hide can put it back.
-		orifginal = label.color;
+		// The colour is captured here so hide can put it back; a flash already running keeps the
+		// colour it captured.
+		if(!flashing){
+			orifginal = label.color;
+		}
+		flashing = true;
 		this.enabled = true;
 	}
 
 	public void hide(){
 		duration = -1f;
+		flashing = false;
 		label.color = orifginal;
 		this.enabled = false;
 	}

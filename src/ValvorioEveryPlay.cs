@@ -81,14 +81,14 @@ public class ValvorioEveryPlay : MonoBehaviour
 		get { return m_status; }
 		private set
 		{	
-			// Listeners receive the previous status, because the event fires before m_status is
-			// assigned.
-			if( (m_status != value) && (statusChangedEvent != null) )
+			// m_status is assigned before the event fires, so listeners receive the new status.
+			Status previous = m_status;
+			m_status = value;
+
+			if( (previous != value) && (statusChangedEvent != null) )
 			{
 				statusChangedEvent(m_status);
 			}
-			
-			m_status = value;
 		}
 	}
 	
@@ -320,7 +320,8 @@ public class ValvorioEveryPlay : MonoBehaviour
 		
 		private void start()
 		{
-			if(ValvorioEveryPlay.isRecordingEnabled == false)
+			// A disabled recorder (Unavailable) records nothing until enable sets it Ready.
+			if(ValvorioEveryPlay.isRecordingEnabled == false || status == RecordingStatus.Unavailable)
 			{
 				return;
 			}

@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// The gear rules the costume jobs rest on: the gear save, the selection order, the hourly pick and
-/// the slot machine's draw, the version lock of gear sets, and saving around the first frames.
+/// the slot machine's draw, the version lock of gear sets, and saving around the first frames; and
+/// the slot machine's label flash and dimmer.
 [Collection("in-process")]
 public class CostumeRuleTests {
 	private const string ALL_BUT_GOLD = "1^4^3^2^1;5^7^6^5;8^9^10^8;20";
@@ -122,5 +123,30 @@ public class CostumeRuleTests {
 		Assert.DoesNotContain("SlotMachine/Items/Box", parts[2]);
 		Assert.Contains("Costumes/Count \"8/8\"", parts[2]);
 		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
+	public void aLabelFlashShownAgainWhileRunningHidesBackToTheLabelsOwnColour() {
+		UILabel label = new GameObject("TopLabel").AddComponent<UILabel>();
+		label.color = Color.green;
+		TextGradientFlash flash = label.gameObject.AddComponent<TextGradientFlash>();
+		flash.flash = new Gradient { colorKeys = new[] { new GradientColorKey(Color.red, 0f), new GradientColorKey(Color.blue, 1f) } };
+
+		flash.show(false);
+		PlayerLoop.Run(0.25f);
+		flash.show(false);
+		PlayerLoop.Run(0.25f);
+		flash.hide();
+
+		Assert.Equal(Color.green, label.color);
+	}
+
+	[Fact]
+	public void theDimmerShownInTheFrameItIsLoadedStaysShown() {
+		ModalDimmer.Initialize();
+		ModalDimmer.Show(200, false);
+		PlayerLoop.Run(0.1f);
+
+		Assert.True(ModalDimmer.Instance.gameObject.activeSelf);
 	}
 }

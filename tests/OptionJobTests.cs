@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -53,10 +54,20 @@ public class OptionJobTests {
 		Assert.DoesNotContain("exception:", output);
 	}
 
-	[Fact]
-	public void theRecordingButtonsStayHiddenWithoutARecordingService() {
-		string output = Session.play(OPTIONS + "show\nprefs\nquit\n");
+	/// Starts the recording service again, as the menu does, noting what each status listener hears
+	/// and what the service reads at that moment (run inside the session's copy of the game).
+	private static string restartRecording(string _unused) {
+		List<string> heard = new List<string>();
+		ValvorioEveryPlay.statusChangedEvent += (ValvorioEveryPlay.Status _status) => heard.Add(_status + "/" + ValvorioEveryPlay.status);
+		ValvorioEveryPlay.initialize();
+		return "heard: " + string.Join(", ", heard);
+	}
 
+	[Fact]
+	public void theRecordingButtonsStayHiddenWithoutARecordingServiceWhoseListenersHearEachNewStatus() {
+		string output = Session.play(OPTIONS + "show\nprefs\n#call restartRecording\nshow\nquit\n", null, "OptionJobTests");
+
+		Assert.Contains("heard: Initializing/Initializing, NotAvailable/NotAvailable", output);
 		Assert.Contains(GRID + "FacebookButton [button]", output);
 		Assert.DoesNotContain("Recording", output);
 		Assert.DoesNotContain("AllowRecording", output);
