@@ -169,7 +169,8 @@ public class StoreJobTests {
 		string output = play(toLevel + "prefs\nswipe left\nswipe left\nwait 1.1\nshow\nprefs\nquit\n", saveWithEnergy(0, 25));
 
 		Assert.Contains("ValvorioOneButtonDialogUI/TweenRoot/Title \"OUT OF ENERGY\"", empty);
-		Assert.Contains("Description \"Next energy in 4:59\"", empty);
+		// The clock runs on while the session starts: a slow machine may show a second or more less.
+		Assert.Matches("Description \"Next energy in 4:5[0-9]\"", empty);
 		Assert.Contains("E = 0", empty);
 		// Two whole periods have passed: two points back, the level plays, falling off the track spends one.
 		string[] run = output.Split("> swipe left");
