@@ -64,7 +64,7 @@ public class BallCustomizationView : MenuView
 
     public override void hide()
     {
-        if (currentState != ViewState.Customization)
+        if (currentState == ViewState.Customization)
             NGUITools.SetActive(this.ballCustomizationRoot, false);
         else
             NGUITools.SetActive(this.machine.gameObject, false);
@@ -100,7 +100,7 @@ public class BallCustomizationView : MenuView
             this.ballCustomizationRoot.transform.localPosition = Vector3.zero;
             // The inventory may not be ready yet; it is picked up from the init event. The arrow
             // buttons use this field, so they need it set.
-            if (inventory == null)
+            if (!GearInventory.isInitialized)
             {
                 // Removing before adding keeps exactly one subscription across repeated shows.
                 GearInventory.initializationCompleteEvent -= this.getInventory;
@@ -148,6 +148,7 @@ public class BallCustomizationView : MenuView
     {
         GearInventory.initializationCompleteEvent -= this.getInventory;
         inventory = GearInventory.Instance;
+        updateButtons();
     }
 
     void showMachine()
@@ -179,6 +180,8 @@ public class BallCustomizationView : MenuView
     /// </summary>
     void updateButtons()
     {
+        if (!GearInventory.isInitialized)
+            return;
         enableButtons(faceWearButtons, GearInventory.Instance.face.unlocked.Count > 1);
         enableButtons(bodyWearButtons, GearInventory.Instance.ball.unlocked.Count > 1);
         enableButtons(headWearButtons, GearInventory.Instance.head.unlocked.Count > 1);

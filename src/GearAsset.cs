@@ -58,11 +58,11 @@ public class GearAsset : MonoBehaviour
 		{
 			if(name.Contains("BoltsieBody-"))
 			{
-				// Falls back to the prefab name; without the prefix it takes the first 16
-				// characters, which throws if the name is shorter.
+				// Falls back to the prefab name; without the prefix it takes at most the first 16
+				// characters.
 				return name.Replace("BoltsieBody-", string.Empty);
 			}
-			return name.Substring(0, 16);
+			return name.Substring(0, Mathf.Min(16, name.Length));
 		}
 		return displayName;
 	}
@@ -89,7 +89,7 @@ public class GearAsset : MonoBehaviour
 	
 	public static int comparePrefabName(GearAsset _a, GearAsset _b)
 	{
-		return string.Compare(_a.name, _b.name);
+		return string.Compare(_a == null ? null : _a.name, _b == null ? null : _b.name);
 	}
 	
 	[UsedImplicitly]

@@ -49,7 +49,7 @@ public class GearCard : MonoBehaviour
 	/// </summary>
 	void onNewFocus(GearCard _card)
 	{
-		if (_card == this && !isInFocus)
+		if (_card == this)
 		{
 			isInFocus = true;
 		}
@@ -61,7 +61,7 @@ public class GearCard : MonoBehaviour
 	
 	void onNewSelection(GearAsset _selected)
 	{
-		if (_selected == item && !isSelected)
+		if (_selected == item)
 		{
 			isSelected = true;
 		}

@@ -284,6 +284,11 @@ public void load()
 
 public void save()
 {
+	// Before load has restored the saved gear there is nothing of the player's to write.
+	if(!isInitialized)
+	{
+		return;
+	}
 	// Field order head;face;ball must match load; the build number is appended as a fourth field,
 	// which load ignores.
 	string result = head.serializeB15() + SERIALIZATION_SEPARATOR + face.serializeB15() + SERIALIZATION_SEPARATOR + ball.serializeB15();

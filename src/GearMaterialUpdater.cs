@@ -19,9 +19,9 @@ public class GearMaterialUpdater : MonoBehaviour
 	
 	void OnEnable()
 	{
-		// Before the inventory exists, waits for its init event; removing first keeps the handler
+		// Until the inventory has loaded, waits for its init event; removing first keeps the handler
 		// from being added twice across enable cycles.
-		if(GearInventory.Instance == null)
+		if(!GearInventory.isInitialized)
 		{
 			GearInventory.initializationCompleteEvent -= initialize;
 			GearInventory.initializationCompleteEvent += initialize;

@@ -25,7 +25,7 @@ public class GearModelUpdater : MonoBehaviour
 	
 	void OnEnable ()
 	{
-		if (GearInventory.Instance == null)
+		if (!GearInventory.isInitialized)
 		{
 			GearInventory.initializationCompleteEvent -= initialize ;
 			GearInventory.initializationCompleteEvent += initialize ;

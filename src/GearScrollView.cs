@@ -30,6 +30,13 @@ public class GearScrollView : MonoBehaviour
 	/// </summary>
 	public void loadCards ()
 	{
+		// The previous category's cards go first.
+		foreach(Transform oldCard in cardParent.transform)
+		{
+			Destroy(oldCard.gameObject);
+		}
+		centeredCard = null;
+		
 		int totalItems = currentCategory.gear.Count;
 		
 		gearInDisplayOrder = new List<GearAsset>(totalItems);
@@ -115,8 +122,11 @@ public class GearScrollView : MonoBehaviour
 		NGUITools.SetActive(gearListRoot,false);
 		NGUITools.SetActive(paperDollRoot,true);
 		
-		// Throws if no card was centered when the list closes.
-		currentCategory.setAsSelected(centeredCard.item);
+		// With no card centered the selection stays as it was.
+		if(centeredCard != null)
+		{
+			currentCategory.setAsSelected(centeredCard.item);
+		}
 	}
 	
 }

@@ -25,6 +25,7 @@ public class RotateFakeObject : MonoBehaviour {
 
         // Cleared so a repeated Rotate() call waits out the new delay before spinning.
         rotate = false;
+        CancelInvoke();
         Invoke( "enableRotation", 1.5f );
     }
 

@@ -68,6 +68,21 @@ public class CostumeJobTests {
 	}
 
 	[Fact]
+	public void leavingTheCostumeTabTakesItsShownPageOutOfPlay() {
+		string save = saveWith("s\tGearInventory\t1^3^1;5^5;8^8;20");
+		string output = Session.play("wait 2\ntap CostumeTab\nwait 1\ntap LevelsTab\nwait 1\nshow\n"
+			+ "tap CostumeTab\nwait 1\ntap MoreButton\nwait 1\ntap LevelsTab\nwait 1\nshow\ntap CostumeTab\nwait 1\nshow\nquit\n", save);
+
+		string[] parts = output.Split("> show\n");
+		// Left from the customization page, then from the slot machine; back on the tab, the page again.
+		Assert.DoesNotContain("Customization/NextHat", parts[1]);
+		Assert.DoesNotContain("SlotMachine/Items/Box", parts[2]);
+		Assert.Contains(COSTUME + "Customization/NextHat [button]", parts[3]);
+		Assert.DoesNotContain("SlotMachine/Items/Box", parts[3]);
+		Assert.DoesNotContain("exception:", output);
+	}
+
+	[Fact]
 	public void theSlotMachineTakesFiveCoinsForARandomLockedItemAndAsksForCoinsWhenShort() {
 		// Tutorial1 and Tutorial2 (the spike dodged to the left) give 6 coins.
 		string output = Session.play(FINISH_TUTORIAL1 + "tap NextButton\nwait 1\nswipe up\nwait 3\nswipe left\nwait 8\n"

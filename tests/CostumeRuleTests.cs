@@ -14,6 +14,25 @@ public class CostumeRuleTests {
 		PlayerLoop.Reset();
 		// Fresh gear assets: their unlock state lives on the loaded prefabs.
 		Resources.root = Resources.root;
+		// As at a launch: the gear is not loaded yet.
+		typeof(GearInventory).GetProperty("isInitialized").SetValue(null, false);
+	}
+
+	/// The exceptions the game logs while _run runs.
+	private static List<string> exceptionsDuring(System.Action _run) {
+		List<string> logged = new List<string>();
+		Application.LogCallback onLog = (_text, _stack, _type) => {
+			if (_type == LogType.Exception) {
+				logged.Add(_text);
+			}
+		};
+		Application.logMessageReceived += onLog;
+		try {
+			_run();
+		} finally {
+			Application.logMessageReceived -= onLog;
+		}
+		return logged;
 	}
 
 	/// Starts the inventory as MainMenu does and runs the frames its loading takes.
@@ -45,6 +64,55 @@ public class CostumeRuleTests {
 		Assert.Equal("Gold Ball", inventory.ball.currentSelected.displayName);
 		inventory.save();
 		Assert.Equal("3^3^1;6^6^5;11^11^8;20", PlayerPrefs.GetString("GearInventory"));
+	}
+
+	[Theory]
+	// Focus lost while the categories are made (frame 1) or before the save is read back (frame 3).
+	[InlineData("OnApplicationFocus", 1)]
+	[InlineData("OnApplicationFocus", 3)]
+	[InlineData("OnApplicationQuit", 3)]
+	public void leavingTheAppWhileTheGearLoadsKeepsTheSavedGear(string _message, int _frames) {
+		PlayerPrefs.SetString("GearInventory", "3^3^1;6^6^5;11^11^8;20");
+		List<string> problems = exceptionsDuring(() => {
+			GearInventory.initialize();
+			for (int i = 0; i < _frames; i++) {
+				PlayerLoop.Step(1f / 60f);
+			}
+			PlayerLoop.SendApplicationMessage(_message, _message == "OnApplicationFocus" ? (object)false : null);
+		});
+		GearInventory inventory = loadInventory(null);
+
+		Assert.Empty(problems);
+		Assert.Equal("Top Hat", inventory.head.currentSelected.displayName);
+		Assert.Equal("3^3^1;6^6^5;11^11^8;20", PlayerPrefs.GetString("GearInventory"));
+	}
+
+	[Fact]
+	public void theCostumeTabOpenedWhileTheGearLoadsShowsTheSavedCostumeOnceLoaded() {
+		PlayerPrefs.SetString("GearInventory", "3^3^1;5^5;11^11^8;20");
+		// Listens after the boot: a second boot in one process meets game statics left by the first.
+		Object.Instantiate(Resources.Load<GameObject>("MainMenu")).name = "MainMenu";
+		List<string> problems = exceptionsDuring(() => {
+			PlayerLoop.Step(1f / 60f);
+			UICamera.Click(GameObject.Find("CostumeTab"));
+			PlayerLoop.Run(2f);
+		});
+
+		Assert.Empty(problems);
+		Transform page = GameObject.Find("Costume/Customization").transform;
+		Assert.Same(GearInventory.Instance.ball.currentSelected.material, page.Find("Ball").renderer.sharedMaterial);
+		Assert.Equal("Hat-2-TopHat(Clone)", page.Find("Ball/HeadAttach").GetChild(0).name);
+		// Arrows only where more than one item is unlocked: not for the one pair of glasses.
+		Assert.True(page.Find("NextHat").gameObject.activeSelf);
+		Assert.False(page.Find("NextGlasses").gameObject.activeSelf);
+	}
+
+	[Theory]
+	[InlineData("BoltsieBody-Lava", "Lava")]
+	[InlineData("Hat-5-Beanie", "Hat-5-Beanie")]
+	[InlineData("Glasses-9-Star-Shaped", "Glasses-9-Star-S")]
+	public void gearWithoutADisplayNameIsNamedAfterItsPrefab(string _prefab, string _shown) {
+		Assert.Equal(_shown, new GameObject(_prefab).AddComponent<GearAsset>().getSafeDisplayName());
 	}
 
 	[Theory]
