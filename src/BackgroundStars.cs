@@ -105,4 +105,9 @@ public class BackgroundStars : MonoBehaviour {
 		// round.
 		transform.localEulerAngles = Vector3.MoveTowards (transform.localEulerAngles, targetRotation, Time.unscaledDeltaTime * roateSpeed);
 	}
+
+	void OnDestroy()
+	{
+		Game.trackLoaded -= CreatePoints;
+	}
 }

@@ -78,8 +78,8 @@ public class BinaryLevelGen
 		}
 
 		// A trailing gap is dropped and lastZ is wound back, so the finale follows the last
-		// obstacle run directly.
-		if (subs [subs.Count - 1] is EmptyGenerator) {
+		// obstacle run directly. With nothing laid out the finale starts at the input Z.
+		if (subs.Count > 0 && subs [subs.Count - 1] is EmptyGenerator) {
 			lastZ -= ((EmptyGenerator)subs [subs.Count - 1]).spacing;
 			subs.RemoveAt (subs.Count - 1);
 			Debug.Log ("Removing empty at end, new LastZ " + lastZ);

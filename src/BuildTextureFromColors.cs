@@ -60,6 +60,8 @@ public class BuildTextureFromColors : MonoBehaviour {
 	
 	public void resetToMainTex()
 	{
+		// On low quality ApplyColorMask scaled the texture down; the mask's pixels need its full size.
+		finalTex.Resize(_alphaMask.width,_alphaMask.height);
 		finalTex.SetPixels32(alphaMaskColors);
 		finalTex.Apply();
 		

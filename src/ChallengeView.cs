@@ -153,7 +153,7 @@ public class ChallengeView : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
         if (noMoreEffectsEvent != null)
-            noMoreEffectsEvent(VictoryStatus.NoNewMedals);
+            noMoreEffectsEvent(VictoryStatus.HadNewMedals);
     }
 
     /// <summary>

@@ -32,6 +32,10 @@ public class CollisionBox : MonoBehaviour {
 			// Found children are appended to any serialized list, so a child listed both ways
 			// appears twice; AddSubCollider ignores the repeat.
 			subColliders.AddRange(cols);
+		}
+		// Serialized sub colliders are bound whether or not children were searched.
+		if (subColliders != null)
+		{
 			for (int i = 0; i < subColliders.Count; i++)
 			{
 				AddSubCollider(subColliders[i]);

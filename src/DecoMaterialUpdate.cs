@@ -78,5 +78,6 @@ public class DecoMaterialUpdate : MonoBehaviour {
 	{
 		BeatCurves.backBeatEvent -= onBackBeat;
 		BeatCurves.beatEvent -= onBeat;
+		Game.postLevelLoadedEvent -= onTrackLoaded;
 	}
 }

@@ -74,9 +74,8 @@ public class DefaultShapeGenerator : GeneratorObject {
 
 	protected Vector3 getFinalPosition(Vector3 input, Transform parent, Vector3 offset) {
 		
-		// World parent position is assigned as localPosition, so it counts twice unless the parent
-		// sits at the origin.
-		Vector3 position = parent.position + Vector3.forward * input.z + offset;
+		// Local to the parent: instantiateAndParent assigns it as localPosition.
+		Vector3 position = Vector3.forward * input.z + offset;
 		return position;
 	}
 

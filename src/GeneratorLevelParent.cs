@@ -216,8 +216,7 @@ public class GeneratorLevelParent : LevelParent {
 	void createStars() {
 
 		int currentCoinCount = 0;
-		// With no ordinary generators even priority ones are skipped.
-		if (starGenerators.Count <= 0) {
+		if (starGenerators.Count <= 0 && priorityStarGenerators.Count <= 0) {
 			Debug.LogWarning("No StarGenerators in Scene!");
 			return;
 		}

@@ -89,9 +89,12 @@ public class LevelColors : MonoBehaviour
 			}
 			else
 			{
+				RenderSettings.fogColor = textures.defaultRed * 0.2f;
+
 				textureBuilder._SWColor1 = textures.defaultRed;
 				textureBuilder._SWColor2 = textures.defaultGreen;
 				textureBuilder._SWColor3 = textures.defaultBlue;
+				speakerColors = new Color[] { textures.defaultRed, textures.defaultGreen, textures.defaultBlue };
 				
 				textureBuilder.ApplyColorMask();
 			}

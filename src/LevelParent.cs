@@ -100,7 +100,7 @@ public class LevelParent : MonoBehaviour
     private void staticBatch()
     {
         List<GameObject> toBatchList = new List<GameObject>();
-        staticobjectMarker[] staticList = (staticobjectMarker[])FindObjectsOfType(typeof(staticobjectMarker));
+        staticobjectMarker[] staticList = GetComponentsInChildren<staticobjectMarker>();
         foreach(staticobjectMarker so in staticList)
         {
             toBatchList.Add(so.gameObject);

@@ -100,7 +100,8 @@ public class Leveldefinition
 
 				case ChallengeType.ParTime:
 				{
-					if( levelSerializeable.bestTime <= current.floatValue)
+					// A best time of 0 means the level was never finished.
+					if( levelSerializeable.bestTime > 0 && levelSerializeable.bestTime <= current.floatValue)
 					{
 						current.isCompleted = true;
 						levelSerializeable.markChallengeFinished( ChallengeType.ParTime);
@@ -115,7 +116,7 @@ public class Leveldefinition
 					// and 1 otherwise, so later runs can never earn it.
 					if(levelSerializeable.firstAttemptStatus == 0 && !current.isCompleted)
 					{
-						if(LevelPlayData.newTriesTotal == 1)
+						if(LevelPlayData.newTriesTotal == 1 && LevelPlayData.didFinishLevel)
 						{
 							current.isCompleted = true;
 							current.intValue = 2;

@@ -38,6 +38,10 @@ public class PingPongMover : MonoBehaviour {
 	void Start()
 	{
 		origin = transform.position;
+		// A mover without targets moves itself along its own curves.
+		movex = xMovement != null;
+		movey = yMovement != null;
+		movez = zMovement != null;
 		evealueateAtTime(startTime);
 	}
 	

@@ -32,6 +32,23 @@ public class LevelRecordTests {
 	}
 
 	[Fact]
+	public void aFailedFirstTryEarnsNoMedalAndUsesUpTheFirstAttempt() {
+		Leveldefinition level = new Leveldefinition("Level3", null);
+		level.levelSerializeable = new LevelSerializeable("Level3");
+		level.challenges.Add(new StarChallenge(ChallengeType.FirstAttempt, 0));
+		LevelPlayData.didFinishLevel = false;
+		LevelPlayData.newTriesTotal = 1;
+		LevelPlayData.coinsInLevel = 8;
+		LevelPlayData.coinsCollected = 0;
+		Game.exitLevelAction = Game.showNag;
+
+		Assert.Null(level.checkChallenges());
+		Assert.Empty(level.levelSerializeable.completedChallenges);
+		Assert.Equal(1, level.levelSerializeable.firstAttemptStatus);
+		LevelPlayData.newTriesTotal = LevelPlayData.coinsInLevel = 0;
+	}
+
+	[Fact]
 	public void clearingARecordDeletesItsSave() {
 		LevelSerializeable record = new LevelSerializeable("Level2");
 		record.isUnlocked = true;

@@ -147,10 +147,21 @@ public class RunJobTests {
 		Assert.DoesNotContain("exception:", output);
 	}
 
+	private static string effectsStatus;
+
+	/// Hook: how the victory effects last ended, heard from the first call on.
+	private static string victoryEffects(string _) {
+		if (effectsStatus == null) {
+			effectsStatus = "none";
+			ChallengeView.noMoreEffectsEvent += (ChallengeView.VictoryStatus _status) => effectsStatus = _status.ToString();
+		}
+		return "effects " + effectsStatus;
+	}
+
 	[Fact]
 	public void J17_theGoalCompletesTheLevelWithMedalsCoinsAndTheNextLevelOpen() {
-		string output = Session.play("wait 2\ntap IntroPlayButton\nwait 3\nswipe up\nwait 12\nshow\nprefs\n"
-			+ "tap MenuButton\nwait 1\nshow\ntap RewardBox\nwait 4\ntap RewardBox\nwait 2\nshow\nquit\n");
+		string output = Session.play("#call victoryEffects\nwait 2\ntap IntroPlayButton\nwait 3\nswipe up\nwait 12\nshow\nprefs\n"
+			+ "#call victoryEffects\ntap MenuButton\nwait 1\nshow\ntap RewardBox\nwait 4\ntap RewardBox\nwait 2\nshow\nquit\n", null, "RunJobTests");
 
 		string[] shows = output.Split("> show");
 		Assert.Contains("VictoryView/Title \"LEVEL COMPLETE\"", shows[1]);
@@ -161,6 +172,7 @@ public class RunJobTests {
 		Assert.Contains("Stars = 3", shows[1]);
 		Assert.Matches("Tutorial1 = Tutorial1\\*1\\*1\\*1\\*[0-9.]+\\*2\\*1\\*0", shows[1]);
 		Assert.Contains("Tutorial2 = Tutorial2*1*", shows[1]);
+		Assert.Contains("effects HadNewMedals", shows[1]);
 		Assert.Contains("FirstTimeReward/BoxRoot/RewardBox [button]", shows[2]);
 		Assert.Contains("LevelCard/Title \"1-2   Side Step\"", shows[3]);
 		Assert.DoesNotContain("FirstTimeReward", shows[3]);

@@ -3,22 +3,43 @@ using UnityEngine;
 using Xunit;
 
 /// The generated track's length and coins by the daily seed, run in-process on the generator the
-/// daily level measures its coins with.
+/// daily level measures its coins with, and where its pieces land and move.
 [Collection("in-process")]
 public class RunRuleTests {
 	[Theory]
 	// Room for the coin finale: the coins end at the goal, 500.
-	[InlineData(2, 500f, 8)]
+	[InlineData(2, 20f, 500f, 8)]
 	// 50 to 70 units left: one plain gap fills them, no coins.
-	[InlineData(7, 500f, 0)]
+	[InlineData(7, 20f, 500f, 0)]
 	// Under 50 left: the gap is stretched to 50, past 500.
-	[InlineData(3, 503f, 0)]
-	public void theBinaryTrackEndsAtFiveHundredWithCoinsOrAPlainGap(int _seed, float _end, int _coins) {
+	[InlineData(3, 20f, 503f, 0)]
+	// No obstacle run fits: one plain gap of 50.
+	[InlineData(2, 450f, 500f, 0)]
+	// Starting at 500: nothing is added.
+	[InlineData(2, 500f, 500f, 0)]
+	public void theBinaryTrackEndsAtFiveHundredWithCoinsOrAPlainGap(int _seed, float _start, float _end, int _coins) {
 		RandomValvorio.Initialize(_seed);
 		BinaryLevelGen generator = new BinaryLevelGen { obstaclePrefabs = new GameObject[0], coinPrefabs = new GameObject[0] };
 
-		Assert.Equal(_end, generator.generate(new Vector3(0f, 0f, 20f), null).z);
+		Assert.Equal(_end, generator.generate(new Vector3(0f, 0f, _start), null).z);
 		Assert.Equal(_coins, generator.coinCount);
+	}
+
+	[Fact]
+	public void aShapeLandsAtItsPlaceAfterTheGeneratedRootAndAMoverFollowsItsOwnCurve() {
+		PlayerLoop.Reset();
+		GameObject root = new GameObject("generatedObjects");
+		root.transform.position = new Vector3(1.5f, 0f, 10f);
+		DefaultShapeGenerator shape = new GameObject("Block").AddComponent<DefaultShapeGenerator>();
+		shape.prefabTargets = new GameObject[] { new GameObject("Piece") };
+		PingPongMover mover = new GameObject("Mover").AddComponent<PingPongMover>();
+		mover.xMovement = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 2f));
+
+		shape.generate(new Vector3(0f, 0f, 20f), root.transform);
+		PlayerLoop.Run(2f);
+		Assert.Equal(new Vector3(1.5f, 0f, 30f), root.transform.GetChild(0).position);
+		Assert.Equal(2f, mover.transform.position.x);
+		PlayerLoop.Reset();
 	}
 }
 
