@@ -56,7 +56,7 @@ public class BoltsieAnimator : MonoBehaviour
 		speedAnimator = gameObject.GetComponent<LerpAnimationSpeed>();
 
 		// The pregame state only runs when Game is already initialized; otherwise the component
-		// stays disabled here. Note onGameStart may be subscribed twice in that branch.
+		// stays disabled until onGameStart.
 		Game.gameStarted += onGameStart;
 		// Disabled so Update does no speed or state work before the game starts.
 		enabled = false;
@@ -66,6 +66,8 @@ public class BoltsieAnimator : MonoBehaviour
 
 		if (!Game.initialized) 
 		{
+			// Subscribed above already; removing it first keeps a single subscription.
+			Game.gameStarted -= onGameStart;
 			Game.gameStarted += onGameStart;
 		}
 		else 
@@ -90,6 +92,7 @@ public class BoltsieAnimator : MonoBehaviour
 
 		StopAllCoroutines();
 
+		enabled = true;
 		m_animator.SetBool(pregame, false);
 
 	}

@@ -28,6 +28,8 @@ public class CurveAnimator : MonoBehaviour
 		if(animator == null)
 		{
 			animator = target.AddComponent<CurveAnimator>();
+			// Waits for animate; a new component would otherwise run at once.
+			animator.enabled = false;
 		}
 		animator.curve = _curve;
 		animator.doOnEveryFrameAction = _doOnEveryFrame;
@@ -45,14 +47,17 @@ public class CurveAnimator : MonoBehaviour
 		time = 0;
 		enabled = true;
 		
-		// maxTime is set only for clamped or once curves; for looping curves it keeps its previous
-		// value, 0 at first, so the animation ends after one frame.
+		// Clamped or once curves end at their last key; looping curves run until disabled.
 		if(curve.postWrapMode == WrapMode.Once || 
 		   curve.postWrapMode == WrapMode.ClampForever ||
 		   curve.postWrapMode == WrapMode.Clamp)
 		{
 			Keyframe lastFrame = curve.keys[curve.length - 1];
 			maxTime = lastFrame.time;
+		}
+		else
+		{
+			maxTime = float.PositiveInfinity;
 		}
 	}
 	

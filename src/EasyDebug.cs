@@ -34,9 +34,8 @@ public class EasyDebug : MonoBehaviour
 		{
 			_message += _item.ToString() + "\n";
 		}
-		// Trims the trailing newline; an empty array leaves an empty string, and Substring(0, -1)
-		// then throws.
-		_message = _message.Substring (0, _message.Length - 1);
+		// Trims the trailing newline; an empty array logs an empty string.
+		_message = _message.Substring (0, Mathf.Max (0, _message.Length - 1));
 		UnityEngine.Debug.Log (_message);
 	}
 
@@ -48,8 +47,8 @@ public class EasyDebug : MonoBehaviour
 		{
 			_message += _item.ToString() + "\n";
 		}
-		// Same trim as printArray, so an empty list throws here.
-		_message = _message.Substring (0, _message.Length - 1);
+		// Same trim as printArray.
+		_message = _message.Substring (0, Mathf.Max (0, _message.Length - 1));
 		UnityEngine.Debug.Log (_message);
 	}
 
@@ -62,8 +61,8 @@ public class EasyDebug : MonoBehaviour
 			// Each entry prints as "key: value"; a null key or value throws on ToString.
 			_message += _item.Key.ToString() + DEFAULT_CHAR + " " + _item.Value.ToString () + "\n";
 		}
-		// An empty dictionary throws here for the same reason as the other print helpers.
-		_message = _message.Substring (0, _message.Length - 1);
+		// Same trim as the other print helpers.
+		_message = _message.Substring (0, Mathf.Max (0, _message.Length - 1));
 		UnityEngine.Debug.Log (_message);
 	}
 

@@ -11,12 +11,11 @@ public static class ResourcesHelper {
 //--Static Loaders--//
     /** Loads a Resource of a specific type from a specified resource path. **/
     public static T Load<T>(string _resourcePath) where T : UnityEngine.Object {
-        // Returns null when nothing of type T exists at the path; the conversion below then
-        // receives null.
+        // Returns null when nothing of type T exists at the path; the cast below then passes the
+        // null on.
         UnityEngine.Object loadedObject = Resources.Load(_resourcePath, typeof(T));
-        // Convert.ChangeType only succeeds here because the loaded object already is a T; it never
-        // converts between Unity types.
-        T convertedObject = (T)Convert.ChangeType(loadedObject, typeof(T));
+        // The load is filtered by T, so the object already is a T (or a subclass of it).
+        T convertedObject = (T)loadedObject;
         return convertedObject;
     }
 

@@ -44,9 +44,9 @@ public class TimeFreeze : MonoBehaviour
             started();
         }
 
-        // StopCoroutine given a new iterator does not halt the running one, so an earlier restore
-        // timer can still end the slow early.
-        Instance.StopCoroutine(Instance.restoreNormalTimeCoroutine());
+        // An earlier restore timer (the only coroutine here) is stopped, so each call slows for
+        // the full 0.5 s.
+        Instance.StopAllCoroutines();
         Instance.StartCoroutine(Instance.restoreNormalTimeCoroutine());
     }
 

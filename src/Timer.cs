@@ -100,9 +100,10 @@ public class Timer : MonoBehaviour {
         paused = false;
         running = false;
 
-        // Removing before adding keeps a single subscription.
+        // Only a globally pauseable timer joins the global pause; removing first keeps a single
+        // subscription.
         globalPauseEvent -= this.pause;
-        globalPauseEvent += this.pause;
+        if (m_globallyPauseable) globalPauseEvent += this.pause;
     }
 
     public void Update() {
@@ -181,15 +182,15 @@ public class Timer : MonoBehaviour {
 		globalPauseEvent 	-= this.pause;
 		globalResumeEvent 	-= this.resume;
 		// Removed before being added, so a second pause leaves a single resume handler.
-		globalResumeEvent 	+= this.resume;
+		if (m_globallyPauseable) globalResumeEvent 	+= this.resume;
         paused = true;
     }
     /** Resume the timer from wherever it was last paused. **/
     public void resume() {
 		globalResumeEvent 	-= this.resume;
 		globalPauseEvent 	-= this.pause;
-		// Removed before being added, so the timer is subscribed only to pause again.
-		globalPauseEvent	+= this.pause;
+		// Removed before being added, so a pauseable timer is subscribed only to pause again.
+		if (m_globallyPauseable) globalPauseEvent	+= this.pause;
         paused = false;
     }
     /** Destroys the timer. Useful for clearing instances that keep being recreated. **/

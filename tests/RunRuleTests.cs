@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -74,5 +76,92 @@ public class RunSessionRuleTests {
 		// The finish and, on a day whose coins all lie in the centre lane, the coins; never the first attempt.
 		Assert.Matches("Daily1 = Daily1\\*1\\*\\d+\\*1\\*[0-9.]+(\\*1)?\\*0\\|1\n", output);
 		Assert.DoesNotContain("exception:", output);
+	}
+}
+
+/// The shared helpers the run rests on, run in-process: timers under the game's pause, the slow
+/// motion, curve animations, typed resource loads and the print helpers.
+[Collection("in-process")]
+public class RunHelperRuleTests : IDisposable {
+	public RunHelperRuleTests() {
+		PlayerLoop.Reset();
+	}
+
+	public void Dispose() {
+		PlayerLoop.Reset();
+	}
+
+	[Fact]
+	public void theGlobalPauseHoldsOnlyTheTimersMarkedPauseable() {
+		string fired = "";
+		Timer plain = Timer.create();
+		plain.setTimer(0.5f, () => fired += "plain ");
+		Timer pausedByHand = Timer.create();
+		pausedByHand.pause();
+		pausedByHand.resume();
+		pausedByHand.setTimer(0.5f, () => fired += "byHand ");
+		Timer pauseable = Timer.create();
+		pauseable.globallyPauseable = true;
+		pauseable.setTimer(0.5f, () => fired += "pauseable ");
+
+		Timer.globalPause();
+		PlayerLoop.Run(1f);
+		Assert.Equal("plain byHand ", fired);
+		Timer.globalResume();
+		PlayerLoop.Run(1f);
+		Assert.Equal("plain byHand pauseable ", fired);
+	}
+
+	[Fact]
+	public void aSecondSlowDownLastsItsFullHalfSecond() {
+		new GameObject("TimeFreeze").AddComponent<TimeFreeze>();
+
+		// Each second of play is 0.3 s of slowed time.
+		TimeFreeze.slowTime();
+		PlayerLoop.Run(1f);
+		TimeFreeze.slowTime();
+		PlayerLoop.Run(1f);
+		Assert.Equal(0.3f, Time.timeScale);
+		PlayerLoop.Run(1f);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void aCurveAnimatorWaitsForAnimateAndALoopingCurveKeepsRunning() {
+		GameObject target = new GameObject("Animated");
+		int frames = 0;
+		int completions = 0;
+		CurveAnimator animator = CurveAnimator.create(target, new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f)), (float _v) => frames++);
+		animator.animationComplete += () => completions++;
+		PlayerLoop.Run(1f);
+		Assert.Equal(0, frames + completions);
+
+		AnimationCurve loop = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f));
+		loop.postWrapMode = WrapMode.Loop;
+		CurveAnimator.create(target, loop, (float _v) => frames++, true);
+		PlayerLoop.Run(1f);
+		Assert.Equal(60, frames);
+		Assert.Equal(0, completions);
+	}
+
+	[Fact]
+	public void aTypedLoadReturnsAnAssetOfASubclass() {
+		Assert.IsType<Texture2D>(ResourcesHelper.Load<Texture>("Textures/MaskRGB"));
+	}
+
+	[Fact]
+	public void thePrintHelpersLogAnEmptyCollectionAsAnEmptyLine() {
+		List<string> logged = new List<string>();
+		Application.LogCallback keep = (string _text, string _stack, LogType _type) => logged.Add(_text);
+		Application.logMessageReceived += keep;
+		try {
+			EasyDebug.printArray(new int[0]);
+			EasyDebug.printList(new List<int>());
+			EasyDebug.printDictionary(new Dictionary<object, object>());
+			EasyDebug.printList(new List<int> { 1, 2 });
+		} finally {
+			Application.logMessageReceived -= keep;
+		}
+		Assert.Equal(new[] { "", "", "", "1\n2" }, logged);
 	}
 }
