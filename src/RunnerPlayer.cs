@@ -540,6 +540,7 @@ public class RunnerPlayer : MonoBehaviour {
 
         Game.trackComplete -= onTrackComplete;
         Game.gameStarted -= onStartGame;
+        DeathCondition.deathConditionTriggered -= onDie;
 
         zPosition = 0f;
     }

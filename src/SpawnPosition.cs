@@ -101,6 +101,8 @@ public class SpawnPosition : MonoBehaviour
         MainMenu.enterMenu -= destroyInstance;
         Game.trackComplete -= onTrackComplere;
         Game.cleanRestartEvent -= resetPosition;
+        Game.directLevelChangeEvent -= clearOnLevelSkip;
+        LevelSkip.skipConfirmedEvent -= destroyInstance;
 
         hasSpawnBeenMoved = false;
 

@@ -181,6 +181,7 @@ public class TempAudioController : MonoBehaviour
 		PauseView.viewShownEvent += fadeGameOut;
 		PauseView.restartSelectedEvent+=gameFadeIn;
 		GamePause.resuming.onEnterEvent+=gameFadeIn;
+		VictoryView.retryChosenEvent+=ontrackReset;
 		EnergyView.menuChosenEvent+=fadeGameOut;
 		FailView.menuChosenEvent += fadeGameOut;
 		Game.trackRestartEvent+=ontrackReset;
@@ -225,6 +226,7 @@ public class TempAudioController : MonoBehaviour
 		PauseView.viewShownEvent -= fadeGameOut;
 		PauseView.restartSelectedEvent-=gameFadeIn;
 		GamePause.resuming.onEnterEvent-=gameFadeIn;
+		VictoryView.retryChosenEvent-=ontrackReset;
 		FailView.menuChosenEvent -= fadeGameOut;
 		Game.trackRestartEvent-=ontrackReset;
 		Game.trackComplete-=onTrackComplete;
@@ -234,7 +236,7 @@ public class TempAudioController : MonoBehaviour
 	}
 
 	void enterGame(){
-		if(musicEnabled){
+		if(sfxEnabled){
 			// Index 15 is gamestart in effectAudio.
 			AudioClip playHorn = effectClips[15];
 			AudioSource.PlayClipAtPoint(playHorn, new Vector3 (0, 0, 0));
@@ -251,10 +253,11 @@ public class TempAudioController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only when the level-end music is active: restarts the game loop and fades the end music out
-	/// over 1.6 s.
+	/// Drops a level-end effect still waiting; only when the level-end music is active: restarts the
+	/// game loop and fades the end music out over 1.6 s.
 	/// </summary>
 	void ontrackReset(){
+		CancelInvoke("endEffect");
 		if(fadeEnd){	
 			if(gameLoop.running)gameLoop.stop();
 			if(setBpmEvent!=null){
@@ -305,6 +308,7 @@ public class TempAudioController : MonoBehaviour
 	}
 	
 	void fadeGameOut(){
+		CancelInvoke("endEffect");
 		if(fadeEnd){
 			StopAllCoroutines();
 			StartCoroutine(fadeAudioSourceOut(levelEndSource,1));
@@ -344,7 +348,8 @@ public class TempAudioController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The end music follows endEffectDelay (1.2 s) later, while the game loop fades over 0.5 s.
+	/// The end music follows endEffectDelay (1.2 s) later, while the game loop fades over 0.5 s; a
+	/// retry or leaving the level before then cancels it.
 	/// </summary>
 	void onTrackComplete(float _t){
 		Invoke("endEffect",endEffectDelay);
@@ -362,15 +367,16 @@ public class TempAudioController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The amount removed grows each frame, so the fade speeds up; the volume stops at or below 0.
+	/// Fades linearly from the current volume to 0 over _fadeOutTime; time runs from 0 to 1.
 	/// </summary>
 	IEnumerator fadeAudioSourceOut(AudioSource _source,float _fadeOutTime){
 		fadeEnd=false;
 		if(_source.isPlaying){
 			float step=1/_fadeOutTime;
 			float time=0;
+			float from=_source.volume;
 			while(_source.volume>0){
-				_source.volume-=time;
+				_source.volume=from*(1-time);
 				time+=Time.deltaTime*step;
 				yield return null;
 			}
@@ -390,7 +396,7 @@ public class TempAudioController : MonoBehaviour
 		float step=_to/_fadeOutTime;
 		float time=0;
 		while(_source.volume<_to){
-			_source.volume+=time;
+			_source.volume=Mathf.Min(time,_to);
 			time+=Time.deltaTime*step;
 			yield return null;
 		}

@@ -6,6 +6,7 @@ public class TrailerSong : MonoBehaviour
     public AudioSource source;
     public AudioSource clipSource;
     public float startTime;
+    private bool musicWasEnabled;
 
     void Start()
     {
@@ -19,7 +20,8 @@ public class TrailerSong : MonoBehaviour
         }
         transform.position = Vector3.zero;
         Game.gameStarted += onGameStarted;
-        // Game music is muted while the trailer plays and re-enabled in OnDestroy.
+        // Game music is muted while the trailer plays; OnDestroy turns it back on if it was on.
+        musicWasEnabled = TempAudioController.musicEnabled;
         TempAudioController.disableMusic();
         Game.trackComplete += onTrackComplete;
         TrailerTrigger.effectTriggeredEvent += onSlowdownTrigger;
@@ -67,13 +69,14 @@ public class TrailerSong : MonoBehaviour
     {
         if (_source.isPlaying)
         {
-            // Step is the rate per second, e.g. 0.5 s fade gives 2; the amount subtracted each
-            // frame grows, so the fade speeds up.
+            // Step is the rate per second, e.g. 0.5 s fade gives 2; time runs from 0 to 1, taking
+            // the volume linearly to 0.
             float step = 1f / _fadeOutTime;
             float time = 0f;
+            float from = _source.volume;
             while (_source.volume > 0f)
             {
-                _source.volume -= time;
+                _source.volume = from * (1f - time);
                 time += Time.deltaTime * step;
                 yield return null;
             }
@@ -90,7 +93,7 @@ public class TrailerSong : MonoBehaviour
         // object.
         Game.gameStarted -= onGameStarted;
         BoltsieAnimator.forceMoonWalk = false;
-        TempAudioController.enableMusic();
+        if (musicWasEnabled) TempAudioController.enableMusic();
         Game.trackComplete -= onTrackComplete;
         TrailerTrigger.effectTriggeredEvent -= onSlowdownTrigger;
     }

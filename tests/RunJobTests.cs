@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -173,6 +175,30 @@ public class RunJobTests {
 
 		Assert.Contains("VictoryView/Title \"LEVEL COMPLETE\"", output.Split("> tap RetryButton")[1]);
 		Assert.Contains("Tutorial1 = Tutorial1*1*2*2*", output);
+	}
+
+	/// Hook: whether the level-end music plays.
+	private static string endMusic(string _) {
+		TempAudioController audio = Object.FindObjectOfType<TempAudioController>();
+		foreach (AudioSource source in audio.gameObject.GetComponents<AudioSource>()) {
+			if (source.loop && source.clip == audio.trackCompleteMusic) {
+				return "end music " + (source.isPlaying ? "playing" : "stopped");
+			}
+		}
+		return "no end music";
+	}
+
+	[Theory]
+	// Retried or left before the end music's 1.2 s delay: it never starts.
+	[InlineData("wait 6\ntap RetryButton\n", "stopped")]
+	[InlineData("wait 6\ntap MenuButton\n", "stopped")]
+	// Retried while it plays: it fades out for the new run.
+	[InlineData("wait 8\n#call endMusic\ntap RetryButton\n", "playing stopped")]
+	public void J17_theLevelEndMusicStopsWhenTheLevelIsRetriedOrLeft(string _leave, string _endMusic) {
+		string output = Session.play("wait 2\ntap IntroPlayButton\nwait 3\nswipe up\n" + _leave + "wait 3\n#call endMusic\nquit\n", null, "RunJobTests");
+
+		Assert.Equal(_endMusic, string.Join(" ", Regex.Matches(output, "end music (\\w+)").Select((Match _m) => _m.Groups[1].Value)));
+		Assert.DoesNotContain("exception:", output);
 	}
 
 	[Fact]

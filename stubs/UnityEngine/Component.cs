@@ -247,6 +247,8 @@ namespace UnityEngine {
 
 		public void CancelInvoke() { PlayerLoop.cancelInvoke(this, null); }
 
+		public void CancelInvoke(string _methodName) { PlayerLoop.cancelInvoke(this, _methodName); }
+
 		public Coroutine StartCoroutine(IEnumerator _routine) {
 			if (m_gameObject == null || !m_gameObject.isLive) {
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
