@@ -135,19 +135,19 @@ public class LevelListItem3 : MonoBehaviour {
     }
 
     /// <summary>
-    /// Restores the saved color and title. OnDisable calls it because disabling an object stops its
-    /// coroutines before they can restore the color themselves.
+    /// Stops a running shuffle and restores the saved color and title. OnDisable calls it because
+    /// disabling an object stops its coroutines before they can restore the color themselves.
     /// </summary>
     void stopColorShuffle() {
         if (colorShuffleTask != null) {
             StopCoroutine(colorShuffleTask);
             colorShuffleTask = null;
-        }
-        if (background != null) {
-            background.color = myColor;
-        }
-        if (titleLabel != null) {
-            titleLabel.text = definition.trackInPartyTitle;
+            if (background != null) {
+                background.color = myColor;
+            }
+            if (titleLabel != null) {
+                titleLabel.text = definition.trackInPartyTitle;
+            }
         }
     }
 

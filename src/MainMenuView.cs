@@ -318,10 +318,9 @@ public class MainMenuView : MonoBehaviour {
         if (goToLevelEvent != null) { goToLevelEvent(); }
     }
     public void UI_playButtonPress() {
-        // Without energy, hideInfo and goToLevelEvent are skipped, so the view stays on level
-        // info.
+        // Without energy, goToLevelEvent (which hides the info) is skipped, so the view stays on
+        // level info.
         if (Energy.hasEnergy()) {
-            hideInfo();
             if (goToLevelEvent != null) { goToLevelEvent(); }
         } else {
             Energy.dispatchOutOfEnergy();

@@ -119,7 +119,7 @@ public class ValvorioBatch : MonoBehaviour
 				ValvorioProduct.UnlockPack product = new ValvorioProduct.UnlockPack();
 				product.featureToUnlock = ValvorioProduct.UnlockPack.Feature.UnlimitedPlay;
 				product.completePurchase(false);
-
+				resultMessage = DEFAULT_TOAST_MEGA_PARTY;
 			}
 		}
 		
@@ -140,8 +140,7 @@ public class ValvorioBatch : MonoBehaviour
 			}
 		}
 		
-		// The offer's own dialogmessage wins over the coin text. An offer that only has features
-		// and no message shows no dialog.
+		// The offer's own dialogmessage wins over the coin and mega party texts.
 		if(needsDialog)
 		{
 			ValvorioDialogNote dialog = new ValvorioDialogNote("UI-Icon-Check");

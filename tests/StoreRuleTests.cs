@@ -60,14 +60,15 @@ public class StoreRuleTests {
 	}
 
 	[Theory]
-	[InlineData("megaparty", "GameVersion = 1", "DialogRoot")]
-	[InlineData("coins 20 Gift! Enjoy", "Title \"GIFT!\"\nMainMenu/UIRoot/DialogRoot/ValvorioOneButtonDialogUI/TweenRoot/Description \"Enjoy\"", "GameVersion")]
-	public void aRedeemedOfferGivesMegaPartyQuietlyOrShowsItsOwnMessage(string _offer, string _expected, string _absent) {
+	[InlineData("megaparty", "Title \"CONGRATULATIONS!\"\nMainMenu/UIRoot/DialogRoot/ValvorioOneButtonDialogUI/TweenRoot/Description \"FREE MEGA PARTY UNLOCKED\"", "GameVersion = 1", "Stars")]
+	[InlineData("coins 20 Gift! Enjoy", "Title \"GIFT!\"\nMainMenu/UIRoot/DialogRoot/ValvorioOneButtonDialogUI/TweenRoot/Description \"Enjoy\"", "Stars = 20", "GameVersion")]
+	public void aRedeemedOfferGivesMegaPartyWithItsNoteOrShowsItsOwnMessage(string _offer, string _dialog, string _saved, string _absent) {
 		string output = StoreJobTests.play("wait 2\ntap StoreTab\nwait 1\n#call offer CODE " + _offer + "\ntap RedeemCodeCard\nwait 1\ntype CODE\n"
 			+ "tap PositiveButton\nwait 1\nshow\nprefs\nquit\n");
 
 		string after = output.Split("> tap PositiveButton")[1];
-		Assert.Contains(_expected, after);
+		Assert.Contains(_dialog, after);
+		Assert.Contains(_saved, after);
 		Assert.DoesNotContain(_absent, after);
 		Assert.DoesNotContain("exception:", output);
 	}
