@@ -42,11 +42,11 @@ public class CoinPackCard : ValvorioProductCard
         var preferred = obj.GetComponent<PreferredSortingPosition>();
         // Fixed sort slots for the 125, 275 and 3200 coin packs; other amounts keep the prefab's
         // value.
-        if (_pack.coinAmount == 125)
+        if (_pack.coinAmount == ValvorioProduct.CoinPack.VALUE_PACK1)
             preferred.valueInt = 3;
-        if (_pack.coinAmount == 275)
+        if (_pack.coinAmount == ValvorioProduct.CoinPack.VALUE_PACK2)
             preferred.valueInt = 2;
-        if (_pack.coinAmount == 3200)
+        if (_pack.coinAmount == ValvorioProduct.CoinPack.VALUE_PACK3)
             preferred.valueInt = 1;
 
         return card;
