@@ -46,17 +46,17 @@ RandomValvorio.DebugRangeSetting debugMode = RandomValvorio.DebugRangeSetting.Ra
 		if (_endMargin) { ++optionalEdgeMarginsCount; }
 		// Pieces shorter than 10 units keep only a tenth of the count that fits, e.g. 100 / 5 = 20
 		// pieces becomes 2.
-		int _numberOfPrefabs = Mathf.FloorToInt(_length / this.length);
+		int maxNumberOfPrefabs = Mathf.FloorToInt(_length / this.length);
 		if (this.length < 10f) {
-			_numberOfPrefabs = Mathf.FloorToInt(0.1f * _numberOfPrefabs);
+			maxNumberOfPrefabs = Mathf.FloorToInt(0.1f * maxNumberOfPrefabs);
 		}
 
 		// The lower bound is 47% of the maximum but at least 1, e.g. a maximum of 10 gives 4.
-		int halfedNumberOfPrefabs = Mathf.Max(1,Mathf.FloorToInt((float)_numberOfPrefabs * 0.47f));
+		int halfedNumberOfPrefabs = Mathf.Max(1,Mathf.FloorToInt((float)maxNumberOfPrefabs * 0.47f));
 
 		// determine how many prefabs
 
-		int numberOfPrefabs = RandomValvorio.Range(halfedNumberOfPrefabs,_numberOfPrefabs + 1,debugMode);
+		int numberOfPrefabs = RandomValvorio.Range(halfedNumberOfPrefabs,maxNumberOfPrefabs + 1,debugMode);
 		float remainingLengthWithPrefabs = _length - ((float)numberOfPrefabs * this.length);
 		// Gaps are the spaces between pieces plus one per margin, e.g. 3 pieces with both margins
 		// give 4 gaps.
