@@ -52,12 +52,12 @@ RandomValvorio.DebugRangeSetting debugMode = RandomValvorio.DebugRangeSetting.Ra
 		}
 
 		// The lower bound is 47% of the maximum but at least 1, e.g. a maximum of 10 gives 4.
-		int halfedNumberOfPrefabs = Mathf.Max(1,Mathf.FloorToInt((float)maxNumberOfPrefabs * 0.47f));
+		int halfedNumberOfPrefabs = Mathf.Max(1,Mathf.FloorToInt(maxNumberOfPrefabs * 0.47f));
 
 		// determine how many prefabs
 
 		int numberOfPrefabs = RandomValvorio.Range(halfedNumberOfPrefabs,maxNumberOfPrefabs + 1,debugMode);
-		float remainingLengthWithPrefabs = _length - ((float)numberOfPrefabs * this.length);
+		float remainingLengthWithPrefabs = _length - (numberOfPrefabs * this.length);
 		// Gaps are the spaces between pieces plus one per margin, e.g. 3 pieces with both margins
 		// give 4 gaps.
 		int tilesWithPrefabs = numberOfPrefabs - 1 + optionalEdgeMarginsCount;
