@@ -1,133 +1,192 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Gathers collisions from itself and its sub colliders and raises BoxCollided at most once per
-/// coolDown seconds, only for objects on targetLayer.
+/// A coin on the track (trigger collider on layer 20). The runner takes it by touching it, or
+/// RunnerPlayer takes it with manualTrigger when it overlaps the spawn. A taken coin hides its
+/// renderers and colliders and raises pickupEvent once.
+/// Coins taken before the last checkpoint stay taken after a death when the run restarts from a
+/// boost checkpoint, the others come back, as LevelPlayData counts them. A clean restart, a
+/// finished track or leaving the level brings every coin back. Taken coins are remembered by
+/// position, so this also holds when the track is rebuilt after a death.
 /// </summary>
-public class CollisionBox : MonoBehaviour {
-	
-	public event System.Action<Collision> BoxCollided;
-	
-	[SerializeField]
-	private System.Collections.Generic.List<CollisionBoxCollider> subColliders = null;
-	
-	private float lastHit = 0;
-	
-	[SerializeField]
-	public float coolDown;
+public class Coin : MonoBehaviour
+{
+	public static event System.Action pickupEvent;
 
-	public bool findSubcollidersOnAwake = false;
+	// Positions of the coins taken since the last clean start, in the order they were taken.
+	private static List<Vector3> takenPositions = new List<Vector3>();
+	// How many of takenPositions were taken before the last checkpoint.
+	private static int keptCount;
+	private static bool hooked;
 
-	[SerializeField] private int targetLayer = 28;
+	private const float samePositionDistance = 0.1f;
 
-	void Awake()
+	private bool taken;
+
+	private void Awake()
 	{
-		if (findSubcollidersOnAwake)
-		{
-			CollisionBoxCollider[] cols = this.gameObject.GetComponentsInChildren<CollisionBoxCollider>();
-			if (subColliders == null)
-			{
-				subColliders = new System.Collections.Generic.List<CollisionBoxCollider>();
-			}
-			// Found children are appended to any serialized list, so a child listed both ways
-			// appears twice; AddSubCollider ignores the repeat.
-			subColliders.AddRange(cols);
-		}
-		// Serialized sub colliders are bound whether or not children were searched.
-		if (subColliders != null)
-		{
-			for (int i = 0; i < subColliders.Count; i++)
-			{
-				AddSubCollider(subColliders[i]);
-			}
-		}
+		hookStaticEvents();
+
+		Game.trackRestartEvent += onTrackRestart;
+		Game.cleanRestartEvent += showAgain;
 	}
 
-	public void AddSubCollider(CollisionBoxCollider _c)
+	private void Start()
 	{
-		// A collider already bound to another box keeps that box.
-		if (_c.m_box == null)
+		// A coin of a rebuilt track that was already taken before the checkpoint stays hidden.
+		if (isTakenPosition(transform.position))
 		{
-			_c.m_box = this;
+			hide();
 		}
 	}
 
-	public bool isInTargetLayer(GameObject go) {
-		return go.layer == targetLayer;
-	}
-
-	public void OnCollisionEnter(Collision _c)
+	private void OnDestroy()
 	{
-		// With lastHit at 0 the first hit after coolDown seconds of play passes; ClearCooldDown
-		// restores this.
-		if (Time.time > this.lastHit + coolDown && isInTargetLayer(_c.collider.gameObject)) 
-		{
-			lastHit = Time.time;
-			
-			dispatchEvent(_c);
-		}
+		Game.trackRestartEvent -= onTrackRestart;
+		Game.cleanRestartEvent -= showAgain;
 	}
 
-	public void ClearCooldDown() {
-		lastHit = 0;
-	}
-
-	private void dispatchEvent(Collision _c)
+	private void OnTriggerEnter(Collider _other)
 	{
-		if (BoxCollided != null)
+		if (_other.GetComponentInParent<RunnerPlayer>() != null)
 		{
-			BoxCollided(_c);
+			pickUp();
 		}
 	}
-}
 
-public class CollisionBoxCollider : MonoBehaviour {
-	
-	public CollisionBox m_box;
-	
-	void OnCollisionEnter(Collision _c)
+	public void manualTrigger()
 	{
-		if (m_box != null)
+		pickUp();
+	}
+
+	private void pickUp()
+	{
+		if (taken)
 		{
-			m_box.OnCollisionEnter(_c);
+			return;
+		}
+		takenPositions.Add(transform.position);
+		hide();
+
+		TempAudioController.playEffect(TempAudioController.effectAudio.coin);
+
+		if (pickupEvent != null)
+		{
+			pickupEvent();
 		}
 	}
-}
 
-public class CollisionBoxEventListener : MonoBehaviour {
-	public CollisionBox m_box;
-	// Use this for initialization
-	void Start () {
-		setBox(m_box);
+	private void hide()
+	{
+		taken = true;
+		setVisible(false);
 	}
-	
+
+	private void showAgain()
+	{
+		taken = false;
+		setVisible(true);
+	}
+
+	private void setVisible(bool _visible)
+	{
+		foreach (Renderer r in GetComponentsInChildren<Renderer>(true))
+		{
+			r.enabled = _visible;
+		}
+		foreach (Collider c in GetComponentsInChildren<Collider>(true))
+		{
+			c.enabled = _visible;
+		}
+	}
+
 	/// <summary>
-	/// A null box is ignored and leaves the current subscription in place.
+	/// The static handlers run before any coin's own, since the first coin adds them before its
+	/// instance handlers.
 	/// </summary>
-	public virtual void setBox(CollisionBox _box)
+	private static void hookStaticEvents()
 	{
-		if (_box != null)
+		if (hooked)
 		{
-			if (m_box != null) 
+			return;
+		}
+		hooked = true;
+
+		Checkpoint.triggerCheckPointEvent += onCheckpoint;
+		DeathCondition.deathConditionTriggered += onDeath;
+		Game.trackRestartEvent += onRestartAfterDeath;
+		Game.cleanRestartEvent += forgetTaken;
+		Game.trackComplete += onTrackComplete;
+		Game.levelWillExitEvent += forgetTaken;
+	}
+
+	private static void onCheckpoint()
+	{
+		keptCount = takenPositions.Count;
+	}
+
+	private static void onDeath(DeathCondition.DeathStyle _style)
+	{
+		rollBackToCheckpoint();
+	}
+
+	/// <summary>
+	/// Only a restart from a boost checkpoint keeps the coins taken before it; otherwise the run
+	/// starts over with none, as LevelPlayData.onGameStart does.
+	/// </summary>
+	private static void onRestartAfterDeath()
+	{
+		if (BoostCheckPoint.isActive)
+		{
+			rollBackToCheckpoint();
+		}
+		else
+		{
+			forgetTaken();
+		}
+	}
+
+	private static void rollBackToCheckpoint()
+	{
+		if (takenPositions.Count > keptCount)
+		{
+			takenPositions.RemoveRange(keptCount, takenPositions.Count - keptCount);
+		}
+	}
+
+	private static void onTrackComplete(float _time)
+	{
+		forgetTaken();
+	}
+
+	private static void forgetTaken()
+	{
+		takenPositions.Clear();
+		keptCount = 0;
+	}
+
+	private static bool isTakenPosition(Vector3 _position)
+	{
+		foreach (Vector3 p in takenPositions)
+		{
+			if ((p - _position).sqrMagnitude < samePositionDistance * samePositionDistance)
 			{
-				// Unsubscribes from the old box so a listener never hears two boxes.
-				m_box.BoxCollided -= this.OnCollosionBoxCollided;
+				return true;
 			}
-			
-			_box.BoxCollided += this.OnCollosionBoxCollided;
-			m_box = _box;
 		}
+		return false;
 	}
-	
-	public virtual void OnDestroy()
+
+	private void onTrackRestart()
 	{
-		if (m_box != null)
+		if (isTakenPosition(transform.position))
 		{
-			m_box.BoxCollided -= this.OnCollosionBoxCollided;
+			hide();
 		}
-	}
-	
-	public virtual void OnCollosionBoxCollided(Collision _c)
-	{
+		else
+		{
+			showAgain();
+		}
 	}
 }
