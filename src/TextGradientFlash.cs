@@ -6,7 +6,7 @@ public class TextGradientFlash : MonoBehaviour
 	private float elapsed = 0f;
 	public float speed = 1f;
 	public Gradient flash;
-	private Color orifginal;
+	private Color original;
 	private bool flashing = false;
 	private bool alpha = false;
 	private float duration = -1f;
@@ -37,7 +37,7 @@ public class TextGradientFlash : MonoBehaviour
 		// The colour is captured here so hide can put it back; a flash already running keeps the
 		// colour it captured.
 		if(!flashing){
-			orifginal = label.color;
+			original = label.color;
 		}
 		flashing = true;
 		this.enabled = true;
@@ -46,7 +46,7 @@ public class TextGradientFlash : MonoBehaviour
 	public void hide(){
 		duration = -1f;
 		flashing = false;
-		label.color = orifginal;
+		label.color = original;
 		this.enabled = false;
 	}
 	
