@@ -209,13 +209,11 @@ public class ChallengeView : MonoBehaviour
 
         if (LevelPlayData.recentMedals != null && LevelPlayData.recentMedals.Count > 0)
         {
-            var delay = 1.5f;
-            this.ongoingShowCoinsEarned = this.StartCoroutine(this.rewardCoins(delay));
+            this.ongoingShowCoinsEarned = this.StartCoroutine(this.rewardCoins(1.5f));
         }
         else
         {
-            var delay = 1.5f;
-            this.effectsOverDelayCoroutine = this.StartCoroutine(this.noMoreEffectsEventDelayed(delay));
+            this.effectsOverDelayCoroutine = this.StartCoroutine(this.noMoreEffectsEventDelayed(1.5f));
         }
         grid.Reposition();
     }
