@@ -30,7 +30,7 @@ public class DisplaySize {
         // 640 gives 854 by 640.
         widthInt = Mathf.CeilToInt(Screen.width * ratio);
         heightInt = Mathf.CeilToInt(Screen.height * ratio);
-        width = (float)widthInt;
-        height = (float)heightInt;
+        width = widthInt;
+        height = heightInt;
     }
 }

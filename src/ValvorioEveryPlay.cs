@@ -197,7 +197,7 @@ public class ValvorioEveryPlay : MonoBehaviour
 			m_isRecordingEnabled = value;
 			
 			// Stored as 1 or 0, and read back as enabled only when greater than 0.
-			PlayerPrefs.SetInt(KEY_IS_RECORDING_ENABLED, ( (bool) value) ? 1 : 0);
+			PlayerPrefs.SetInt(KEY_IS_RECORDING_ENABLED, value ? 1 : 0);
 			
 			if(recordingEnabledChangedEvent != null)
 			{
