@@ -93,9 +93,9 @@ public class BinaryLevelGen
 		// long, so the track may run past 500.
 		if (lengthLeft > 0 && lengthLeft <= 70) {
 			EmptyGenerator final = new EmptyGenerator ();
-			float maxlength = 50;
-			if (lengthLeft < maxlength) {
-				final.spacing = maxlength;
+			float minLength = 50;
+			if (lengthLeft < minLength) {
+				final.spacing = minLength;
 			} else {
 				final.spacing = lengthLeft;
 			}

@@ -50,9 +50,9 @@ public class CoinSubGenerator : GeneratorPrime.SubGenerator {
 
 		int count = prefabs.Length;
 		// Every coin but the first is preceded by a spacing gap, and each takes one unit.
-		for (int iff = obstacleCount; iff > 0; iff--)
+		for (int i = obstacleCount; i > 0; i--)
 		{
-			if (iff < obstacleCount)
+			if (i < obstacleCount)
 			{
 				lastZ += spacing;
 			}

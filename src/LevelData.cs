@@ -81,14 +81,14 @@ public class LevelData : MonoBehaviour
 		int max = levels.Count;
 		{
 			LevelSerializeable current;
-			int i = max - 1;
+			int lastIndex = max - 1;
 			for (int j = 0; j < max; j++) {
 				current = levels[j].levelSerializeable;
 				if (current.isUnlocked == false) {
 					break;
 				} else {
 					// The last level has no successor, so it is never counted.
-					if (j != i) {
+					if (j != lastIndex) {
 						LevelSerializeable next = levels[j+1].levelSerializeable;
 						if (next.isUnlocked) {
 							if (current.finishedTotal < 1) {
@@ -364,8 +364,8 @@ public class LevelData : MonoBehaviour
 			if (string.IsNullOrEmpty(partyComponent.displayName)) {
 				// Uses the text after the first space. With no space, IndexOf gives -1 and the
 				// whole name is kept.
-				int dotIndex = partyComponent.name.IndexOf (' ');
-				string substring = partyComponent.name.Substring (dotIndex + 1);
+				int spaceIndex = partyComponent.name.IndexOf (' ');
+				string substring = partyComponent.name.Substring (spaceIndex + 1);
 				partyComponent.displayName = substring;
 			}
 			partyComponent.displayName = partyComponent.displayName.ToUpper ();

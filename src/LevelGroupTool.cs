@@ -21,15 +21,15 @@ public static class LevelGroupTool
         {
             cacheValues();
         }
-        int lgl = values.Length;
-        int lglr = lgl - 1;
-        LevelGroup lg;
-        for (int j = lglr; j > -1; j--)
+        int count = values.Length;
+        int lastIndex = count - 1;
+        LevelGroup group;
+        for (int j = lastIndex; j > -1; j--)
         {
-            lg = values[j];
-            if (_currentValue == lg)
+            group = values[j];
+            if (_currentValue == group)
             {
-                if (j < lglr)
+                if (j < lastIndex)
                 {
                     return values[j + 1];
                 }

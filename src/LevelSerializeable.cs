@@ -110,14 +110,14 @@ public class LevelSerializeable
 		// A record without '|' leaves firstAttemptStatus unchanged.
 		string[] splits = _serialized.Split(DESERIALIZE_SEPARATOR2);
 		// Needs at least five '*' fields, or the indexing below throws.
-		string[] splits1 = splits[0].Split( DESERIALIZE_SEPARATOR);
-		int totalCount = splits1.Length;
+		string[] fields = splits[0].Split( DESERIALIZE_SEPARATOR);
+		int totalCount = fields.Length;
 		// The stored name replaces the key name.
-		prefabName = splits1[0];
-		isUnlocked = SerializationHelper.intAsBool( int.Parse( splits1[1]));
-		triesTotal = int.Parse( splits1[2]);
-		finishedTotal = int.Parse( splits1[3]);
-		bestTime  = float.Parse( splits1[4]);
+		prefabName = fields[0];
+		isUnlocked = SerializationHelper.intAsBool( int.Parse( fields[1]));
+		triesTotal = int.Parse( fields[2]);
+		finishedTotal = int.Parse( fields[3]);
+		bestTime  = float.Parse( fields[4]);
 		
 		string current;
 		// Fields from index 5 onward are challenge ints. Repeated values are dropped.
@@ -125,7 +125,7 @@ public class LevelSerializeable
 		List<ChallengeType> tempList = new List<ChallengeType>(3);
 		for( ; completedStartIndex < totalCount; completedStartIndex++)
 		{
-			current = splits1[completedStartIndex];
+			current = fields[completedStartIndex];
 			int currentResult = int.Parse( current);
 			ChallengeType resultType = (ChallengeType)currentResult;
 			if( tempList.Contains( resultType) == false)

@@ -63,13 +63,13 @@ public class ObstacleGenerator : GeneratorPrime.SubGenerator
 				lastZ += spacing;
 			}
 			if (_doInstantiate == true) {
-				GameObject safeReference = 
+				GameObject prefab = 
 					prefabs[RandomValvorio.Range(0, prefabSelectCount)];
 				
 				// X is forced to 0 and the prefab's own Y and rotation are kept.
-				Vector3 pos = new Vector3 (0f, safeReference.transform.position.y, lastZ);
+				Vector3 pos = new Vector3 (0f, prefab.transform.position.y, lastZ);
 
-				GameObject o = (GameObject)GameObject.Instantiate (safeReference, pos, safeReference.transform.rotation);
+				GameObject o = (GameObject)GameObject.Instantiate (prefab, pos, prefab.transform.rotation);
 				o.transform.parent = _generatedObjectParent;
 			}
 			lastZ += 1;
