@@ -252,7 +252,7 @@ public class LevelPlayData
     {
         if (coinsInLevel == 0)
         {
-            Coin[] coins = (Coin[])UnityEngine.Object.FindObjectsOfType<Coin>();
+            Coin[] coins = UnityEngine.Object.FindObjectsOfType<Coin>();
             coinsInLevel = coins.Length;
         }
     }

@@ -50,7 +50,7 @@ public class MultiLevel : Level
 				loadStateChangedHandler( loadState, loadMax);
 			}
 
-			GameObject nextLevel = (GameObject)ResourcesHelper.LoadAndInstantiate( string.Concat("Levels/", levels[loadIndex]), position, Quaternion.identity);
+			GameObject nextLevel = ResourcesHelper.LoadAndInstantiate( string.Concat("Levels/", levels[loadIndex]), position, Quaternion.identity);
 			loadTarget = nextLevel.GetComponent<Level>();
 			nextLevel.transform.parent = transform;
 			loadTarget.loadCompleteAction = onComplete;
