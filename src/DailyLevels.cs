@@ -91,8 +91,7 @@ public class DailyLevels : MonoBehaviour {
 	int getSeed() {
 		TimeSpan diff = DateTime.Now - origin;
 		// Whole intervals since origin: 36 hours gives 2160/1440 = 1.
-		int newSeed = (int)diff.TotalMinutes / (int)updateInterval.TotalMinutes;
-		return newSeed;
+		return (int)diff.TotalMinutes / (int)updateInterval.TotalMinutes;
 	}
 
 	bool shouldUpdate() {

@@ -75,8 +75,7 @@ public class DefaultShapeGenerator : GeneratorObject {
 	protected Vector3 getFinalPosition(Vector3 input, Transform parent, Vector3 offset) {
 		
 		// Local to the parent: instantiateAndParent assigns it as localPosition.
-		Vector3 position = Vector3.forward * input.z + offset;
-		return position;
+		return Vector3.forward * input.z + offset;
 	}
 
 	protected Vector3 applyPositionOffset(Vector3 offset) {

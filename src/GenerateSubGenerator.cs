@@ -10,7 +10,6 @@ public class GenerateSubGenerator : GeneratorObject {
 		// Picks one child at random; its output is returned unchanged.
 		current = subGenerators[RandomValvorio.Range(0, subGenerators.Length)];
 		
-		Vector3 result = current.generate(input, parent);
-		return result;
+		return current.generate(input, parent);
 	}
 }

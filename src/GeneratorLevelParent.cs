@@ -256,7 +256,6 @@ public class GeneratorLevelParent : LevelParent {
 	}
 
 	public override float getLength() {
-		float length = lengthOfLevel;
-		return length;
+		return lengthOfLevel;
 	}
 }

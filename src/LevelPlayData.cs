@@ -260,7 +260,6 @@ public class LevelPlayData
     public static int getPlayTimeInMilliseconds()
     {
         // Rounded up, e.g. 1.2341 s becomes 1235 ms.
-        int milliseconds = Mathf.CeilToInt(playTime * 1000);
-        return milliseconds;
+        return Mathf.CeilToInt(playTime * 1000);
     }
 }
