@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// The costume jobs (J19–J23) played through the host.
+/// The costume jobs played through the host.
 public class CostumeJobTests {
 	/// First launch: the intro's play button starts Tutorial1, which finishes by just rolling.
 	private const string FINISH_TUTORIAL1 = "wait 2\ntap IntroPlayButton\nwait 1\nswipe up\nwait 8\n";

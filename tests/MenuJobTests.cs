@@ -6,7 +6,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// The menu jobs J1–J9 played through the host from the start, some on a save written before launch.
+/// The menu jobs played through the host from the start, some on a save written before launch.
 public class MenuJobTests {
 	/// A save folder holding these PlayerPrefs lines ("i"/"s" kind, key, value).
 	private static string saveWith(params string[] _lines) {

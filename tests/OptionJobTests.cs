@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// The options page's jobs (J31–J34) played through the host.
+/// The options page's jobs played through the host.
 public class OptionJobTests {
 	private const string OPTIONS = "wait 2\ntap OptionsTab\nwait 1\n";
 	private const string GRID = "MainMenu/UIRoot/Options/Scroll/Grid/";

@@ -5,7 +5,7 @@ using Object = UnityEngine.Object;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// The playing jobs J10-J18 through the host, as a player does them.
+/// The playing jobs through the host, as a player does them.
 public class RunJobTests {
 	/// First launch: the intro's play button goes straight into Tutorial1, which rolls to its goal.
 	public const string ROLL_TUTORIAL1 = "wait 2\ntap IntroPlayButton\nwait 3\nswipe up\nwait 8\n";
@@ -18,7 +18,7 @@ public class RunJobTests {
 		+ "tap MenuButton\nwait 1\ntap RewardBox\nwait 4\ntap RewardBox\nwait 2\n";
 
 	[Fact]
-	public void J10_aLevelChosenInTheMenuIsBuiltAndPlayedToItsGoal() {
+	public void aLevelChosenInTheMenuIsBuiltAndPlayedToItsGoal() {
 		string save = Session.newDataPath();
 		Session.play(ROLL_TUTORIAL1 + "quit\n", save);
 		string output = Session.play("wait 2\ntap 1. INTRO\nwait 1\ntap 1-2   Side Step\nwait 1\ntap PlayButton\nwait 3\n"
@@ -46,7 +46,7 @@ public class RunJobTests {
 	[InlineData("#-1   Daily Groove")]
 	// Its goal drawn from the level's coin range.
 	[InlineData("#-2   Daily Rush")]
-	public void J11_aDailyLevelBuildsItsSeededTrackWithTheGoalItsInfoPageShows(string _level) {
+	public void aDailyLevelBuildsItsSeededTrackWithTheGoalItsInfoPageShows(string _level) {
 		string save = CostumeJobTests.saveWith("i\tIntroShown\t1", "s\tMoves1\tMoves1*1*0*0*0|0");
 		string output = Session.play("tap # DAILY\nwait 3\ntap " + _level + "\nwait 1\nshow\ntap PlayButton\nwait 4\n#call trackCoins\n"
 			+ "swipe up\nwait 1\nshow\ntap PauseButton\ntap RestartButton\nwait 4\n#call trackCoins\nquit\n", save, "RunJobTests");
@@ -65,7 +65,7 @@ public class RunJobTests {
 	[InlineData("wait 3\nswipe up\n", "LEVEL COMPLETE")]
 	[InlineData("wait 3\nswipe up\nswipe down\n", "CRASHED")]
 	[InlineData("wait 2.5\ntap PauseButton\nswipe left\ntap ResumeButton\n", "CRASHED")]
-	public void J12_swipesChangeLaneJumpAndSlamButNotWhilePaused(string _moves, string _result) {
+	public void swipesChangeLaneJumpAndSlamButNotWhilePaused(string _moves, string _result) {
 		string output = Session.play(START_TUTORIAL2 + _moves + "wait 6\nshow\nquit\n");
 
 		Assert.Contains("UIRoot/" + (_result == "CRASHED" ? "FailView" : "VictoryView") + "/Title \"" + _result + "\"", output);
@@ -73,7 +73,7 @@ public class RunJobTests {
 	}
 
 	[Fact]
-	public void J13_coinsAreTakenAsTheBallPassesAndTheCounterAndTimerFollow() {
+	public void coinsAreTakenAsTheBallPassesAndTheCounterAndTimerFollow() {
 		string output = Session.play("wait 2\ntap IntroPlayButton\nwait 3\nshow\nswipe up\nwait 2\nshow\nwait 3.5\nshow\nquit\n");
 
 		string[] shows = output.Split("> show");
@@ -87,7 +87,7 @@ public class RunJobTests {
 	}
 
 	[Fact]
-	public void J14_theSpikeKillsSpendsEnergyAndTheFailViewRetries() {
+	public void theSpikeKillsSpendsEnergyAndTheFailViewRetries() {
 		string output = Session.play(START_TUTORIAL2 + "wait 5\nshow\nprefs\ntap RetryButton\nwait 3\nswipe up\nwait 1\nshow\nquit\n");
 
 		Assert.Contains("FailView/Title \"CRASHED\"", output);
@@ -101,7 +101,7 @@ public class RunJobTests {
 	}
 
 	[Fact]
-	public void J15_pauseStopsTheRunResumeWaitsTwoSecondsRestartAndQuitWork() {
+	public void pauseStopsTheRunResumeWaitsTwoSecondsRestartAndQuitWork() {
 		string output = Session.play("wait 2\ntap IntroPlayButton\nwait 3\nswipe up\nwait 1\ntap PauseButton\nshow\nwait 1\nshow\n"
 			+ "tap ResumeButton\nwait 1\nshow\nwait 1.5\nshow\ntap PauseButton\ntap RestartButton\nwait 2\nswipe up\nwait 1\nshow\n"
 			+ "tap PauseButton\ntap QuitButton\nwait 3\nshow\nprefs\nquit\n");
@@ -122,7 +122,7 @@ public class RunJobTests {
 	}
 
 	[Fact]
-	public void J15_aQuitBehindAWaitingRewardLeavesNothingOfTheRunUnderTheBox() {
+	public void aQuitBehindAWaitingRewardLeavesNothingOfTheRunUnderTheBox() {
 		string output = Session.play(START_TUTORIAL2 + "wait 0.5\ntap PauseButton\ntap QuitButton\nwait 1\ntap PauseButton\nshow\n"
 			+ "tap RewardBox\nwait 4\ntap RewardBox\nwait 2\nshow\nquit\n");
 
@@ -136,7 +136,7 @@ public class RunJobTests {
 	}
 
 	[Fact]
-	public void J16_aSkipFromThePauseViewCostsACoinAndMovesOn() {
+	public void aSkipFromThePauseViewCostsACoinAndMovesOn() {
 		string output = Session.play(START_TUTORIAL2 + "tap PauseButton\nshow\ntap SkipButton\nwait 0.5\nshow\ntap PositiveButton\nwait 3\n"
 			+ "swipe up\nwait 1\nshow\nprefs\nquit\n");
 
@@ -161,7 +161,7 @@ public class RunJobTests {
 	}
 
 	[Fact]
-	public void J17_theGoalCompletesTheLevelWithMedalsCoinsAndTheNextLevelOpen() {
+	public void theGoalCompletesTheLevelWithMedalsCoinsAndTheNextLevelOpen() {
 		string output = Session.play("#call victoryEffects\nwait 2\ntap IntroPlayButton\nwait 3\nswipe up\nwait 12\nshow\nprefs\n"
 			+ "#call victoryEffects\ntap MenuButton\nwait 1\nshow\ntap RewardBox\nwait 4\ntap RewardBox\nwait 2\nshow\nquit\n", null, "RunJobTests");
 
@@ -182,7 +182,7 @@ public class RunJobTests {
 	}
 
 	[Fact]
-	public void J17_aRetryAfterAFinishIsACleanTry() {
+	public void aRetryAfterAFinishIsACleanTry() {
 		string output = Session.play(ROLL_TUTORIAL1 + "tap RetryButton\nwait 3\nswipe up\nwait 12\nshow\nprefs\nquit\n");
 
 		Assert.Contains("VictoryView/Title \"LEVEL COMPLETE\"", output.Split("> tap RetryButton")[1]);
@@ -206,7 +206,7 @@ public class RunJobTests {
 	[InlineData("wait 6\ntap MenuButton\n", "stopped")]
 	// Retried while it plays: it fades out for the new run.
 	[InlineData("wait 8\n#call endMusic\ntap RetryButton\n", "playing stopped")]
-	public void J17_theLevelEndMusicStopsWhenTheLevelIsRetriedOrLeft(string _leave, string _endMusic) {
+	public void theLevelEndMusicStopsWhenTheLevelIsRetriedOrLeft(string _leave, string _endMusic) {
 		string output = Session.play("wait 2\ntap IntroPlayButton\nwait 3\nswipe up\n" + _leave + "wait 3\n#call endMusic\nquit\n", null, "RunJobTests");
 
 		Assert.Equal(_endMusic, string.Join(" ", Regex.Matches(output, "end music (\\w+)").Select((Match _m) => _m.Groups[1].Value)));
@@ -214,7 +214,7 @@ public class RunJobTests {
 	}
 
 	[Fact]
-	public void J18_aNewlyOpenedPartyFlashesOnceBackInTheMenu() {
+	public void aNewlyOpenedPartyFlashesOnceBackInTheMenu() {
 		string output = Session.play(FINISH_FIRST_PARTY + "show\ntap 2. MOVES\nwait 1\ntap 2-1   Speed Pads\nwait 1\ntap PlayButton\nwait 3\n"
 			+ "swipe up\ntap PauseButton\ntap QuitButton\nwait 2\nshow\nquit\n");
 

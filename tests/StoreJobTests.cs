@@ -5,7 +5,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// The store's jobs (J24–J30) played through the host. A "#call name argument" line runs one of the
+/// The store's jobs played through the host. A "#call name argument" line runs one of the
 /// hooks below inside the session's own copy of the game (the test's own call to a stand-in's test
 /// setter, or a look at the scene), writing its answer into the output.
 public class StoreJobTests {
