@@ -25,7 +25,7 @@ public class GearCategory : MonoBehaviour
 	public static event Action gearUnlockedEvent;
 	public event Action selectionUpdatedEvent;
 
-	private static readonly char[] SEPARATORS = { '^' };
+	private static readonly char[] SEPARATORS = { SERIALIZATION_SEPARATOR_GEAR_ASSET_EXTERNAL };
 
 	/// <summary>
 	/// Marks default-available gear as unlocked and uses the first of them as default selection if
