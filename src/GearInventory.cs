@@ -261,15 +261,15 @@ public void load()
 	if(saveDatas.Length == 3)
 	{
 		// Convert from B13 version to B15 version of serialization
-		string[] empty = new string[saveDatas.Length];
+		string[] converted = new string[saveDatas.Length];
 
-		empty[0] = head.convertSerializationB13ToB15(saveDatas[0]);
-		empty[1] = face.convertSerializationB13ToB15(saveDatas[1]);
-		empty[2] = ball.convertSerializationB13ToB15(saveDatas[2]);
+		converted[0] = head.convertSerializationB13ToB15(saveDatas[0]);
+		converted[1] = face.convertSerializationB13ToB15(saveDatas[1]);
+		converted[2] = ball.convertSerializationB13ToB15(saveDatas[2]);
 
-		saveDatas[0] = empty[0];
-		saveDatas[1] = empty[1];
-		saveDatas[2] = empty[2];
+		saveDatas[0] = converted[0];
+		saveDatas[1] = converted[1];
+		saveDatas[2] = converted[2];
 	}
 
 	// A save holding fewer than three fields throws here.
