@@ -53,11 +53,11 @@ public string getGearCountText()
 	int totalGearBall = ball.gear.Count;
 	int totalGearFace = face.gear.Count;
 
-	const int LOCKED_AFTER_START = 3;
+	const int DEFAULT_ITEM_COUNT = 3;
 	// Subtracts three from both totals so the count shown excludes three items; e.g. 10 unlocked
 	// of 40 shows "7/37".
-	int totalUnlocked = totalUnlockedHead + totalUnlockedBall + totalUnlockedFace - LOCKED_AFTER_START;
-	int totalGear = totalGearHead + totalGearBall + totalGearFace - LOCKED_AFTER_START;
+	int totalUnlocked = totalUnlockedHead + totalUnlockedBall + totalUnlockedFace - DEFAULT_ITEM_COUNT;
+	int totalGear = totalGearHead + totalGearBall + totalGearFace - DEFAULT_ITEM_COUNT;
 
 	return totalUnlocked + "/" + totalGear;
 }
