@@ -139,7 +139,7 @@ public class TempAudioController : MonoBehaviour
 	static public float gameLoopBpm=1;
 	static public float menuBpm=128;
 
-	int dummy=0;
+	int gameLoadCount=0;
 	Queue<AudioSource> effectSources;
 	float menuMusicVolume=0.5f;
 	float gameMusicVolume=0.8f;
@@ -324,8 +324,8 @@ public class TempAudioController : MonoBehaviour
 	void onLoadGame(){
 		fadeEnd=false;
 		if(gameLoop.running)gameLoop.stop();
-		dummy++;
-		int index=dummy%gameClipFolders.Length;
+		gameLoadCount++;
+		int index=gameLoadCount%gameClipFolders.Length;
 		gameLoop.loadFolder(gameClipFolders[index]);
 
 		float tempBpm=UnityEngine.Random.Range(100f,200f);
