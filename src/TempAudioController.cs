@@ -389,11 +389,11 @@ public class TempAudioController : MonoBehaviour
 	/// fadeEnd is set at the start, so a reset or exit during the fade already treats the end music
 	/// as playing.
 	/// </summary>
-	IEnumerator fadeAudioSourceIn(AudioSource _source,float _fadeOutTime,float _to=1f){
+	IEnumerator fadeAudioSourceIn(AudioSource _source,float _fadeInTime,float _to=1f){
 		fadeEnd=true;
 		_source.volume=0;
 		_source.Play();
-		float step=_to/_fadeOutTime;
+		float step=_to/_fadeInTime;
 		float time=0;
 		while(_source.volume<_to){
 			_source.volume=Mathf.Min(time,_to);
