@@ -237,8 +237,7 @@ public class TempAudioController : MonoBehaviour
 
 	void enterGame(){
 		if(sfxEnabled){
-			// Index 15 is gamestart in effectAudio.
-			AudioClip playHorn = effectClips[15];
+			AudioClip playHorn = effectClips[(int)effectAudio.gamestart];
 			AudioSource.PlayClipAtPoint(playHorn, new Vector3 (0, 0, 0));
 		}
 		menuLoop.stop();
