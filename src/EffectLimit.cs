@@ -28,15 +28,15 @@ public class EffectLimit : MonoBehaviour {
 	/// </summary>
 	public bool isAllowed(TempAudioController.effectAudio _audio){
 		if( coolDownTimes.ContainsKey(_audio)){
-			bool out0=true;
+			bool allowed=true;
 			if(nextAllowed.ContainsKey(_audio)){
-				out0=nextAllowed[_audio]<Time.time;
+				allowed=nextAllowed[_audio]<Time.time;
 			}else{
 				nextAllowed.Add(_audio,0);
-				out0=true;		
+				allowed=true;		
 			}
-			if(out0)nextAllowed[_audio]=Time.time+coolDownTimes[_audio];
-			return out0;
+			if(allowed)nextAllowed[_audio]=Time.time+coolDownTimes[_audio];
+			return allowed;
 		}
 		return true;
 	}
