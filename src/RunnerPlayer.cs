@@ -193,7 +193,7 @@ public class RunnerPlayer : MonoBehaviour {
         rigidbody.inertiaTensor = new Vector3(0.18f, 0.18f, 0.02f);
     }
 
-    void onTrackComplete(float _track) {
+    void onTrackComplete(float _time) {
         useBounds = true;
         invertController = true;
     }
