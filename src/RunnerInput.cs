@@ -277,9 +277,9 @@ public class RunnerInput : MonoBehaviour {
        return ((_a == MoveDirection.down && _b == MoveDirection.up) || (_a == MoveDirection.up && _b == MoveDirection.down));
     }
 
-    void sendMove(MoveDirection _t) {
-        lastSentDirection = _t;
-        switch (_t) {
+    void sendMove(MoveDirection _direction) {
+        lastSentDirection = _direction;
+        switch (_direction) {
             case MoveDirection.up:
                 m_player.jump();
                 return;
