@@ -21,9 +21,9 @@ public class BoltsieAnimator : MonoBehaviour
 	int jumpHash;
 	int leftHash;
 	int rightHash;
-	int pregame;
+	int pregameHash;
 	int slammedHash;
-	int slamContact;
+	int slamContactHash;
 
 	bool falling;
 	bool grounded;
@@ -47,9 +47,9 @@ public class BoltsieAnimator : MonoBehaviour
 		smallJumpHash 			= Animator.StringToHash("SmallJump");
 		leftHash 				= Animator.StringToHash("Left");
 		rightHash 				= Animator.StringToHash("Right");
-		pregame 				= Animator.StringToHash("pregameanimate");
+		pregameHash 			= Animator.StringToHash("pregameanimate");
 		slammedHash 			= Animator.StringToHash("slammed");
-		slamContact 			= Animator.StringToHash("slamContact");
+		slamContactHash 		= Animator.StringToHash("slamContact");
 		
 		body = player.gameObject.rigidbody;
 
@@ -73,7 +73,7 @@ public class BoltsieAnimator : MonoBehaviour
 		else 
 		{
 			enabled = true;
-			m_animator.SetBool(pregame, true);
+			m_animator.SetBool(pregameHash, true);
 			StartCoroutine(idleAnimations());
 		}
 	}
@@ -93,7 +93,7 @@ public class BoltsieAnimator : MonoBehaviour
 		StopAllCoroutines();
 
 		enabled = true;
-		m_animator.SetBool(pregame, false);
+		m_animator.SetBool(pregameHash, false);
 
 	}
 
@@ -131,7 +131,7 @@ public class BoltsieAnimator : MonoBehaviour
 
 	private void onSlamdown(WheelHit _hit)
 	{
-		m_animator.SetTrigger(slamContact);
+		m_animator.SetTrigger(slamContactHash);
 	}
 	
 	private void setControl()
