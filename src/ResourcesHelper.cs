@@ -27,10 +27,10 @@ public static class ResourcesHelper {
         // Walks the array backwards, so the returned order is the reverse of what
         // Resources.LoadAll gave.
         for (int i = loadedObjects.Length - 1; i > -1; --i) {
-            UnityEngine.Object currentObject = (UnityEngine.Object)loadedObjects[i];
+            UnityEngine.Object currentObject = loadedObjects[i];
             // A direct cast throws on a mismatch instead of yielding null, so the null check below
             // only guards against destroyed objects.
-            T convertedObject = (T)((UnityEngine.Object)currentObject);
+            T convertedObject = (T)currentObject;
             if (convertedObject != null) {
                 convertedObjects.Add(convertedObject);
             }
@@ -74,7 +74,7 @@ public static class ResourcesHelper {
         List<T> convertedObjects = new List<T>();
         // Reverse iteration, so results come back in the opposite order to LoadAll.
         for (int i = loadedObjects.Length - 1; i > -1; --i) {
-            UnityEngine.Object currentObject = (UnityEngine.Object)loadedObjects[i];
+            UnityEngine.Object currentObject = loadedObjects[i];
             // GameObject entries without a T are skipped; the warning below reports them.
             T convertedObject = ((GameObject)currentObject).GetComponent<T>();
             if (convertedObject != null) {
