@@ -139,7 +139,7 @@ public class TempAudioController : MonoBehaviour
 	static public float gameLoopBpm=1;
 	static public float menuBpm=128;
 
-	int dummy=0;
+	int gameLoadCount=0;
 	Queue<AudioSource> effectSources;
 	float menuMusicVolume=0.5f;
 	float gameMusicVolume=0.8f;
@@ -237,8 +237,7 @@ public class TempAudioController : MonoBehaviour
 
 	void enterGame(){
 		if(sfxEnabled){
-			// Index 15 is gamestart in effectAudio.
-			AudioClip playHorn = effectClips[15];
+			AudioClip playHorn = effectClips[(int)effectAudio.gamestart];
 			AudioSource.PlayClipAtPoint(playHorn, new Vector3 (0, 0, 0));
 		}
 		menuLoop.stop();
@@ -324,8 +323,8 @@ public class TempAudioController : MonoBehaviour
 	void onLoadGame(){
 		fadeEnd=false;
 		if(gameLoop.running)gameLoop.stop();
-		dummy++;
-		int index=dummy%gameClipFolders.Length;
+		gameLoadCount++;
+		int index=gameLoadCount%gameClipFolders.Length;
 		gameLoop.loadFolder(gameClipFolders[index]);
 
 		float tempBpm=UnityEngine.Random.Range(100f,200f);
@@ -389,11 +388,11 @@ public class TempAudioController : MonoBehaviour
 	/// fadeEnd is set at the start, so a reset or exit during the fade already treats the end music
 	/// as playing.
 	/// </summary>
-	IEnumerator fadeAudioSourceIn(AudioSource _source,float _fadeOutTime,float _to=1f){
+	IEnumerator fadeAudioSourceIn(AudioSource _source,float _fadeInTime,float _to=1f){
 		fadeEnd=true;
 		_source.volume=0;
 		_source.Play();
-		float step=_to/_fadeOutTime;
+		float step=_to/_fadeInTime;
 		float time=0;
 		while(_source.volume<_to){
 			_source.volume=Mathf.Min(time,_to);
